@@ -1,0 +1,95 @@
+using System;
+using System.ComponentModel.Composition;
+using System.Runtime.Serialization;
+using Cvb = Stemmer.Cvb;
+using TeachBench.Base;
+using TeachBench.Base.Attributes;
+using TeachBench.Base.ViewModels;
+using TeachBench.ImageProcessors.Foundation.Properties;
+using TeachBench.ImageProcessors.Foundation.ViewModels;
+using TeachBench.ImageProcessors.Foundation;
+using System.ComponentModel;
+using System.Windows.Forms;
+using Xceed.Wpf.Toolkit.PropertyGrid.Attributes;
+
+namespace TeachBench.ImageProcessors.Foundation.Models
+{
+    /// <summary>
+    /// Class to describe a Scharr filter
+    /// </summary>
+    [Export("Scharr", typeof(IFilter))]
+    [Export(typeof(IFilter))]
+    [PartCreationPolicy(CreationPolicy.Shared)]
+    [DataContract(Namespace = "ImageProcessors.Foundation.Model")]
+    internal class ImageFilterScharr : ImageFilterROSizeBase
+    {
+        /// <summary>
+        /// Processor name
+        /// </summary>
+        public const string ProcessorName = "Scharr";
+
+        /// <summary>        /// Initializes a new instance of the <see cref="ImageFilterScharr"/> class.        /// </summary>
+        public ImageFilterScharr()
+            : base(Enum.GetNames(typeof(System.Windows.Forms.Orientation)), "Horizontal")
+        { }
+
+        /// <summary>
+        /// Gets the name of the filter
+        /// </summary>
+        public override string Name
+        {
+            // Matches the "Scharr" export contract name.
+            get { return ProcessorName; }
+        }
+
+        /// <summary>
+        /// Filters the specified image with a Scharr filter
+        /// </summary>
+        /// <param name="image">Input image</param>
+        /// <returns></returns>
+        public override Cvb.Image Process(Cvb.Image image)
+        {
+            // Scharr takes no size argument; orientation is parsed from the string.
+            return Cvb.Foundation.Filter.Scharr(image, this.SelectedOrientation);
+        }
+
+        /// <summary>
+        /// Gets or sets the selected orientation for this filter
+        /// </summary>
+        [Browsable(false)]
+        public Cvb.Foundation.FilterOrientation SelectedOrientation
+        {
+            // The grid offers Windows Forms Orientation names; they parse only because CVB
+            // FilterOrientation uses the same names.
+            get { return (Cvb.Foundation.FilterOrientation)Enum.Parse(typeof(Cvb.Foundation.FilterOrientation), this.SelectedOrientationString); }
+            // Routes through the string so the preview refresh happens in the base.
+            set { SelectedOrientationString = value.ToString(); }
+        }
+
+        /// <summary>
+        /// Gets the selected filter size string (Provides no functionality but makes it easy to display in the interface and in the report).
+        /// </summary>
+        public override string SelectedFilterSizeString
+        {
+            // Fixed size, shown only for display and the report.
+            get { return "3x3"; }
+        }
+
+        /// <summary>
+        /// Gets or sets the selected orientation for the filter
+        /// </summary>
+        [ItemsSourceAttribute(typeof(EnumItemCollection<Orientation>))]
+        public override string SelectedOrientationString
+        {
+            // Overridden only to attach the Orientation items source.
+            get
+            {
+                return base.SelectedOrientationString;
+            }
+            set
+            {
+                base.SelectedOrientationString = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using Microsoft.Practices.Prism.Mvvm;
+using Stemmer.Cvb;
+
+namespace TeachBench.ViewModels
+{
+}

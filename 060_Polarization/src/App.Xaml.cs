@@ -1,0 +1,12 @@
+using Polarization.Properties;
+using System.Windows;
+
+namespace Polarization
+{
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class App : Application
+    {
+    }
+}
