@@ -49,81 +49,84 @@ namespace CVDISPLAYLib
         /// Subscribes h to ImageUpdated by advising a new sink helper on the shared connection
         /// point, connecting first if needed.
         /// </summary>
-        public void add_ImageUpdated(_DCVdisplayEvents_ImageUpdatedEventHandler h)
+        public event _DCVdisplayEvents_ImageUpdatedEventHandler ImageUpdated
         {
-            // All add and remove methods lock the provider instance. This way the list and the
-            // connection point change together, and Init runs only once per connection.
-            lock (this)
+            add
             {
-                // The connection point is looked up lazily on the first add, and again after the
-                // last remove has released it.
-                if (m_ConnectionPoint == null)
+                // All add and remove methods lock the provider instance. This way the list and the
+                // connection point change together, and Init runs only once per connection.
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                // Advise runs before the helper is stored, so if it throws, the list is left
-                // unchanged. The cookie it returns is the only handle Unadvise accepts later,
-                // which is why it is kept on the helper.
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                // Every add creates a separate helper and a separate advise on the source, even
-                // for a delegate that was already added. Adding the same handler twice makes it
-                // run twice, and each remove call takes away one of them. A null h is advised and
-                // stored too, but no remove call can match it later.
-                helper.m_ImageUpdatedDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Unsubscribes the first ImageUpdated helper whose delegate equals h and unadvises it.
-        /// Once the list held only that entry, the connection is released.
-        /// </summary>
-        public void remove_ImageUpdated(_DCVdisplayEvents_ImageUpdatedEventHandler h)
-        {
-            lock (this)
-            {
-                // Null means no handler was ever added or the last one was already removed.
-                // Removing is then a silent no-op, just as it is when no helper matches.
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                // cnt is read once before the loop and goes stale after RemoveAt shifts the later
-                // entries down. The loop must stop at the first match, because going on would skip
-                // the shifted entry and could index past the end of the list.
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    // Each helper carries exactly one delegate, set by the add method of its own
-                    // event, so the null check skips helpers that belong to other events. Delegate
-                    // Equals compares target and method, so a new delegate instance built from the
-                    // same method and object still matches. Removing a null h matches nothing and
-                    // does nothing.
-                    if ((null != helper.m_ImageUpdatedDelegate) && (helper.m_ImageUpdatedDelegate.Equals(h)))
+                    // The connection point is looked up lazily on the first add, and again after the
+                    // last remove has released it.
+                    if (m_ConnectionPoint == null)
                     {
-                        // The entry leaves the list before Unadvise runs, so the cookie is read
-                        // from the local helper and not from the list.
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        // cnt counts helpers for every event type in the shared list, not only
-                        // ImageUpdated ones, so the connection point is released only when no
-                        // handler of any kind is left. With one ImageUpdated handler and one Click
-                        // handler, removing Click sees cnt 2 and keeps the connection. Removing
-                        // ImageUpdated after that sees cnt 1 and releases it.
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    // Advise runs before the helper is stored, so if it throws, the list is left
+                    // unchanged. The cookie it returns is the only handle Unadvise accepts later,
+                    // which is why it is kept on the helper.
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    // Every add creates a separate helper and a separate advise on the source, even
+                    // for a delegate that was already added. Adding the same handler twice makes it
+                    // run twice, and each remove call takes away one of them. A null value is advised and
+                    // stored too, but no remove call can match it later.
+                    helper.m_ImageUpdatedDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Unsubscribes the first ImageUpdated helper whose delegate equals h and unadvises it.
+            /// Once the list held only that entry, the connection is released.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    // Null means no handler was ever added or the last one was already removed.
+                    // Removing is then a silent no-op, just as it is when no helper matches.
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    // cnt is read once before the loop and goes stale after RemoveAt shifts the later
+                    // entries down. The loop must stop at the first match, because going on would skip
+                    // the shifted entry and could index past the end of the list.
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        // Each helper carries exactly one delegate, set by the add method of its own
+                        // event, so the null check skips helpers that belong to other events. Delegate
+                        // Equals compares target and method, so a new delegate instance built from the
+                        // same method and object still matches. Removing a null value matches nothing and
+                        // does nothing.
+                        if ((null != helper.m_ImageUpdatedDelegate) && (helper.m_ImageUpdatedDelegate.Equals(value)))
                         {
-                            // Unadvise above must run first because it needs the live connection
-                            // point. ReleaseComObject drops this wrapper's reference to the COM
-                            // object, and the wrapper may be unusable afterwards, so the field is
-                            // cleared right after.
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            // Clearing both fields puts the provider back in its unconnected
-                            // state. The next add then calls Init again and asks the container for
-                            // a fresh connection point, while the container itself is kept.
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            // The entry leaves the list before Unadvise runs, so the cookie is read
+                            // from the local helper and not from the list.
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            // cnt counts helpers for every event type in the shared list, not only
+                            // ImageUpdated ones, so the connection point is released only when no
+                            // handler of any kind is left. With one ImageUpdated handler and one Click
+                            // handler, removing Click sees cnt 2 and keeps the connection. Removing
+                            // ImageUpdated after that sees cnt 1 and releases it.
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                // Unadvise above must run first because it needs the live connection
+                                // point. ReleaseComObject drops this wrapper's reference to the COM
+                                // object, and the wrapper may be unusable afterwards, so the field is
+                                // cleared right after.
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                // Clearing both fields puts the provider back in its unconnected
+                                // state. The next add then calls Init again and asks the container for
+                                // a fresh connection point, while the container itself is kept.
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -132,46 +135,49 @@ namespace CVDISPLAYLib
         /// Adds h for AreaDrag through its own helper and cookie, connecting first when no handler
         /// of any event is present.
         /// </summary>
-        public void add_AreaDrag(_DCVdisplayEvents_AreaDragEventHandler h)
+        public event _DCVdisplayEvents_AreaDragEventHandler AreaDrag
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_AreaDragDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first AreaDrag helper equal to h; helpers of other events still count toward
-        /// the last-one check.
-        /// </summary>
-        public void remove_AreaDrag(_DCVdisplayEvents_AreaDragEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_AreaDragDelegate) && (helper.m_AreaDragDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_AreaDragDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first AreaDrag helper equal to h; helpers of other events still count toward
+            /// the last-one check.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_AreaDragDelegate) && (helper.m_AreaDragDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -180,45 +186,48 @@ namespace CVDISPLAYLib
         /// Adds h for AreaDraged the same way; AreaDrag and AreaDraged handlers sit in separate
         /// helper fields.
         /// </summary>
-        public void add_AreaDraged(_DCVdisplayEvents_AreaDragedEventHandler h)
+        public event _DCVdisplayEvents_AreaDragedEventHandler AreaDraged
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_AreaDragedDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one AreaDraged helper matching h; a handler added twice needs two calls here.
-        /// </summary>
-        public void remove_AreaDraged(_DCVdisplayEvents_AreaDragedEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_AreaDragedDelegate) && (helper.m_AreaDragedDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_AreaDragedDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one AreaDraged helper matching h; a handler added twice needs two calls here.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_AreaDragedDelegate) && (helper.m_AreaDragedDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -226,46 +235,49 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for RectDrag with a fresh helper; Advise happens before the helper is listed.
         /// </summary>
-        public void add_RectDrag(_DCVdisplayEvents_RectDragEventHandler h)
+        public event _DCVdisplayEvents_RectDragEventHandler RectDrag
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_RectDragDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first RectDrag match; an unmatched or null h leaves the list and the
-        /// connection unchanged.
-        /// </summary>
-        public void remove_RectDrag(_DCVdisplayEvents_RectDragEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_RectDragDelegate) && (helper.m_RectDragDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_RectDragDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first RectDrag match; an unmatched or null h leaves the list and the
+            /// connection unchanged.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_RectDragDelegate) && (helper.m_RectDragDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -273,46 +285,49 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for RectDraged; the first add after a full release calls Init again.
         /// </summary>
-        public void add_RectDraged(_DCVdisplayEvents_RectDragedEventHandler h)
+        public event _DCVdisplayEvents_RectDragedEventHandler RectDraged
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_RectDragedDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one RectDraged helper; the connection point is released only if the list held
-        /// just that one entry.
-        /// </summary>
-        public void remove_RectDraged(_DCVdisplayEvents_RectDragedEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_RectDragedDelegate) && (helper.m_RectDragedDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_RectDragedDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one RectDraged helper; the connection point is released only if the list held
+            /// just that one entry.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_RectDragedDelegate) && (helper.m_RectDragedDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -320,45 +335,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for CSChanged under the provider lock, with its own cookie.
         /// </summary>
-        public void add_CSChanged(_DCVdisplayEvents_CSChangedEventHandler h)
+        public event _DCVdisplayEvents_CSChangedEventHandler CSChanged
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_CSChangedDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first CSChanged helper equal to h and unadvises it by its cookie.
-        /// </summary>
-        public void remove_CSChanged(_DCVdisplayEvents_CSChangedEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_CSChangedDelegate) && (helper.m_CSChangedDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_CSChangedDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first CSChanged helper equal to h and unadvises it by its cookie.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_CSChangedDelegate) && (helper.m_CSChangedDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -366,46 +384,49 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for CSClicked; each call adds one more advise on the source.
         /// </summary>
-        public void add_CSClicked(_DCVdisplayEvents_CSClickedEventHandler h)
+        public event _DCVdisplayEvents_CSClickedEventHandler CSClicked
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_CSClickedDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one CSClicked helper; other CSClicked helpers with equal delegates stay until
-        /// further calls.
-        /// </summary>
-        public void remove_CSClicked(_DCVdisplayEvents_CSClickedEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_CSClickedDelegate) && (helper.m_CSClickedDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_CSClickedDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one CSClicked helper; other CSClicked helpers with equal delegates stay until
+            /// further calls.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_CSClickedDelegate) && (helper.m_CSClickedDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -413,46 +434,49 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for EndDraw through a new helper in the shared list.
         /// </summary>
-        public void add_EndDraw(_DCVdisplayEvents_EndDrawEventHandler h)
+        public event _DCVdisplayEvents_EndDrawEventHandler EndDraw
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_EndDrawDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first EndDraw match; the release happens only when no handler of any event
-        /// remains.
-        /// </summary>
-        public void remove_EndDraw(_DCVdisplayEvents_EndDrawEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_EndDrawDelegate) && (helper.m_EndDrawDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_EndDrawDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first EndDraw match; the release happens only when no handler of any event
+            /// remains.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_EndDrawDelegate) && (helper.m_EndDrawDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -460,45 +484,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for LabelClicked with a separate helper and cookie.
         /// </summary>
-        public void add_LabelClicked(_DCVdisplayEvents_LabelClickedEventHandler h)
+        public event _DCVdisplayEvents_LabelClickedEventHandler LabelClicked
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_LabelClickedDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one LabelClicked helper equal to h, and does nothing if none matches.
-        /// </summary>
-        public void remove_LabelClicked(_DCVdisplayEvents_LabelClickedEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_LabelClickedDelegate) && (helper.m_LabelClickedDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_LabelClickedDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one LabelClicked helper equal to h, and does nothing if none matches.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_LabelClickedDelegate) && (helper.m_LabelClickedDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -506,46 +533,49 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for Click, connecting here if the provider is unconnected.
         /// </summary>
-        public void add_Click(_DCVdisplayEvents_ClickEventHandler h)
+        public event _DCVdisplayEvents_ClickEventHandler Click
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_ClickDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first Click helper matching h, then releases the connection if it was the
-        /// only entry.
-        /// </summary>
-        public void remove_Click(_DCVdisplayEvents_ClickEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_ClickDelegate) && (helper.m_ClickDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_ClickDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first Click helper matching h, then releases the connection if it was the
+            /// only entry.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_ClickDelegate) && (helper.m_ClickDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -553,45 +583,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for DblClick; adding the same delegate again makes it fire once per add.
         /// </summary>
-        public void add_DblClick(_DCVdisplayEvents_DblClickEventHandler h)
+        public event _DCVdisplayEvents_DblClickEventHandler DblClick
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_DblClickDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one DblClick helper per call, stopping at the first match.
-        /// </summary>
-        public void remove_DblClick(_DCVdisplayEvents_DblClickEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_DblClickDelegate) && (helper.m_DblClickDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_DblClickDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one DblClick helper per call, stopping at the first match.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_DblClickDelegate) && (helper.m_DblClickDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -599,46 +632,49 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for KeyDown with its own advise cookie.
         /// </summary>
-        public void add_KeyDown(_DCVdisplayEvents_KeyDownEventHandler h)
+        public event _DCVdisplayEvents_KeyDownEventHandler KeyDown
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_KeyDownDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first KeyDown helper equal to h; the null check skips helpers for KeyPress
-        /// or KeyUp.
-        /// </summary>
-        public void remove_KeyDown(_DCVdisplayEvents_KeyDownEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_KeyDownDelegate) && (helper.m_KeyDownDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_KeyDownDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first KeyDown helper equal to h; the null check skips helpers for KeyPress
+            /// or KeyUp.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_KeyDownDelegate) && (helper.m_KeyDownDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -646,45 +682,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for KeyPress through a new helper.
         /// </summary>
-        public void add_KeyPress(_DCVdisplayEvents_KeyPressEventHandler h)
+        public event _DCVdisplayEvents_KeyPressEventHandler KeyPress
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_KeyPressDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one KeyPress helper matching h and unadvises it.
-        /// </summary>
-        public void remove_KeyPress(_DCVdisplayEvents_KeyPressEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_KeyPressDelegate) && (helper.m_KeyPressDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_KeyPressDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one KeyPress helper matching h and unadvises it.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_KeyPressDelegate) && (helper.m_KeyPressDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -692,46 +731,49 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for KeyUp; the helper is listed only after Advise succeeds.
         /// </summary>
-        public void add_KeyUp(_DCVdisplayEvents_KeyUpEventHandler h)
+        public event _DCVdisplayEvents_KeyUpEventHandler KeyUp
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_KeyUpDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first KeyUp match; the total count of the list decides whether the
-        /// connection is released.
-        /// </summary>
-        public void remove_KeyUp(_DCVdisplayEvents_KeyUpEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_KeyUpDelegate) && (helper.m_KeyUpDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_KeyUpDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first KeyUp match; the total count of the list decides whether the
+            /// connection is released.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_KeyUpDelegate) && (helper.m_KeyUpDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -739,45 +781,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for MouseDown with a separate helper and cookie.
         /// </summary>
-        public void add_MouseDown(_DCVdisplayEvents_MouseDownEventHandler h)
+        public event _DCVdisplayEvents_MouseDownEventHandler MouseDown
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_MouseDownDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one MouseDown helper equal to h, and is a silent no-op if none matches.
-        /// </summary>
-        public void remove_MouseDown(_DCVdisplayEvents_MouseDownEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_MouseDownDelegate) && (helper.m_MouseDownDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_MouseDownDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one MouseDown helper equal to h, and is a silent no-op if none matches.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_MouseDownDelegate) && (helper.m_MouseDownDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -785,45 +830,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for MouseUp, connecting first if needed.
         /// </summary>
-        public void add_MouseUp(_DCVdisplayEvents_MouseUpEventHandler h)
+        public event _DCVdisplayEvents_MouseUpEventHandler MouseUp
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_MouseUpDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first MouseUp helper matching h.
-        /// </summary>
-        public void remove_MouseUp(_DCVdisplayEvents_MouseUpEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_MouseUpDelegate) && (helper.m_MouseUpDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_MouseUpDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first MouseUp helper matching h.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_MouseUpDelegate) && (helper.m_MouseUpDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -831,45 +879,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for LabelDrag through its own helper.
         /// </summary>
-        public void add_LabelDrag(_DCVdisplayEvents_LabelDragEventHandler h)
+        public event _DCVdisplayEvents_LabelDragEventHandler LabelDrag
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_LabelDragDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one LabelDrag helper; LabelDraged helpers are not matched here.
-        /// </summary>
-        public void remove_LabelDrag(_DCVdisplayEvents_LabelDragEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_LabelDragDelegate) && (helper.m_LabelDragDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_LabelDragDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one LabelDrag helper; LabelDraged helpers are not matched here.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_LabelDragDelegate) && (helper.m_LabelDragDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -877,45 +928,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for LabelDraged with its own cookie.
         /// </summary>
-        public void add_LabelDraged(_DCVdisplayEvents_LabelDragedEventHandler h)
+        public event _DCVdisplayEvents_LabelDragedEventHandler LabelDraged
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_LabelDragedDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first LabelDraged helper equal to h.
-        /// </summary>
-        public void remove_LabelDraged(_DCVdisplayEvents_LabelDragedEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_LabelDragedDelegate) && (helper.m_LabelDragedDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_LabelDragedDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first LabelDraged helper equal to h.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_LabelDragedDelegate) && (helper.m_LabelDragedDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -923,45 +977,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for UserObjectClick through a new helper in the shared list.
         /// </summary>
-        public void add_UserObjectClick(_DCVdisplayEvents_UserObjectClickEventHandler h)
+        public event _DCVdisplayEvents_UserObjectClickEventHandler UserObjectClick
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_UserObjectClickDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one UserObjectClick helper matching h and unadvises it.
-        /// </summary>
-        public void remove_UserObjectClick(_DCVdisplayEvents_UserObjectClickEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_UserObjectClickDelegate) && (helper.m_UserObjectClickDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_UserObjectClickDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one UserObjectClick helper matching h and unadvises it.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_UserObjectClickDelegate) && (helper.m_UserObjectClickDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -969,46 +1026,49 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for UserObjectDrag; each add is a separate advise.
         /// </summary>
-        public void add_UserObjectDrag(_DCVdisplayEvents_UserObjectDragEventHandler h)
+        public event _DCVdisplayEvents_UserObjectDragEventHandler UserObjectDrag
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_UserObjectDragDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first UserObjectDrag match and releases the connection if it was the last
-        /// entry of any kind.
-        /// </summary>
-        public void remove_UserObjectDrag(_DCVdisplayEvents_UserObjectDragEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_UserObjectDragDelegate) && (helper.m_UserObjectDragDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_UserObjectDragDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first UserObjectDrag match and releases the connection if it was the last
+            /// entry of any kind.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_UserObjectDragDelegate) && (helper.m_UserObjectDragDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -1016,45 +1076,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for UserObjectDraged with a separate helper.
         /// </summary>
-        public void add_UserObjectDraged(_DCVdisplayEvents_UserObjectDragedEventHandler h)
+        public event _DCVdisplayEvents_UserObjectDragedEventHandler UserObjectDraged
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_UserObjectDragedDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one UserObjectDraged helper equal to h.
-        /// </summary>
-        public void remove_UserObjectDraged(_DCVdisplayEvents_UserObjectDragedEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_UserObjectDragedDelegate) && (helper.m_UserObjectDragedDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_UserObjectDragedDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one UserObjectDraged helper equal to h.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_UserObjectDragedDelegate) && (helper.m_UserObjectDragedDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -1062,45 +1125,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for MouseMove; every add puts one more advise on the source.
         /// </summary>
-        public void add_MouseMove(_DCVdisplayEvents_MouseMoveEventHandler h)
+        public event _DCVdisplayEvents_MouseMoveEventHandler MouseMove
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_MouseMoveDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first MouseMove helper matching h; call it once per earlier add.
-        /// </summary>
-        public void remove_MouseMove(_DCVdisplayEvents_MouseMoveEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_MouseMoveDelegate) && (helper.m_MouseMoveDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_MouseMoveDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first MouseMove helper matching h; call it once per earlier add.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_MouseMoveDelegate) && (helper.m_MouseMoveDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -1108,45 +1174,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for UserPaint through its own helper and cookie.
         /// </summary>
-        public void add_UserPaint(_DCVdisplayEvents_UserPaintEventHandler h)
+        public event _DCVdisplayEvents_UserPaintEventHandler UserPaint
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_UserPaintDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one UserPaint helper equal to h, and is a no-op while the list is null.
-        /// </summary>
-        public void remove_UserPaint(_DCVdisplayEvents_UserPaintEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_UserPaintDelegate) && (helper.m_UserPaintDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_UserPaintDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one UserPaint helper equal to h, and is a no-op while the list is null.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_UserPaintDelegate) && (helper.m_UserPaintDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -1154,45 +1223,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for CVCError, connecting first if no handler is present.
         /// </summary>
-        public void add_CVCError(_DCVdisplayEvents_CVCErrorEventHandler h)
+        public event _DCVdisplayEvents_CVCErrorEventHandler CVCError
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_CVCErrorDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first CVCError match and unadvises it.
-        /// </summary>
-        public void remove_CVCError(_DCVdisplayEvents_CVCErrorEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_CVCErrorDelegate) && (helper.m_CVCErrorDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_CVCErrorDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first CVCError match and unadvises it.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_CVCErrorDelegate) && (helper.m_CVCErrorDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -1200,45 +1272,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for OverlayObjectClick with a new helper.
         /// </summary>
-        public void add_OverlayObjectClick(_DCVdisplayEvents_OverlayObjectClickEventHandler h)
+        public event _DCVdisplayEvents_OverlayObjectClickEventHandler OverlayObjectClick
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_OverlayObjectClickDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one OverlayObjectClick helper equal to h.
-        /// </summary>
-        public void remove_OverlayObjectClick(_DCVdisplayEvents_OverlayObjectClickEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_OverlayObjectClickDelegate) && (helper.m_OverlayObjectClickDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_OverlayObjectClickDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one OverlayObjectClick helper equal to h.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_OverlayObjectClickDelegate) && (helper.m_OverlayObjectClickDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -1246,45 +1321,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for OverlayObjectDrag with its own cookie.
         /// </summary>
-        public void add_OverlayObjectDrag(_DCVdisplayEvents_OverlayObjectDragEventHandler h)
+        public event _DCVdisplayEvents_OverlayObjectDragEventHandler OverlayObjectDrag
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_OverlayObjectDragDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first OverlayObjectDrag helper matching h.
-        /// </summary>
-        public void remove_OverlayObjectDrag(_DCVdisplayEvents_OverlayObjectDragEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_OverlayObjectDragDelegate) && (helper.m_OverlayObjectDragDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_OverlayObjectDragDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first OverlayObjectDrag helper matching h.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_OverlayObjectDragDelegate) && (helper.m_OverlayObjectDragDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -1292,46 +1370,49 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for OverlayObjectDraged through a separate helper.
         /// </summary>
-        public void add_OverlayObjectDraged(_DCVdisplayEvents_OverlayObjectDragedEventHandler h)
+        public event _DCVdisplayEvents_OverlayObjectDragedEventHandler OverlayObjectDraged
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_OverlayObjectDragedDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one OverlayObjectDraged helper; the last-one check counts the helpers of every
-        /// event.
-        /// </summary>
-        public void remove_OverlayObjectDraged(_DCVdisplayEvents_OverlayObjectDragedEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_OverlayObjectDragedDelegate) && (helper.m_OverlayObjectDragedDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_OverlayObjectDragedDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one OverlayObjectDraged helper; the last-one check counts the helpers of every
+            /// event.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_OverlayObjectDragedDelegate) && (helper.m_OverlayObjectDragedDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -1339,45 +1420,48 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for LayoutChanged under the provider lock.
         /// </summary>
-        public void add_LayoutChanged(_DCVdisplayEvents_LayoutChangedEventHandler h)
+        public event _DCVdisplayEvents_LayoutChangedEventHandler LayoutChanged
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_LayoutChangedDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first LayoutChanged helper equal to h.
-        /// </summary>
-        public void remove_LayoutChanged(_DCVdisplayEvents_LayoutChangedEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_LayoutChangedDelegate) && (helper.m_LayoutChangedDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_LayoutChangedDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first LayoutChanged helper equal to h.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_LayoutChangedDelegate) && (helper.m_LayoutChangedDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -1385,46 +1469,49 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for RubberDrag with its own helper and cookie.
         /// </summary>
-        public void add_RubberDrag(_DCVdisplayEvents_RubberDragEventHandler h)
+        public event _DCVdisplayEvents_RubberDragEventHandler RubberDrag
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_RubberDragDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes one RubberDrag helper matching h; RubberDragged helpers use a different field
-        /// and are skipped.
-        /// </summary>
-        public void remove_RubberDrag(_DCVdisplayEvents_RubberDragEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_RubberDragDelegate) && (helper.m_RubberDragDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_RubberDragDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes one RubberDrag helper matching h; RubberDragged helpers use a different field
+            /// and are skipped.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_RubberDragDelegate) && (helper.m_RubberDragDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -1432,46 +1519,49 @@ namespace CVDISPLAYLib
         /// <summary>
         /// Adds h for RubberDragged through a new helper in the shared list.
         /// </summary>
-        public void add_RubberDragged(_DCVdisplayEvents_RubberDraggedEventHandler h)
+        public event _DCVdisplayEvents_RubberDraggedEventHandler RubberDragged
         {
-            lock (this)
+            add
             {
-                if (m_ConnectionPoint == null)
+                lock (this)
                 {
-                    Init();
-                }
-                _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_RubberDraggedDelegate = h;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-        /// <summary>
-        /// Removes the first RubberDragged match and releases the connection if it was the only
-        /// entry left.
-        /// </summary>
-        public void remove_RubberDragged(_DCVdisplayEvents_RubberDraggedEventHandler h)
-        {
-            lock (this)
-            {
-                if (m_aEventSinkHelpers == null) return;
-                int cnt = m_aEventSinkHelpers.Count;
-                for (int index = 0; index < cnt; index++)
-                {
-                    _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
-                    if ((null != helper.m_RubberDraggedDelegate) && (helper.m_RubberDraggedDelegate.Equals(h)))
+                    if (m_ConnectionPoint == null)
                     {
-                        m_aEventSinkHelpers.RemoveAt(index);
-                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                        if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                        Init();
+                    }
+                    _DCVdisplayEvents_SinkHelper helper = new _DCVdisplayEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_RubberDraggedDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+            /// <summary>
+            /// Removes the first RubberDragged match and releases the connection if it was the only
+            /// entry left.
+            /// </summary>
+            remove
+            {
+                lock (this)
+                {
+                    if (m_aEventSinkHelpers == null) return;
+                    int cnt = m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < cnt; index++)
+                    {
+                        _DCVdisplayEvents_SinkHelper helper = (_DCVdisplayEvents_SinkHelper)m_aEventSinkHelpers[index];
+                        if ((null != helper.m_RubberDraggedDelegate) && (helper.m_RubberDraggedDelegate.Equals(value)))
                         {
-                            Marshal.ReleaseComObject(m_ConnectionPoint);
-                            m_ConnectionPoint = null;
-                            m_aEventSinkHelpers = null;
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (1 == cnt)   // If it was the last one then we can release the RCW as well.
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -1488,7 +1578,7 @@ namespace CVDISPLAYLib
         }
         public void Dispose()
         {
-            Finalize();
+            ReleaseSinks();
             // Keeps the runtime from calling the finalizer again for this object after the
             // explicit call above.
             GC.SuppressFinalize(this);
