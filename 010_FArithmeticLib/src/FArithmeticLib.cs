@@ -27,6 +27,37 @@ namespace FArithmeticLib
 	[ComImport]
 	public class FArithmeticClass : _DFArithmetic, FArithmetic, _DFArithmeticEvents_Event
 	{
+		[DispId(1)]
+		public virtual extern long ImageIn1 { get; set; }
+		[DispId(2)]
+		public virtual extern long ImageIn2 { get; set; }
+		[DispId(3)]
+		public virtual extern bool Entire { get; set; }
+		[DispId(4)]
+		public virtual extern double X0 { get; set; }
+		[DispId(5)]
+		public virtual extern double Y0 { get; set; }
+		[DispId(6)]
+		public virtual extern double X1 { get; set; }
+		[DispId(7)]
+		public virtual extern double Y1 { get; set; }
+		[DispId(8)]
+		public virtual extern long ImageOut { get; }
+		[DispId(9)]
+		public virtual extern double ConstR { get; set; }
+		[DispId(10)]
+		public virtual extern double ConstG { get; set; }
+		[DispId(11)]
+		public virtual extern double ConstB { get; set; }
+		[DispId(12)]
+		public virtual extern TArithmeticOperation Operation { get; set; }
+		[DispId(17)]
+		public virtual extern bool ScaleResults { get; set; }
+		[DispId(18)]
+		public virtual extern int UpShift { get; set; }
+		public virtual extern event _DFArithmeticEvents_ImageUpdatedEventHandler ImageUpdated;
+		public virtual extern event _DFArithmeticEvents_CVCErrorEventHandler CVCError;
+
 		/// <summary>
 		/// DispIds 13 to 16 must match _DFArithmetic and the component's dispatch table, because
 		/// calls are bound by these numbers and not by name.
@@ -63,6 +94,35 @@ namespace FArithmeticLib
 	[Guid("DE8B95A2-C24F-4731-90FF-CC9214F7DC61")]
 	public interface _DFArithmetic
 	{
+		[DispId(1)]
+		long ImageIn1 { get; set; }
+		[DispId(2)]
+		long ImageIn2 { get; set; }
+		[DispId(3)]
+		bool Entire { get; set; }
+		[DispId(4)]
+		double X0 { get; set; }
+		[DispId(5)]
+		double Y0 { get; set; }
+		[DispId(6)]
+		double X1 { get; set; }
+		[DispId(7)]
+		double Y1 { get; set; }
+		[DispId(8)]
+		long ImageOut { get; }
+		[DispId(9)]
+		double ConstR { get; set; }
+		[DispId(10)]
+		double ConstG { get; set; }
+		[DispId(11)]
+		double ConstB { get; set; }
+		[DispId(12)]
+		TArithmeticOperation Operation { get; set; }
+		[DispId(17)]
+		bool ScaleResults { get; set; }
+		[DispId(18)]
+		int UpShift { get; set; }
+
 
 		/// <summary>
 		/// PreserveSig returns the bool result directly instead of turning a failure HRESULT into

@@ -61,7 +61,7 @@ namespace CVBLOBLib {
     /// This connects managed event handlers to the component's COM connection point for
     /// _DCVBlobEvents, with one advised sink per subscribed handler.
     /// </summary>
-    internal sealed class _DCVBlobEvents_EventProvider : _DCVBlobEvents_Event, System.IDisposable {
+    internal sealed partial class _DCVBlobEvents_EventProvider : _DCVBlobEvents_Event, System.IDisposable {
 
         private System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer;
         private System.Collections.ArrayList m_aEventSinkHelpers;
@@ -365,6 +365,11 @@ namespace CVBLOBLib {
     [ClassInterface(ClassInterfaceType.None)]
     [ComImport()]
     public class CVBlobClass : _DCVBlob, CVBlob, _DCVBlobEvents_Event {
+        public virtual extern event _DCVBlobEvents_CVCErrorEventHandler CVCError;
+        public virtual extern event _DCVBlobEvents_ImageUpdatedEventHandler ImageUpdated;
+        public virtual extern event _DCVBlobEvents_BinaryImageUpdatedEventHandler BinaryImageUpdated;
+        public virtual extern event _DCVBlobEvents_ResultImageUpdatedEventHandler ResultImageUpdated;
+
 
         /// <summary>
         /// The DispIds 95 to 97 have to match those on _DCVBlob, since calls are dispatched through

@@ -115,140 +115,146 @@ namespace ThresholdingLib
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
-        public void add_ImageUpdated(_DThresholdingEvents_ImageUpdatedEventHandler h)
+        public event _DThresholdingEvents_ImageUpdatedEventHandler ImageUpdated
         {
-            // Locking on this serialises every add and remove, so Init, Advise and the list always
-            // change together.
-            System.Threading.Monitor.Enter(this);
-            try
+            add
             {
-                // A null connection point means nothing is subscribed yet, or the last subscriber
-                // left.
-                if (m_ConnectionPoint == null)
+                // Locking on this serialises every add and remove, so Init, Advise and the list always
+                // change together.
+                System.Threading.Monitor.Enter(this);
+                try
                 {
-                    Init();
-                }
-                
-                _DThresholdingEvents_SinkHelper tmpSinkHelper = new _DThresholdingEvents_SinkHelper();
-                int tmpCookie;
-                // Advise comes before the delegate is stored and before the list add. If Advise
-                // throws, the sink never enters the list.
-                m_ConnectionPoint.Advise(tmpSinkHelper, out tmpCookie);
-                tmpSinkHelper.m_dwCookie = tmpCookie;
-                tmpSinkHelper.m_ImageUpdatedDelegate = h;
-                m_aEventSinkHelpers.Add(tmpSinkHelper);
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
-            }
-        }
-
-        /// <summary>
-        /// Only the first sink whose delegate equals h is detached. A handler added twice has to be
-        /// removed twice.
-        /// </summary>
-        public void remove_ImageUpdated(_DThresholdingEvents_ImageUpdatedEventHandler h)
-        {
-            System.Threading.Monitor.Enter(this);
-            try
-            {
-                // Removing a handler that was never added, or after all handlers are gone, does
-                // nothing.
-                if (m_aEventSinkHelpers != null)
-                {
-                    // The count is taken before RemoveAt and the loop breaks right after, so the
-                    // index shift caused by the removal never matters.
-                    int tmpCount = m_aEventSinkHelpers.Count;
-                    for (int tmpIndex = 0; tmpIndex < tmpCount; tmpIndex++)
+                    // A null connection point means nothing is subscribed yet, or the last subscriber
+                    // left.
+                    if (m_ConnectionPoint == null)
                     {
-                        _DThresholdingEvents_SinkHelper tmpSinkHelper = (ThresholdingLib._DThresholdingEvents_SinkHelper)m_aEventSinkHelpers[tmpIndex];
-                        if ((tmpSinkHelper.m_ImageUpdatedDelegate != null) && (tmpSinkHelper.m_ImageUpdatedDelegate.Equals(h)))
-                        {
-                            m_aEventSinkHelpers.RemoveAt(tmpIndex);
-                            m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
-                            // tmpCount is the count before removal. A value of 1 means the list is
-                            // now empty, so the connection point is released and the next add runs
-                            // Init again.
-                            if (tmpCount <= 1)
-                            {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
-                                m_ConnectionPoint = null;
-                                m_aEventSinkHelpers = null;
-                            }
-                             
-                            break;
-                        } 
+                        Init();
                     }
-                } 
                 
+                    _DThresholdingEvents_SinkHelper tmpSinkHelper = new _DThresholdingEvents_SinkHelper();
+                    int tmpCookie;
+                    // Advise comes before the delegate is stored and before the list add. If Advise
+                    // throws, the sink never enters the list.
+                    m_ConnectionPoint.Advise(tmpSinkHelper, out tmpCookie);
+                    tmpSinkHelper.m_dwCookie = tmpCookie;
+                    tmpSinkHelper.m_ImageUpdatedDelegate = value;
+                    m_aEventSinkHelpers.Add(tmpSinkHelper);
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
             }
-            finally
+
+            /// <summary>
+            /// Only the first sink whose delegate equals h is detached. A handler added twice has to be
+            /// removed twice.
+            /// </summary>
+            remove
             {
-                System.Threading.Monitor.Exit(this);
+                System.Threading.Monitor.Enter(this);
+                try
+                {
+                    // Removing a handler that was never added, or after all handlers are gone, does
+                    // nothing.
+                    if (m_aEventSinkHelpers != null)
+                    {
+                        // The count is taken before RemoveAt and the loop breaks right after, so the
+                        // index shift caused by the removal never matters.
+                        int tmpCount = m_aEventSinkHelpers.Count;
+                        for (int tmpIndex = 0; tmpIndex < tmpCount; tmpIndex++)
+                        {
+                            _DThresholdingEvents_SinkHelper tmpSinkHelper = (ThresholdingLib._DThresholdingEvents_SinkHelper)m_aEventSinkHelpers[tmpIndex];
+                            if ((tmpSinkHelper.m_ImageUpdatedDelegate != null) && (tmpSinkHelper.m_ImageUpdatedDelegate.Equals(value)))
+                            {
+                                m_aEventSinkHelpers.RemoveAt(tmpIndex);
+                                m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
+                                // tmpCount is the count before removal. A value of 1 means the list is
+                                // now empty, so the connection point is released and the next add runs
+                                // Init again.
+                                if (tmpCount <= 1)
+                                {
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                    m_ConnectionPoint = null;
+                                    m_aEventSinkHelpers = null;
+                                }
+                             
+                                break;
+                            } 
+                        }
+                    } 
+                
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
             }
         }
         /// <summary>
         /// Same pattern as add_ImageUpdated, but the sink carries only the error delegate.
         /// </summary>
-        public void add_CVCError(_DThresholdingEvents_CVCErrorEventHandler h)
+        public event _DThresholdingEvents_CVCErrorEventHandler CVCError
         {
-            System.Threading.Monitor.Enter(this);
-            try
+            add
             {
-                if (m_ConnectionPoint == null)
+                System.Threading.Monitor.Enter(this);
+                try
                 {
-                    Init();
-                }
-                
-                _DThresholdingEvents_SinkHelper tmpSinkHelper = new _DThresholdingEvents_SinkHelper();
-                int tmpCookie;
-                m_ConnectionPoint.Advise(tmpSinkHelper, out tmpCookie);
-                tmpSinkHelper.m_dwCookie = tmpCookie;
-                tmpSinkHelper.m_CVCErrorDelegate = h;
-                m_aEventSinkHelpers.Add(tmpSinkHelper);
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
-            }
-        }
-
-        /// <summary>
-        /// Mirrors remove_ImageUpdated and matches only sinks that hold an error delegate. When the
-        /// last sink of either kind goes, the shared connection point is released.
-        /// </summary>
-        public void remove_CVCError(_DThresholdingEvents_CVCErrorEventHandler h)
-        {
-            System.Threading.Monitor.Enter(this);
-            try
-            {
-                if (m_aEventSinkHelpers != null)
-                {
-                    int tmpCount = m_aEventSinkHelpers.Count;
-                    for (int tmpIndex = 0; tmpIndex < tmpCount; tmpIndex++)
+                    if (m_ConnectionPoint == null)
                     {
-                        _DThresholdingEvents_SinkHelper tmpSinkHelper = (ThresholdingLib._DThresholdingEvents_SinkHelper)m_aEventSinkHelpers[tmpIndex];
-                        if ((tmpSinkHelper.m_CVCErrorDelegate != null) && (tmpSinkHelper.m_CVCErrorDelegate.Equals(h)))
-                        {
-                            m_aEventSinkHelpers.RemoveAt(tmpIndex);
-                            m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
-                            if (tmpCount <= 1)
-                            {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
-                                m_ConnectionPoint = null;
-                                m_aEventSinkHelpers = null;
-                            }
-                             
-                            break;
-                        } 
+                        Init();
                     }
-                } 
                 
+                    _DThresholdingEvents_SinkHelper tmpSinkHelper = new _DThresholdingEvents_SinkHelper();
+                    int tmpCookie;
+                    m_ConnectionPoint.Advise(tmpSinkHelper, out tmpCookie);
+                    tmpSinkHelper.m_dwCookie = tmpCookie;
+                    tmpSinkHelper.m_CVCErrorDelegate = value;
+                    m_aEventSinkHelpers.Add(tmpSinkHelper);
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
             }
-            finally
+
+            /// <summary>
+            /// Mirrors remove_ImageUpdated and matches only sinks that hold an error delegate. When the
+            /// last sink of either kind goes, the shared connection point is released.
+            /// </summary>
+            remove
             {
-                System.Threading.Monitor.Exit(this);
+                System.Threading.Monitor.Enter(this);
+                try
+                {
+                    if (m_aEventSinkHelpers != null)
+                    {
+                        int tmpCount = m_aEventSinkHelpers.Count;
+                        for (int tmpIndex = 0; tmpIndex < tmpCount; tmpIndex++)
+                        {
+                            _DThresholdingEvents_SinkHelper tmpSinkHelper = (ThresholdingLib._DThresholdingEvents_SinkHelper)m_aEventSinkHelpers[tmpIndex];
+                            if ((tmpSinkHelper.m_CVCErrorDelegate != null) && (tmpSinkHelper.m_CVCErrorDelegate.Equals(value)))
+                            {
+                                m_aEventSinkHelpers.RemoveAt(tmpIndex);
+                                m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
+                                if (tmpCount <= 1)
+                                {
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                    m_ConnectionPoint = null;
+                                    m_aEventSinkHelpers = null;
+                                }
+                             
+                                break;
+                            } 
+                        }
+                    } 
+                
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
             }
         }
         /// <summary>
@@ -263,7 +269,7 @@ namespace ThresholdingLib
 
         public void Dispose()
         {
-            Finalize();
+            ReleaseSinks();
             GC.SuppressFinalize(this);
         }
     }
@@ -275,6 +281,9 @@ namespace ThresholdingLib
     [ComImport()]
     public class ThresholdingClass : _DThresholding, Thresholding, _DThresholdingEvents_Event
     {
+        public virtual extern event _DThresholdingEvents_ImageUpdatedEventHandler ImageUpdated;
+        public virtual extern event _DThresholdingEvents_CVCErrorEventHandler CVCError;
+
         /// <summary>
         /// With PreserveSig, the method's return value comes back directly instead of through an
         /// HRESULT conversion.

@@ -30,120 +30,122 @@ namespace CVEDGELib {
             m_aEventSinkHelpers = new ArrayList();
         }
 
-        public void add_ImageUpdated(
-            _DCvEdgeEvents_ImageUpdatedEventHandler handler)
+        public event _DCvEdgeEvents_ImageUpdatedEventHandler ImageUpdated
         {
-            lock(this)
+            add
             {
-                // The connection point and list are created lazily and dropped again when the last
-                // sink is removed, so each add may need to re-run Init.
-                if (m_ConnectionPoint == null)
-                    Init();
-
-                int cookie;
-
-                _DCvEdgeEvents_SinkHelper helper =
-                    new _DCvEdgeEvents_SinkHelper();
-                // Advise runs before the helper is stored, so if it throws, nothing is left in the
-                // list.
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-
-                helper.m_ImageUpdatedDelegate = handler;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-
-        public void remove_ImageUpdated(
-            _DCvEdgeEvents_ImageUpdatedEventHandler handler)
-        {
-            lock(this)
-            {
-                if (m_aEventSinkHelpers != null)
+                lock(this)
                 {
-                    // The count is read before removal; m <= 1 means this was the last helper, so
-                    // the connection point is released and both fields reset to null.
-                    int m = m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < m; i++ )
+                    // The connection point and list are created lazily and dropped again when the last
+                    // sink is removed, so each add may need to re-run Init.
+                    if (m_ConnectionPoint == null)
+                        Init();
+
+                    int cookie;
+
+                    _DCvEdgeEvents_SinkHelper helper =
+                        new _DCvEdgeEvents_SinkHelper();
+                    // Advise runs before the helper is stored, so if it throws, nothing is left in the
+                    // list.
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+
+                    helper.m_ImageUpdatedDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+
+            remove
+            {
+                lock(this)
+                {
+                    if (m_aEventSinkHelpers != null)
                     {
-                        _DCvEdgeEvents_SinkHelper s =
-                            (_DCvEdgeEvents_SinkHelper)
-                            m_aEventSinkHelpers[i];
-
-                        // Only the first matching helper is removed; a handler added twice needs
-                        // two removals.
-                        if ((s.m_ImageUpdatedDelegate != null) &&
-                             s.m_ImageUpdatedDelegate.Equals(handler))
+                        // The count is read before removal; m <= 1 means this was the last helper, so
+                        // the connection point is released and both fields reset to null.
+                        int m = m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < m; i++ )
                         {
-                            m_aEventSinkHelpers.RemoveAt(i);
-                            // Unadvise uses the cookie saved at add time; without it the control
-                            // would keep calling a sink no longer listed.
-                            m_ConnectionPoint.Unadvise(s.m_dwCookie);
+                            _DCvEdgeEvents_SinkHelper s =
+                                (_DCvEdgeEvents_SinkHelper)
+                                m_aEventSinkHelpers[i];
 
-                            if (m <= 1)
+                            // Only the first matching helper is removed; a handler added twice needs
+                            // two removals.
+                            if ((s.m_ImageUpdatedDelegate != null) &&
+                                 s.m_ImageUpdatedDelegate.Equals(value))
                             {
-                                Marshal.ReleaseComObject(
-                                    m_ConnectionPoint);
-                                m_ConnectionPoint = null;
-                                m_aEventSinkHelpers = null;
+                                m_aEventSinkHelpers.RemoveAt(i);
+                                // Unadvise uses the cookie saved at add time; without it the control
+                                // would keep calling a sink no longer listed.
+                                m_ConnectionPoint.Unadvise(s.m_dwCookie);
+
+                                if (m <= 1)
+                                {
+                                    Marshal.ReleaseComObject(
+                                        m_ConnectionPoint);
+                                    m_ConnectionPoint = null;
+                                    m_aEventSinkHelpers = null;
+                                }
+                                break;
                             }
-                            break;
                         }
                     }
                 }
             }
         }
 
-        public void add_CVCError(
-            _DCvEdgeEvents_CVCErrorEventHandler handler)
+        public event _DCvEdgeEvents_CVCErrorEventHandler CVCError
         {
-            lock(this)
+            add
             {
-                if (m_ConnectionPoint == null)
-                    Init();
-
-                int cookie;
-
-                _DCvEdgeEvents_SinkHelper helper =
-                    new _DCvEdgeEvents_SinkHelper();
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-
-                helper.m_CVCErrorDelegate = handler;
-                m_aEventSinkHelpers.Add(helper);
-            }
-        }
-
-        public void remove_CVCError(
-            _DCvEdgeEvents_CVCErrorEventHandler handler)
-        {
-            lock(this)
-            {
-                if (m_aEventSinkHelpers != null)
+                lock(this)
                 {
-                    int m = m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < m; i++ )
+                    if (m_ConnectionPoint == null)
+                        Init();
+
+                    int cookie;
+
+                    _DCvEdgeEvents_SinkHelper helper =
+                        new _DCvEdgeEvents_SinkHelper();
+                    m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+
+                    helper.m_CVCErrorDelegate = value;
+                    m_aEventSinkHelpers.Add(helper);
+                }
+            }
+
+            remove
+            {
+                lock(this)
+                {
+                    if (m_aEventSinkHelpers != null)
                     {
-                        _DCvEdgeEvents_SinkHelper s =
-                            (_DCvEdgeEvents_SinkHelper)
-                            m_aEventSinkHelpers[i];
-
-                        // Same rule as for ImageUpdated; helpers for both events share one list,
-                        // so releasing happens only when the whole list was down to one.
-                        if ((s.m_CVCErrorDelegate != null) &&
-                             s.m_CVCErrorDelegate.Equals(handler))
+                        int m = m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < m; i++ )
                         {
-                            m_aEventSinkHelpers.RemoveAt(i);
-                            m_ConnectionPoint.Unadvise(s.m_dwCookie);
+                            _DCvEdgeEvents_SinkHelper s =
+                                (_DCvEdgeEvents_SinkHelper)
+                                m_aEventSinkHelpers[i];
 
-                            if (m <= 1)
+                            // Same rule as for ImageUpdated; helpers for both events share one list,
+                            // so releasing happens only when the whole list was down to one.
+                            if ((s.m_CVCErrorDelegate != null) &&
+                                 s.m_CVCErrorDelegate.Equals(value))
                             {
-                                Marshal.ReleaseComObject(
-                                    m_ConnectionPoint);
-                                m_ConnectionPoint = null;
-                                m_aEventSinkHelpers = null;
+                                m_aEventSinkHelpers.RemoveAt(i);
+                                m_ConnectionPoint.Unadvise(s.m_dwCookie);
+
+                                if (m <= 1)
+                                {
+                                    Marshal.ReleaseComObject(
+                                        m_ConnectionPoint);
+                                    m_ConnectionPoint = null;
+                                    m_aEventSinkHelpers = null;
+                                }
+                                break;
                             }
-                            break;
                         }
                     }
                 }
@@ -162,7 +164,7 @@ namespace CVEDGELib {
 
         public void Dispose()
         {
-            Finalize();
+            ReleaseSinks();
             GC.SuppressFinalize(this);
         }
     }

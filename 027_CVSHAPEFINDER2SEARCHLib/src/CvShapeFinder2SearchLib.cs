@@ -77,93 +77,103 @@ namespace CVSHAPEFINDER2SEARCHLib {
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
-        public void add_ImageUpdated(_DCvShapeFinder2SearchEvents_ImageUpdatedEventHandler handler) {
-            // Locking on this instance makes add and remove run one at a time, so Init, the helper
-            // list and the connection point always change together.
-            lock(this) {
-                // The lookup is lazy. It runs on the first subscription and again after the last
-                // subscription has been removed.
-                if ((this.m_ConnectionPoint == null)) {
-                    this.Init();
+        public event _DCvShapeFinder2SearchEvents_ImageUpdatedEventHandler ImageUpdated
+        {
+            add
+            {
+                // Locking on this instance makes add and remove run one at a time, so Init, the helper
+                // list and the connection point always change together.
+                lock(this) {
+                    // The lookup is lazy. It runs on the first subscription and again after the last
+                    // subscription has been removed.
+                    if ((this.m_ConnectionPoint == null)) {
+                        this.Init();
+                    }
+                    _DCvShapeFinder2SearchEvents_SinkHelper helper = new _DCvShapeFinder2SearchEvents_SinkHelper();
+                    int cookie = 0;
+                    // Each handler gets its own sink object and its own Advise cookie. The cookie
+                    // stored on the helper is the only way to Unadvise that sink later.
+                    this.m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_ImageUpdatedDelegate = value;
+                    this.m_aEventSinkHelpers.Add(helper);
                 }
-                _DCvShapeFinder2SearchEvents_SinkHelper helper = new _DCvShapeFinder2SearchEvents_SinkHelper();
-                int cookie = 0;
-                // Each handler gets its own sink object and its own Advise cookie. The cookie
-                // stored on the helper is the only way to Unadvise that sink later.
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_ImageUpdatedDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper);
             }
-        }
-        
-        public void remove_ImageUpdated(_DCvShapeFinder2SearchEvents_ImageUpdatedEventHandler handler) {
-            lock(this) {
-                // A null list means no handler was ever added, or all have been removed, so there
-                // is nothing to detach.
-                if ((this.m_aEventSinkHelpers != null)) {
-                    int helperIndex = 0;
-                    int count = this.m_aEventSinkHelpers.Count;
-                    for (
-                    ; (helperIndex < count); 
-                    helperIndex = (helperIndex + 1)) {
-                        _DCvShapeFinder2SearchEvents_SinkHelper helper = ((_DCvShapeFinder2SearchEvents_SinkHelper)(this.m_aEventSinkHelpers[helperIndex]));
-                        if (((helper.m_ImageUpdatedDelegate != null) 
-                            && helper.m_ImageUpdatedDelegate.Equals(handler))) {
-                            // Only the first helper holding an equal delegate is detached, and the
-                            // break stops the loop from indexing into the shortened list. A
-                            // handler added twice therefore needs two removes.
-                            this.m_aEventSinkHelpers.RemoveAt(helperIndex);
-                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            // count was read before RemoveAt, so 1 means the list has just become
-                            // empty. The connection point is then released and both fields are
-                            // nulled, so the next add goes through Init again and looks the
-                            // connection point up afresh.
-                            if ((count == 1)) {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
+
+            remove
+            {
+                lock(this) {
+                    // A null list means no handler was ever added, or all have been removed, so there
+                    // is nothing to detach.
+                    if ((this.m_aEventSinkHelpers != null)) {
+                        int helperIndex = 0;
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (
+                        ; (helperIndex < count); 
+                        helperIndex = (helperIndex + 1)) {
+                            _DCvShapeFinder2SearchEvents_SinkHelper helper = ((_DCvShapeFinder2SearchEvents_SinkHelper)(this.m_aEventSinkHelpers[helperIndex]));
+                            if (((helper.m_ImageUpdatedDelegate != null) 
+                                && helper.m_ImageUpdatedDelegate.Equals(value))) {
+                                // Only the first helper holding an equal delegate is detached, and the
+                                // break stops the loop from indexing into the shortened list. A
+                                // handler added twice therefore needs two removes.
+                                this.m_aEventSinkHelpers.RemoveAt(helperIndex);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                                // count was read before RemoveAt, so 1 means the list has just become
+                                // empty. The connection point is then released and both fields are
+                                // nulled, so the next add goes through Init again and looks the
+                                // connection point up afresh.
+                                if ((count == 1)) {
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                break;
                             }
-                            break;
                         }
                     }
                 }
             }
         }
         
-        public void add_CVCError(_DCvShapeFinder2SearchEvents_CVCErrorEventHandler handler) {
-            lock(this) {
-                if ((this.m_ConnectionPoint == null)) {
-                    this.Init();
+        public event _DCvShapeFinder2SearchEvents_CVCErrorEventHandler CVCError
+        {
+            add
+            {
+                lock(this) {
+                    if ((this.m_ConnectionPoint == null)) {
+                        this.Init();
+                    }
+                    _DCvShapeFinder2SearchEvents_SinkHelper helper = new _DCvShapeFinder2SearchEvents_SinkHelper();
+                    int cookie = 0;
+                    this.m_ConnectionPoint.Advise(helper, out cookie);
+                    helper.m_dwCookie = cookie;
+                    helper.m_CVCErrorDelegate = value;
+                    this.m_aEventSinkHelpers.Add(helper);
                 }
-                _DCvShapeFinder2SearchEvents_SinkHelper helper = new _DCvShapeFinder2SearchEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
-                helper.m_CVCErrorDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper);
             }
-        }
-        
-        public void remove_CVCError(_DCvShapeFinder2SearchEvents_CVCErrorEventHandler handler) {
-            lock(this) {
-                if ((this.m_aEventSinkHelpers != null)) {
-                    int helperIndex = 0;
-                    int count = this.m_aEventSinkHelpers.Count;
-                    for (
-                    ; (helperIndex < count); 
-                    helperIndex = (helperIndex + 1)) {
-                        _DCvShapeFinder2SearchEvents_SinkHelper helper = ((_DCvShapeFinder2SearchEvents_SinkHelper)(this.m_aEventSinkHelpers[helperIndex]));
-                        if (((helper.m_CVCErrorDelegate != null) 
-                            && helper.m_CVCErrorDelegate.Equals(handler))) {
-                            this.m_aEventSinkHelpers.RemoveAt(helperIndex);
-                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            if ((count == 1)) {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
+
+            remove
+            {
+                lock(this) {
+                    if ((this.m_aEventSinkHelpers != null)) {
+                        int helperIndex = 0;
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (
+                        ; (helperIndex < count); 
+                        helperIndex = (helperIndex + 1)) {
+                            _DCvShapeFinder2SearchEvents_SinkHelper helper = ((_DCvShapeFinder2SearchEvents_SinkHelper)(this.m_aEventSinkHelpers[helperIndex]));
+                            if (((helper.m_CVCErrorDelegate != null) 
+                                && helper.m_CVCErrorDelegate.Equals(value))) {
+                                this.m_aEventSinkHelpers.RemoveAt(helperIndex);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                                if ((count == 1)) {
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                break;
                             }
-                            break;
                         }
                     }
                 }
@@ -179,7 +189,7 @@ namespace CVSHAPEFINDER2SEARCHLib {
         }
         
         public void Dispose() {
-            this.Finalize();
+            this.ReleaseSinks();
             System.GC.SuppressFinalize(this);
         }
     }
@@ -195,6 +205,59 @@ namespace CVSHAPEFINDER2SEARCHLib {
     [ComSourceInterfaces("CVSHAPEFINDER2SEARCHLib._DCvShapeFinder2SearchEvents\0\0")]
     [ComImport()]
 public class CvShapeFinder2SearchClass : _DCvShapeFinder2Search, CvShapeFinder2Search, _DCvShapeFinder2SearchEvents_Event {
+    [DispId(1)]
+    public virtual extern long Image { get; set; }
+    [DispId(2)]
+    public virtual extern int PlaneIndex { get; set; }
+    [DispId(3)]
+    public virtual extern double X0 { get; set; }
+    [DispId(4)]
+    public virtual extern double Y0 { get; set; }
+    [DispId(5)]
+    public virtual extern double X1 { get; set; }
+    [DispId(6)]
+    public virtual extern double Y1 { get; set; }
+    [DispId(7)]
+    public virtual extern bool Entire { get; set; }
+    [DispId(8)]
+    public virtual extern string ClfName { get; set; }
+    [DispId(9)]
+    public virtual extern int MaxObjectCount { get; set; }
+    [DispId(10)]
+    public virtual extern int RelativeThreshold { get; set; }
+    [DispId(11)]
+    public virtual extern int MinimumThreshold { get; set; }
+    [DispId(12)]
+    public virtual extern int Locality { get; set; }
+    [DispId(13)]
+    public virtual extern PrecisionBooster PrecisionBooster { get; set; }
+    [DispId(14)]
+    public virtual extern long CLF { get; set; }
+    [DispId(15)]
+    public virtual extern double PX { get; }
+    [DispId(16)]
+    public virtual extern double PY { get; }
+    [DispId(17)]
+    public virtual extern double PQuality { get; }
+    [DispId(18)]
+    public virtual extern double PAngle { get; }
+    [DispId(19)]
+    public virtual extern double PScale { get; }
+    [DispId(20)]
+    public virtual extern int ObjectCount { get; }
+    [DispId(21)]
+    public virtual extern int ObjectIndex { get; set; }
+    [DispId(22)]
+    public virtual extern bool AffectMatrix { get; set; }
+    [DispId(23)]
+    public virtual extern bool AffectOrigin { get; set; }
+    [DispId(24)]
+    public virtual extern bool ResetCS { get; set; }
+    [DispId(25)]
+    public virtual extern int BoosterMinQuality { get; set; }
+    public virtual extern event _DCvShapeFinder2SearchEvents_ImageUpdatedEventHandler ImageUpdated;
+    public virtual extern event _DCvShapeFinder2SearchEvents_CVCErrorEventHandler CVCError;
+
         
         /// <summary>
         /// With PreserveSig, the method's result is the return value itself. It is not converted
@@ -222,6 +285,57 @@ public class CvShapeFinder2SearchClass : _DCvShapeFinder2Search, CvShapeFinder2S
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [ComImport()]
 public interface _DCvShapeFinder2Search {
+    [DispId(1)]
+    long Image { get; set; }
+    [DispId(2)]
+    int PlaneIndex { get; set; }
+    [DispId(3)]
+    double X0 { get; set; }
+    [DispId(4)]
+    double Y0 { get; set; }
+    [DispId(5)]
+    double X1 { get; set; }
+    [DispId(6)]
+    double Y1 { get; set; }
+    [DispId(7)]
+    bool Entire { get; set; }
+    [DispId(8)]
+    string ClfName { get; set; }
+    [DispId(9)]
+    int MaxObjectCount { get; set; }
+    [DispId(10)]
+    int RelativeThreshold { get; set; }
+    [DispId(11)]
+    int MinimumThreshold { get; set; }
+    [DispId(12)]
+    int Locality { get; set; }
+    [DispId(13)]
+    PrecisionBooster PrecisionBooster { get; set; }
+    [DispId(14)]
+    long CLF { get; set; }
+    [DispId(15)]
+    double PX { get; }
+    [DispId(16)]
+    double PY { get; }
+    [DispId(17)]
+    double PQuality { get; }
+    [DispId(18)]
+    double PAngle { get; }
+    [DispId(19)]
+    double PScale { get; }
+    [DispId(20)]
+    int ObjectCount { get; }
+    [DispId(21)]
+    int ObjectIndex { get; set; }
+    [DispId(22)]
+    bool AffectMatrix { get; set; }
+    [DispId(23)]
+    bool AffectOrigin { get; set; }
+    [DispId(24)]
+    bool ResetCS { get; set; }
+    [DispId(25)]
+    int BoosterMinQuality { get; set; }
+
 
         /// <summary>
         /// The DispIds here must match the class members above, because calls through IDispatch are

@@ -15,6 +15,100 @@ namespace FBLOBLib
     [ComSourceInterfaces("FBLOBLib._DFBlobEvents\0\0")]
     public class FBlobClass : _DFBlob, FBlob, _DFBlobEvents_Event
     {
+        [DispId(1)]
+        public virtual extern long Image { get; set; }
+        [DispId(2)]
+        public virtual extern int PlaneIndex { get; set; }
+        [DispId(3)]
+        public virtual extern int ThresholdLower { get; set; }
+        [DispId(4)]
+        public virtual extern int ThresholdUpper { get; set; }
+        [DispId(5)]
+        public virtual extern long BinaryImage { get; }
+        [DispId(6)]
+        public virtual extern double X0 { get; set; }
+        [DispId(7)]
+        public virtual extern double Y0 { get; set; }
+        [DispId(8)]
+        public virtual extern double X1 { get; set; }
+        [DispId(9)]
+        public virtual extern double Y1 { get; set; }
+        [DispId(10)]
+        public virtual extern bool Entire { get; set; }
+        [DispId(11)]
+        public virtual extern int BlobCount { get; }
+        [DispId(12)]
+        public virtual extern int BlobIndex { get; set; }
+        [DispId(13)]
+        public virtual extern double BlobCenterX { get; }
+        [DispId(14)]
+        public virtual extern double BlobCenterY { get; }
+        [DispId(15)]
+        public virtual extern int BlobSize { get; }
+        [DispId(16)]
+        public virtual extern double ExecutionTime { get; }
+        [DispId(17)]
+        public virtual extern double BlobMinMoment { get; }
+        [DispId(18)]
+        public virtual extern double BlobMaxMoment { get; }
+        [DispId(19)]
+        public virtual extern double BlobMomentRatio { get; }
+        [DispId(20)]
+        public virtual extern double BlobMinMomentAxisAngle { get; }
+        [DispId(21)]
+        public virtual extern double BlobMinMomentAxisX0 { get; }
+        [DispId(22)]
+        public virtual extern double BlobMinMomentAxisY0 { get; }
+        [DispId(23)]
+        public virtual extern double BlobMinMomentAxisX1 { get; }
+        [DispId(24)]
+        public virtual extern double BlobMinMomentAxisY1 { get; }
+        [DispId(25)]
+        public virtual extern double BlobBoundingBoxX0 { get; }
+        [DispId(26)]
+        public virtual extern double BlobBoundingBoxY0 { get; }
+        [DispId(27)]
+        public virtual extern double BlobBoundingBoxX1 { get; }
+        [DispId(28)]
+        public virtual extern double BlobBoundingBoxY1 { get; }
+        [DispId(29)]
+        public virtual extern double BlobBoundingBoxWidth { get; }
+        [DispId(30)]
+        public virtual extern double BlobBoundingBoxHeight { get; }
+        [DispId(31)]
+        public virtual extern int SortCenterX { get; set; }
+        [DispId(32)]
+        public virtual extern int SortCenterY { get; set; }
+        [DispId(33)]
+        public virtual extern bool SortRising { get; set; }
+        [DispId(34)]
+        public virtual extern FBlobSortMode SortMode { get; set; }
+        [DispId(35)]
+        public virtual extern bool FilterBlobTouchBorderLeft { get; set; }
+        [DispId(36)]
+        public virtual extern bool FilterBlobTouchBorderTop { get; set; }
+        [DispId(37)]
+        public virtual extern bool FilterBlobTouchBorderRight { get; set; }
+        [DispId(38)]
+        public virtual extern bool FilterBlobTouchBorderBottom { get; set; }
+        [DispId(39)]
+        public virtual extern int FilterBlobSizeMin { get; set; }
+        [DispId(40)]
+        public virtual extern int FilterBlobSizeMax { get; set; }
+        [DispId(41)]
+        public virtual extern int FilterBlobWidthMin { get; set; }
+        [DispId(42)]
+        public virtual extern int FilterBlobWidthMax { get; set; }
+        [DispId(43)]
+        public virtual extern int FilterBlobHeightMin { get; set; }
+        [DispId(44)]
+        public virtual extern int FilterBlobHeightMax { get; set; }
+        [DispId(45)]
+        public virtual extern bool SkipBinarization { get; set; }
+        public virtual extern event _DFBlobEvents_CVCErrorEventHandler CVCError;
+        public virtual extern event _DFBlobEvents_ImageUpdatedEventHandler ImageUpdated;
+        public virtual extern event _DFBlobEvents_BinaryImageUpdatedEventHandler BinaryImageUpdated;
+
         /// <summary>
         /// 
         ///            Execute FBlob binarization stage
@@ -94,6 +188,97 @@ namespace FBLOBLib
     [TypeLibType(((short)(4096)))]
     public interface _DFBlob
     {
+        [DispId(1)]
+        long Image { get; set; }
+        [DispId(2)]
+        int PlaneIndex { get; set; }
+        [DispId(3)]
+        int ThresholdLower { get; set; }
+        [DispId(4)]
+        int ThresholdUpper { get; set; }
+        [DispId(5)]
+        long BinaryImage { get; }
+        [DispId(6)]
+        double X0 { get; set; }
+        [DispId(7)]
+        double Y0 { get; set; }
+        [DispId(8)]
+        double X1 { get; set; }
+        [DispId(9)]
+        double Y1 { get; set; }
+        [DispId(10)]
+        bool Entire { get; set; }
+        [DispId(11)]
+        int BlobCount { get; }
+        [DispId(12)]
+        int BlobIndex { get; set; }
+        [DispId(13)]
+        double BlobCenterX { get; }
+        [DispId(14)]
+        double BlobCenterY { get; }
+        [DispId(15)]
+        int BlobSize { get; }
+        [DispId(16)]
+        double ExecutionTime { get; }
+        [DispId(17)]
+        double BlobMinMoment { get; }
+        [DispId(18)]
+        double BlobMaxMoment { get; }
+        [DispId(19)]
+        double BlobMomentRatio { get; }
+        [DispId(20)]
+        double BlobMinMomentAxisAngle { get; }
+        [DispId(21)]
+        double BlobMinMomentAxisX0 { get; }
+        [DispId(22)]
+        double BlobMinMomentAxisY0 { get; }
+        [DispId(23)]
+        double BlobMinMomentAxisX1 { get; }
+        [DispId(24)]
+        double BlobMinMomentAxisY1 { get; }
+        [DispId(25)]
+        double BlobBoundingBoxX0 { get; }
+        [DispId(26)]
+        double BlobBoundingBoxY0 { get; }
+        [DispId(27)]
+        double BlobBoundingBoxX1 { get; }
+        [DispId(28)]
+        double BlobBoundingBoxY1 { get; }
+        [DispId(29)]
+        double BlobBoundingBoxWidth { get; }
+        [DispId(30)]
+        double BlobBoundingBoxHeight { get; }
+        [DispId(31)]
+        int SortCenterX { get; set; }
+        [DispId(32)]
+        int SortCenterY { get; set; }
+        [DispId(33)]
+        bool SortRising { get; set; }
+        [DispId(34)]
+        FBlobSortMode SortMode { get; set; }
+        [DispId(35)]
+        bool FilterBlobTouchBorderLeft { get; set; }
+        [DispId(36)]
+        bool FilterBlobTouchBorderTop { get; set; }
+        [DispId(37)]
+        bool FilterBlobTouchBorderRight { get; set; }
+        [DispId(38)]
+        bool FilterBlobTouchBorderBottom { get; set; }
+        [DispId(39)]
+        int FilterBlobSizeMin { get; set; }
+        [DispId(40)]
+        int FilterBlobSizeMax { get; set; }
+        [DispId(41)]
+        int FilterBlobWidthMin { get; set; }
+        [DispId(42)]
+        int FilterBlobWidthMax { get; set; }
+        [DispId(43)]
+        int FilterBlobHeightMin { get; set; }
+        [DispId(44)]
+        int FilterBlobHeightMax { get; set; }
+        [DispId(45)]
+        bool SkipBinarization { get; set; }
+
         /// <summary>
         /// Binarization stage. Reports failure through the bool return value instead of an
         /// exception, because PreserveSig is set.

@@ -113,74 +113,77 @@ namespace FBLOBLib
         /// twice therefore leads to two invocations per event, and it takes two removes to detach
         /// both.
         /// </summary>
-        public void add_CVCError(_DFBlobEvents_CVCErrorEventHandler handler)
+        public event _DFBlobEvents_CVCErrorEventHandler CVCError
         {
-            // Locks on the provider itself, so add and remove for all three events are serialized
-            // against each other, including the lazy Init and the teardown.
-            System.Threading.Monitor.Enter(this);
-            try
+            add
             {
-                if ((this.m_ConnectionPoint == null))
+                // Locks on the provider itself, so add and remove for all three events are serialized
+                // against each other, including the lazy Init and the teardown.
+                System.Threading.Monitor.Enter(this);
+                try
                 {
-                    this.Init();
-                }
-                FBLOBLib._DFBlobEvents_SinkHelper sinkHelper = new _DFBlobEvents_SinkHelper();
-                int cookie = 0;
-                // Advise runs before the delegate is set. An event raised between the two finds a
-                // null delegate and is skipped.
-                this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
-                sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_CVCErrorDelegate = handler;
-                this.m_aEventSinkHelpers.Add(sinkHelper);
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
-            }
-        }
-        
-        /// <summary>
-        /// Removes only the first sink whose delegate equals the handler, then stops. Removing a
-        /// handler that was never added does nothing.
-        /// </summary>
-        public void remove_CVCError(_DFBlobEvents_CVCErrorEventHandler handler)
-        {
-            System.Threading.Monitor.Enter(this);
-            try
-            {
-                if ((this.m_aEventSinkHelpers != null))
-                {
-                    int cnt = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; (i < cnt); i = (i + 1))
+                    if ((this.m_ConnectionPoint == null))
                     {
-                        FBLOBLib._DFBlobEvents_SinkHelper sinkHelper = ((FBLOBLib._DFBlobEvents_SinkHelper)(this.m_aEventSinkHelpers[i]));
-                        if (((sinkHelper.m_CVCErrorDelegate != null) 
-                                    && sinkHelper.m_CVCErrorDelegate.Equals(handler)))
+                        this.Init();
+                    }
+                    FBLOBLib._DFBlobEvents_SinkHelper sinkHelper = new _DFBlobEvents_SinkHelper();
+                    int cookie = 0;
+                    // Advise runs before the delegate is set. An event raised between the two finds a
+                    // null delegate and is skipped.
+                    this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
+                    sinkHelper.m_dwCookie = cookie;
+                    sinkHelper.m_CVCErrorDelegate = value;
+                    this.m_aEventSinkHelpers.Add(sinkHelper);
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
+            }
+        
+            /// <summary>
+            /// Removes only the first sink whose delegate equals the handler, then stops. Removing a
+            /// handler that was never added does nothing.
+            /// </summary>
+            remove
+            {
+                System.Threading.Monitor.Enter(this);
+                try
+                {
+                    if ((this.m_aEventSinkHelpers != null))
+                    {
+                        int cnt = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; (i < cnt); i = (i + 1))
                         {
-                            // RemoveAt shifts the list. This is tolerable only because every path
-                            // leaves the loop with break right after the removal.
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                            // cnt is the count before removal. When other sinks remain, the
-                            // connection point stays alive for them.
-                            if ((cnt > 1))
+                            FBLOBLib._DFBlobEvents_SinkHelper sinkHelper = ((FBLOBLib._DFBlobEvents_SinkHelper)(this.m_aEventSinkHelpers[i]));
+                            if (((sinkHelper.m_CVCErrorDelegate != null) 
+                                        && sinkHelper.m_CVCErrorDelegate.Equals(value)))
                             {
+                                // RemoveAt shifts the list. This is tolerable only because every path
+                                // leaves the loop with break right after the removal.
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                                // cnt is the count before removal. When other sinks remain, the
+                                // connection point stays alive for them.
+                                if ((cnt > 1))
+                                {
+                                    break;
+                                }
+                                // This was the last sink, so the connection point's COM reference is
+                                // released and the state is reset. The next add goes through Init
+                                // again.
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                this.m_ConnectionPoint = null;
+                                this.m_aEventSinkHelpers = null;
                                 break;
                             }
-                            // This was the last sink, so the connection point's COM reference is
-                            // released and the state is reset. The next add goes through Init
-                            // again.
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = null;
-                            this.m_aEventSinkHelpers = null;
-                            break;
                         }
                     }
                 }
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
             }
         }
         
@@ -188,63 +191,66 @@ namespace FBLOBLib
         /// Same per-sink pattern as add_CVCError: one sink and one Advise per added handler, all
         /// under the provider's lock.
         /// </summary>
-        public void add_ImageUpdated(_DFBlobEvents_ImageUpdatedEventHandler handler)
+        public event _DFBlobEvents_ImageUpdatedEventHandler ImageUpdated
         {
-            System.Threading.Monitor.Enter(this);
-            try
+            add
             {
-                if ((this.m_ConnectionPoint == null))
+                System.Threading.Monitor.Enter(this);
+                try
                 {
-                    this.Init();
-                }
-                FBLOBLib._DFBlobEvents_SinkHelper sinkHelper = new _DFBlobEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
-                sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_ImageUpdatedDelegate = handler;
-                this.m_aEventSinkHelpers.Add(sinkHelper);
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
-            }
-        }
-        
-        /// <summary>
-        /// Same logic as remove_CVCError: only the first matching sink is detached, and the
-        /// connection point is released when the last sink leaves.
-        /// </summary>
-        public void remove_ImageUpdated(_DFBlobEvents_ImageUpdatedEventHandler handler)
-        {
-            System.Threading.Monitor.Enter(this);
-            try
-            {
-                if ((this.m_aEventSinkHelpers != null))
-                {
-                    int cnt = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; (i < cnt); i = (i + 1))
+                    if ((this.m_ConnectionPoint == null))
                     {
-                        FBLOBLib._DFBlobEvents_SinkHelper sinkHelper = ((FBLOBLib._DFBlobEvents_SinkHelper)(this.m_aEventSinkHelpers[i]));
-                        if (((sinkHelper.m_ImageUpdatedDelegate != null) 
-                                    && sinkHelper.m_ImageUpdatedDelegate.Equals(handler)))
+                        this.Init();
+                    }
+                    FBLOBLib._DFBlobEvents_SinkHelper sinkHelper = new _DFBlobEvents_SinkHelper();
+                    int cookie = 0;
+                    this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
+                    sinkHelper.m_dwCookie = cookie;
+                    sinkHelper.m_ImageUpdatedDelegate = value;
+                    this.m_aEventSinkHelpers.Add(sinkHelper);
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
+            }
+        
+            /// <summary>
+            /// Same logic as remove_CVCError: only the first matching sink is detached, and the
+            /// connection point is released when the last sink leaves.
+            /// </summary>
+            remove
+            {
+                System.Threading.Monitor.Enter(this);
+                try
+                {
+                    if ((this.m_aEventSinkHelpers != null))
+                    {
+                        int cnt = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; (i < cnt); i = (i + 1))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                            if ((cnt > 1))
+                            FBLOBLib._DFBlobEvents_SinkHelper sinkHelper = ((FBLOBLib._DFBlobEvents_SinkHelper)(this.m_aEventSinkHelpers[i]));
+                            if (((sinkHelper.m_ImageUpdatedDelegate != null) 
+                                        && sinkHelper.m_ImageUpdatedDelegate.Equals(value)))
                             {
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                                if ((cnt > 1))
+                                {
+                                    break;
+                                }
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                this.m_ConnectionPoint = null;
+                                this.m_aEventSinkHelpers = null;
                                 break;
                             }
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = null;
-                            this.m_aEventSinkHelpers = null;
-                            break;
                         }
                     }
                 }
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
             }
         }
         
@@ -252,63 +258,66 @@ namespace FBLOBLib
         /// Same per-sink pattern as add_CVCError: one sink and one Advise per added handler, all
         /// under the provider's lock.
         /// </summary>
-        public void add_BinaryImageUpdated(_DFBlobEvents_BinaryImageUpdatedEventHandler handler)
+        public event _DFBlobEvents_BinaryImageUpdatedEventHandler BinaryImageUpdated
         {
-            System.Threading.Monitor.Enter(this);
-            try
+            add
             {
-                if ((this.m_ConnectionPoint == null))
+                System.Threading.Monitor.Enter(this);
+                try
                 {
-                    this.Init();
-                }
-                FBLOBLib._DFBlobEvents_SinkHelper sinkHelper = new _DFBlobEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
-                sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_BinaryImageUpdatedDelegate = handler;
-                this.m_aEventSinkHelpers.Add(sinkHelper);
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
-            }
-        }
-        
-        /// <summary>
-        /// Same logic as remove_CVCError: only the first matching sink is detached, and the
-        /// connection point is released when the last sink leaves.
-        /// </summary>
-        public void remove_BinaryImageUpdated(_DFBlobEvents_BinaryImageUpdatedEventHandler handler)
-        {
-            System.Threading.Monitor.Enter(this);
-            try
-            {
-                if ((this.m_aEventSinkHelpers != null))
-                {
-                    int cnt = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; (i < cnt); i = (i + 1))
+                    if ((this.m_ConnectionPoint == null))
                     {
-                        FBLOBLib._DFBlobEvents_SinkHelper sinkHelper = ((FBLOBLib._DFBlobEvents_SinkHelper)(this.m_aEventSinkHelpers[i]));
-                        if (((sinkHelper.m_BinaryImageUpdatedDelegate != null) 
-                                    && sinkHelper.m_BinaryImageUpdatedDelegate.Equals(handler)))
+                        this.Init();
+                    }
+                    FBLOBLib._DFBlobEvents_SinkHelper sinkHelper = new _DFBlobEvents_SinkHelper();
+                    int cookie = 0;
+                    this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
+                    sinkHelper.m_dwCookie = cookie;
+                    sinkHelper.m_BinaryImageUpdatedDelegate = value;
+                    this.m_aEventSinkHelpers.Add(sinkHelper);
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
+            }
+        
+            /// <summary>
+            /// Same logic as remove_CVCError: only the first matching sink is detached, and the
+            /// connection point is released when the last sink leaves.
+            /// </summary>
+            remove
+            {
+                System.Threading.Monitor.Enter(this);
+                try
+                {
+                    if ((this.m_aEventSinkHelpers != null))
+                    {
+                        int cnt = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; (i < cnt); i = (i + 1))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                            if ((cnt > 1))
+                            FBLOBLib._DFBlobEvents_SinkHelper sinkHelper = ((FBLOBLib._DFBlobEvents_SinkHelper)(this.m_aEventSinkHelpers[i]));
+                            if (((sinkHelper.m_BinaryImageUpdatedDelegate != null) 
+                                        && sinkHelper.m_BinaryImageUpdatedDelegate.Equals(value)))
                             {
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                                if ((cnt > 1))
+                                {
+                                    break;
+                                }
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                this.m_ConnectionPoint = null;
+                                this.m_aEventSinkHelpers = null;
                                 break;
                             }
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = null;
-                            this.m_aEventSinkHelpers = null;
-                            break;
                         }
                     }
                 }
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
             }
         }
         
@@ -323,7 +332,7 @@ namespace FBLOBLib
         
         public void Dispose()
         {
-            this.Finalize();
+            this.ReleaseSinks();
             System.GC.SuppressFinalize(this);
         }
     }

@@ -11,6 +11,8 @@ namespace CVCDRAWGRAPHLib
     [ComImport, Guid("E6702125-E4FE-11D2-B41A-444553540000"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl), ComSourceInterfaces("CVCDRAWGRAPHLib._DCVCDrawGraphEvents\0\0")]
     public class CVCDrawGraphClass : _DCVCDrawGraph, CVCDrawGraph, _DCVCDrawGraphEvents_Event
     {
+        public virtual extern event _DCVCDrawGraphEvents_CVCErrorEventHandler CVCError;
+
         [DispId(9), MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         public virtual extern double GetStopWatch(int lIndex);
         /// <summary>

@@ -31,31 +31,72 @@ namespace CVCDRAWGRAPHLib
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
-        public void add_CVCError(_DCVCDrawGraphEvents_CVCErrorEventHandler handler)
+        public event _DCVCDrawGraphEvents_CVCErrorEventHandler CVCError
         {
-            // Locks on the provider itself, so add and remove never interleave on the helper list
-            // or connection point.
-            Monitor.Enter(this);
-            try
+            add
             {
-                // A null connection point means no subscriptions remain, either never made or
-                // released when the last handler was removed.
-                if (this.m_ConnectionPoint == null)
+                // Locks on the provider itself, so add and remove never interleave on the helper list
+                // or connection point.
+                Monitor.Enter(this);
+                try
                 {
-                    this.Init();
+                    // A null connection point means no subscriptions remain, either never made or
+                    // released when the last handler was removed.
+                    if (this.m_ConnectionPoint == null)
+                    {
+                        this.Init();
+                    }
+                    _DCVCDrawGraphEvents_SinkHelper helper = new _DCVCDrawGraphEvents_SinkHelper();
+                    int pdwCookie = 0;
+                    // Advise comes first; if it throws, no helper is added to the list and the handler
+                    // is not recorded.
+                    this.m_ConnectionPoint.Advise(helper, out pdwCookie);
+                    helper.m_dwCookie = pdwCookie;
+                    helper.m_CVCErrorDelegate = value;
+                    this.m_aEventSinkHelpers.Add(helper);
                 }
-                _DCVCDrawGraphEvents_SinkHelper helper = new _DCVCDrawGraphEvents_SinkHelper();
-                int pdwCookie = 0;
-                // Advise comes first; if it throws, no helper is added to the list and the handler
-                // is not recorded.
-                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
-                helper.m_dwCookie = pdwCookie;
-                helper.m_CVCErrorDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper);
+                finally
+                {
+                    Monitor.Exit(this);
+                }
             }
-            finally
+            remove
             {
-                Monitor.Exit(this);
+                Monitor.Enter(this);
+                try
+                {
+                    // A null list means nothing is subscribed, so removal is a no-op.
+                    if (this.m_aEventSinkHelpers != null)
+                    {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < count; i++)
+                        {
+                            _DCVCDrawGraphEvents_SinkHelper helper = (_DCVCDrawGraphEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                            // Only the first matching helper is removed; adding the same handler twice
+                            // needs two removals.
+                            if ((helper.m_CVCErrorDelegate != null) && helper.m_CVCErrorDelegate.Equals(value))
+                            {
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                                // count is read before RemoveAt, so 1 here means the list is now empty
+                                // and the connection point can be released.
+                                if (count <= 1)
+                                {
+                                    // Setting both fields to null lets the next add_CVCError run Init
+                                    // again.
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                break;
+                            }
+                        }
+                    }
+                }
+                finally
+                {
+                    Monitor.Exit(this);
+                }
             }
         }
 
@@ -63,48 +104,10 @@ namespace CVCDRAWGRAPHLib
         {
             // Runs the finalizer's cleanup right away, then stops the garbage collector from
             // repeating it.
-            this.Finalize();
+            this.ReleaseSinks();
             GC.SuppressFinalize(this);
         }
 
-        public void remove_CVCError(_DCVCDrawGraphEvents_CVCErrorEventHandler handler)
-        {
-            Monitor.Enter(this);
-            try
-            {
-                // A null list means nothing is subscribed, so removal is a no-op.
-                if (this.m_aEventSinkHelpers != null)
-                {
-                    int count = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < count; i++)
-                    {
-                        _DCVCDrawGraphEvents_SinkHelper helper = (_DCVCDrawGraphEvents_SinkHelper) this.m_aEventSinkHelpers[i];
-                        // Only the first matching helper is removed; adding the same handler twice
-                        // needs two removals.
-                        if ((helper.m_CVCErrorDelegate != null) && helper.m_CVCErrorDelegate.Equals(handler))
-                        {
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            // count is read before RemoveAt, so 1 here means the list is now empty
-                            // and the connection point can be released.
-                            if (count <= 1)
-                            {
-                                // Setting both fields to null lets the next add_CVCError run Init
-                                // again.
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
-                            }
-                            break;
-                        }
-                    }
-                }
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
-        }
 
         public _DCVCDrawGraphEvents_EventProvider(object container)
         {

@@ -97,161 +97,167 @@ namespace FColorSpaceLib
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
-        public void add_ImageUpdated(_DColorSpaceEvents_ImageUpdatedEventHandler handler)
+        public event _DColorSpaceEvents_ImageUpdatedEventHandler ImageUpdated
         {
-            // The provider locks on itself, so add and remove calls from different threads do not
-            // interleave on the list or the connection point.
-            System.Threading.Monitor.Enter(this);
-            try
+            add
             {
-                if (m_ConnectionPoint == null)
+                // The provider locks on itself, so add and remove calls from different threads do not
+                // interleave on the list or the connection point.
+                System.Threading.Monitor.Enter(this);
+                try
                 {
-                    this.Init();
+                    if (m_ConnectionPoint == null)
+                    {
+                        this.Init();
+                    }
+
+                    // Each handler gets its own sink and its own Advise cookie. Removing one handler
+                    // therefore unadvises only that sink and leaves the others connected.
+                    _DColorSpaceEvents_SinkHelper sinkHelper = new _DColorSpaceEvents_SinkHelper();
+                    int cookie;
+                    // The cookie must be stored before the sink joins the list. Remove passes exactly
+                    // this value to Unadvise.
+                    m_ConnectionPoint.Advise(sinkHelper, out cookie);
+                    sinkHelper.m_dwCookie = cookie;
+                    sinkHelper.m_ImageUpdatedDelegate = value;
+                    m_aEventSinkHelpers.Add(sinkHelper);
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
                 }
 
-                // Each handler gets its own sink and its own Advise cookie. Removing one handler
-                // therefore unadvises only that sink and leaves the others connected.
-                _DColorSpaceEvents_SinkHelper sinkHelper = new _DColorSpaceEvents_SinkHelper();
-                int cookie;
-                // The cookie must be stored before the sink joins the list. Remove passes exactly
-                // this value to Unadvise.
-                m_ConnectionPoint.Advise(sinkHelper, out cookie);
-                sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_ImageUpdatedDelegate = handler;
-                m_aEventSinkHelpers.Add(sinkHelper);
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
+                return;
             }
 
-            return;
-        }
-
-        public void remove_ImageUpdated(_DColorSpaceEvents_ImageUpdatedEventHandler handler)
-        {
-            System.Threading.Monitor.Enter(this);
-            try
+            remove
             {
-                if (m_aEventSinkHelpers != null)
+                System.Threading.Monitor.Enter(this);
+                try
                 {
-                    int count = m_aEventSinkHelpers.Count;
-                    int index = 0;
-                    if (0 < count)
+                    if (m_aEventSinkHelpers != null)
                     {
-                        do
+                        int count = m_aEventSinkHelpers.Count;
+                        int index = 0;
+                        if (0 < count)
                         {
-                            _DColorSpaceEvents_SinkHelper sinkHelper = (_DColorSpaceEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-                            // Delegate Equals compares target and method, so a handler equal to
-                            // the one passed to add matches. Only the first matching sink is
-                            // removed per call, and a handler added twice needs two removes.
-                            if (sinkHelper.m_ImageUpdatedDelegate != null && sinkHelper.m_ImageUpdatedDelegate.Equals(handler))
+                            do
                             {
-                                // Break follows removal at once, so the captured count and index
-                                // never go stale after RemoveAt.
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                // Count was read before RemoveAt. A value of 1 means the list is
-                                // now empty, so the connection point itself is released instead of
-                                // being kept.
-                                if (count > 1)
+                                _DColorSpaceEvents_SinkHelper sinkHelper = (_DColorSpaceEvents_SinkHelper)(m_aEventSinkHelpers[index]);
+                                // Delegate Equals compares target and method, so a handler equal to
+                                // the one passed to add matches. Only the first matching sink is
+                                // removed per call, and a handler added twice needs two removes.
+                                if (sinkHelper.m_ImageUpdatedDelegate != null && sinkHelper.m_ImageUpdatedDelegate.Equals(value))
                                 {
+                                    // Break follows removal at once, so the captured count and index
+                                    // never go stale after RemoveAt.
+                                    m_aEventSinkHelpers.RemoveAt(index);
+                                    m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                                    // Count was read before RemoveAt. A value of 1 means the list is
+                                    // now empty, so the connection point itself is released instead of
+                                    // being kept.
+                                    if (count > 1)
+                                    {
+                                        break;
+                                    }
+
+                                    // After release, m_ConnectionPoint is null. The next add therefore
+                                    // goes through Init, which again asks the container for the
+                                    // connection point.
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                    m_ConnectionPoint = null;
+                                    m_aEventSinkHelpers = null;
                                     break;
                                 }
 
-                                // After release, m_ConnectionPoint is null. The next add therefore
-                                // goes through Init, which again asks the container for the
-                                // connection point.
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
-                                m_ConnectionPoint = null;
-                                m_aEventSinkHelpers = null;
-                                break;
-                            }
-
-                            index++;
-                        } while (index < count);
+                                index++;
+                            } while (index < count);
+                        }
                     }
                 }
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
-            }
-
-            return;
-        }
-
-        public void add_CVCError(_DColorSpaceEvents_CVCErrorEventHandler handler)
-        {
-            System.Threading.Monitor.Enter(this);
-            try
-            {
-                if (m_ConnectionPoint == null)
+                finally
                 {
-                    this.Init();
+                    System.Threading.Monitor.Exit(this);
                 }
 
-                _DColorSpaceEvents_SinkHelper sinkHelper = new _DColorSpaceEvents_SinkHelper();
-                int cookie;
-                m_ConnectionPoint.Advise(sinkHelper, out cookie);
-                sinkHelper.m_dwCookie = cookie;
-                sinkHelper.m_CVCErrorDelegate = handler;
-                m_aEventSinkHelpers.Add(sinkHelper);
+                return;
             }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
-            }
-
-            return;
         }
 
-        public void remove_CVCError(_DColorSpaceEvents_CVCErrorEventHandler handler)
+        public event _DColorSpaceEvents_CVCErrorEventHandler CVCError
         {
-            System.Threading.Monitor.Enter(this);
-            try
+            add
             {
-                if (m_aEventSinkHelpers != null)
+                System.Threading.Monitor.Enter(this);
+                try
                 {
-                    int count = m_aEventSinkHelpers.Count;
-                    int index = 0;
-                    if (0 < count)
+                    if (m_ConnectionPoint == null)
                     {
-                        do
+                        this.Init();
+                    }
+
+                    _DColorSpaceEvents_SinkHelper sinkHelper = new _DColorSpaceEvents_SinkHelper();
+                    int cookie;
+                    m_ConnectionPoint.Advise(sinkHelper, out cookie);
+                    sinkHelper.m_dwCookie = cookie;
+                    sinkHelper.m_CVCErrorDelegate = value;
+                    m_aEventSinkHelpers.Add(sinkHelper);
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
+
+                return;
+            }
+
+            remove
+            {
+                System.Threading.Monitor.Enter(this);
+                try
+                {
+                    if (m_aEventSinkHelpers != null)
+                    {
+                        int count = m_aEventSinkHelpers.Count;
+                        int index = 0;
+                        if (0 < count)
                         {
-                            _DColorSpaceEvents_SinkHelper sinkHelper = (_DColorSpaceEvents_SinkHelper)(m_aEventSinkHelpers[index]);
-                            // Matches are found by delegate equality, as in remove_ImageUpdated.
-                            // Sinks created for the other event have a null field here and are
-                            // skipped.
-                            if (sinkHelper.m_CVCErrorDelegate != null && sinkHelper.m_CVCErrorDelegate.Equals(handler))
+                            do
                             {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                // The same teardown rule as for ImageUpdated applies. Both events
-                                // share one list and one connection point, so the release happens
-                                // only when no sink of either kind remains.
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count > 1)
+                                _DColorSpaceEvents_SinkHelper sinkHelper = (_DColorSpaceEvents_SinkHelper)(m_aEventSinkHelpers[index]);
+                                // Matches are found by delegate equality, as in remove_ImageUpdated.
+                                // Sinks created for the other event have a null field here and are
+                                // skipped.
+                                if (sinkHelper.m_CVCErrorDelegate != null && sinkHelper.m_CVCErrorDelegate.Equals(value))
                                 {
+                                    m_aEventSinkHelpers.RemoveAt(index);
+                                    // The same teardown rule as for ImageUpdated applies. Both events
+                                    // share one list and one connection point, so the release happens
+                                    // only when no sink of either kind remains.
+                                    m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                                    if (count > 1)
+                                    {
+                                        break;
+                                    }
+
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                                    m_ConnectionPoint = null;
+                                    m_aEventSinkHelpers = null;
                                     break;
                                 }
 
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
-                                m_ConnectionPoint = null;
-                                m_aEventSinkHelpers = null;
-                                break;
-                            }
-
-                            index++;
-                        } while (index < count);
+                                index++;
+                            } while (index < count);
+                        }
                     }
                 }
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
-            }
+                finally
+                {
+                    System.Threading.Monitor.Exit(this);
+                }
 
-            return;
+                return;
+            }
         }
 
         /// <summary>
@@ -280,6 +286,9 @@ namespace FColorSpaceLib
     [TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl)]
     public class ColorSpaceClass : _DColorSpace, ColorSpace, _DColorSpaceEvents_Event
     {
+        public virtual extern event _DColorSpaceEvents_ImageUpdatedEventHandler ImageUpdated;
+        public virtual extern event _DColorSpaceEvents_CVCErrorEventHandler CVCError;
+
         /// <summary>
         /// This is the same dispatch member, DispId 10, as _DColorSpace.Execute. The component
         /// reports its result as a bool.

@@ -10,6 +10,67 @@ namespace FFilterLib {
     [System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     public interface _DFFilter {
+        [DispId(1)]
+        long ImageIn { get; set; }
+        [DispId(2)]
+        long ImageOut { get; }
+        [DispId(3)]
+        bool Entire { get; set; }
+        [DispId(4)]
+        bool ResetCS { get; set; }
+        [DispId(5)]
+        double X0 { get; set; }
+        [DispId(6)]
+        double Y0 { get; set; }
+        [DispId(7)]
+        double X1 { get; set; }
+        [DispId(8)]
+        double Y1 { get; set; }
+        [DispId(9)]
+        double X2 { get; set; }
+        [DispId(10)]
+        double Y2 { get; set; }
+        [DispId(11)]
+        TFilterType FilterType { get; set; }
+        [DispId(12)]
+        int Index { get; set; }
+        [DispId(13)]
+        TMorphologyMask MorphologyMask { get; set; }
+        [DispId(14)]
+        int MaskWidth { get; set; }
+        [DispId(15)]
+        int MaskHeight { get; set; }
+        [DispId(16)]
+        int MaskOffsetX { get; set; }
+        [DispId(17)]
+        int MaskOffsetY { get; set; }
+        [DispId(18)]
+        long MaskImage { get; set; }
+        [DispId(19)]
+        TSquareMaskType SquareMaskType { get; set; }
+        [DispId(20)]
+        int KernelColumn { get; set; }
+        [DispId(21)]
+        int KernelRow { get; set; }
+        [DispId(22)]
+        double KernelValue { get; set; }
+        [DispId(23)]
+        double ThresholdWiener { get; set; }
+        [DispId(24)]
+        int ThresholdUpper { get; set; }
+        [DispId(25)]
+        int ThresholdLower { get; set; }
+        [DispId(26)]
+        TCannyEdgeFilter CannyEdgeFilterMethod { get; set; }
+        [DispId(29)]
+        int TargetMax { get; set; }
+        [DispId(30)]
+        int TargetMin { get; set; }
+        [DispId(31)]
+        int TargetMean { get; set; }
+        [DispId(32)]
+        int TargetVariance { get; set; }
+
         
         /// <summary>
         /// Dispatch ID 27 must match the native type library and the same ID on
@@ -110,6 +171,69 @@ namespace FFilterLib {
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("FFilterLib._DFFilterEvents\0\0")]
     public class FFilterClass : _DFFilter, FFilter, _DFFilterEvents_Event {
+        [DispId(1)]
+        public virtual extern long ImageIn { get; set; }
+        [DispId(2)]
+        public virtual extern long ImageOut { get; }
+        [DispId(3)]
+        public virtual extern bool Entire { get; set; }
+        [DispId(4)]
+        public virtual extern bool ResetCS { get; set; }
+        [DispId(5)]
+        public virtual extern double X0 { get; set; }
+        [DispId(6)]
+        public virtual extern double Y0 { get; set; }
+        [DispId(7)]
+        public virtual extern double X1 { get; set; }
+        [DispId(8)]
+        public virtual extern double Y1 { get; set; }
+        [DispId(9)]
+        public virtual extern double X2 { get; set; }
+        [DispId(10)]
+        public virtual extern double Y2 { get; set; }
+        [DispId(11)]
+        public virtual extern TFilterType FilterType { get; set; }
+        [DispId(12)]
+        public virtual extern int Index { get; set; }
+        [DispId(13)]
+        public virtual extern TMorphologyMask MorphologyMask { get; set; }
+        [DispId(14)]
+        public virtual extern int MaskWidth { get; set; }
+        [DispId(15)]
+        public virtual extern int MaskHeight { get; set; }
+        [DispId(16)]
+        public virtual extern int MaskOffsetX { get; set; }
+        [DispId(17)]
+        public virtual extern int MaskOffsetY { get; set; }
+        [DispId(18)]
+        public virtual extern long MaskImage { get; set; }
+        [DispId(19)]
+        public virtual extern TSquareMaskType SquareMaskType { get; set; }
+        [DispId(20)]
+        public virtual extern int KernelColumn { get; set; }
+        [DispId(21)]
+        public virtual extern int KernelRow { get; set; }
+        [DispId(22)]
+        public virtual extern double KernelValue { get; set; }
+        [DispId(23)]
+        public virtual extern double ThresholdWiener { get; set; }
+        [DispId(24)]
+        public virtual extern int ThresholdUpper { get; set; }
+        [DispId(25)]
+        public virtual extern int ThresholdLower { get; set; }
+        [DispId(26)]
+        public virtual extern TCannyEdgeFilter CannyEdgeFilterMethod { get; set; }
+        [DispId(29)]
+        public virtual extern int TargetMax { get; set; }
+        [DispId(30)]
+        public virtual extern int TargetMin { get; set; }
+        [DispId(31)]
+        public virtual extern int TargetMean { get; set; }
+        [DispId(32)]
+        public virtual extern int TargetVariance { get; set; }
+        public virtual extern event _DFFilterEvents_ImageUpdatedEventHandler ImageUpdated;
+        public virtual extern event _DFFilterEvents_CVCErrorEventHandler CVCError;
+
         
         /// <summary>
         /// Must carry the same dispatch ID as _DFFilter.Execute, because calls are routed by that
@@ -129,7 +253,7 @@ namespace FFilterLib {
     
     /// <summary>
     /// Helper class containing Connection Point services for _DFFilterEvents_Event. </summary>
-    internal sealed class _DFFilterEvents_EventProvider : _DFFilterEvents_Event, System.IDisposable {
+    internal sealed partial class _DFFilterEvents_EventProvider : _DFFilterEvents_Event, System.IDisposable {
         
         private System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer;
         
@@ -152,128 +276,138 @@ namespace FFilterLib {
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
-        public void add_ImageUpdated(_DFFilterEvents_ImageUpdatedEventHandler h) {
-            // Locks on the provider itself, which serializes adds and removes of both events.
-            // Init, Advise and the list update therefore happen as one step.
-            System.Threading.Monitor.Enter(this);
-            try {
-                if ((this.m_ConnectionPoint == null)) {
-                    this.Init();
+        public event _DFFilterEvents_ImageUpdatedEventHandler ImageUpdated
+        {
+            add
+            {
+                // Locks on the provider itself, which serializes adds and removes of both events.
+                // Init, Advise and the list update therefore happen as one step.
+                System.Threading.Monitor.Enter(this);
+                try {
+                    if ((this.m_ConnectionPoint == null)) {
+                        this.Init();
+                    }
+                    _DFFilterEvents_SinkHelper sinkHelper = new _DFFilterEvents_SinkHelper();
+                    int cookie = 0;
+                    // Each handler gets its own sink and its own Advise cookie, so the native side
+                    // calls every subscribed sink separately. The cookie is stored on the sink because
+                    // Unadvise needs it later.
+                    this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
+                    sinkHelper.m_dwCookie = cookie;
+                    // The delegate is set after Advise returns, and the sink checks for null before
+                    // invoking it, so an event raised in between is silently dropped rather than
+                    // failing.
+                    sinkHelper.m_ImageUpdatedDelegate = value;
+                    this.m_aEventSinkHelpers.Add(sinkHelper);
                 }
-                _DFFilterEvents_SinkHelper sinkHelper = new _DFFilterEvents_SinkHelper();
-                int cookie = 0;
-                // Each handler gets its own sink and its own Advise cookie, so the native side
-                // calls every subscribed sink separately. The cookie is stored on the sink because
-                // Unadvise needs it later.
-                this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
-                sinkHelper.m_dwCookie = cookie;
-                // The delegate is set after Advise returns, and the sink checks for null before
-                // invoking it, so an event raised in between is silently dropped rather than
-                // failing.
-                sinkHelper.m_ImageUpdatedDelegate = h;
-                this.m_aEventSinkHelpers.Add(sinkHelper);
+                finally {
+                    System.Threading.Monitor.Exit(this);
+                }
             }
-            finally {
-                System.Threading.Monitor.Exit(this);
-            }
-        }
-        
-        public void remove_ImageUpdated(_DFFilterEvents_ImageUpdatedEventHandler h) {
-            System.Threading.Monitor.Enter(this);
-            try {
-                if ((this.m_aEventSinkHelpers != null)) {
-                    int count = this.m_aEventSinkHelpers.Count;
-                    int index = 0;
-                    if ((index < count)) {
-                        do {
-                            _DFFilterEvents_SinkHelper sinkHelper = ((_DFFilterEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
-                            // Only the first sink whose delegate equals h is removed, so a handler
-                            // added twice needs two removals. If no sink matches, or the list is
-                            // null, nothing happens.
-                            if (((sinkHelper.m_ImageUpdatedDelegate != null) 
-                                        && sinkHelper.m_ImageUpdatedDelegate.Equals(h))) {
-                                this.m_aEventSinkHelpers.RemoveAt(index);
-                                this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                // Other sinks were present before this removal, so the connection
-                                // point and list are kept. The count tested is the one taken
-                                // before RemoveAt, so a value of 1 means the list is now empty.
-                                if ((count > 1)) {
+
+            remove
+            {
+                System.Threading.Monitor.Enter(this);
+                try {
+                    if ((this.m_aEventSinkHelpers != null)) {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        int index = 0;
+                        if ((index < count)) {
+                            do {
+                                _DFFilterEvents_SinkHelper sinkHelper = ((_DFFilterEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
+                                // Only the first sink whose delegate equals h is removed, so a handler
+                                // added twice needs two removals. If no sink matches, or the list is
+                                // null, nothing happens.
+                                if (((sinkHelper.m_ImageUpdatedDelegate != null) 
+                                            && sinkHelper.m_ImageUpdatedDelegate.Equals(value))) {
+                                    this.m_aEventSinkHelpers.RemoveAt(index);
+                                    this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                                    // Other sinks were present before this removal, so the connection
+                                    // point and list are kept. The count tested is the one taken
+                                    // before RemoveAt, so a value of 1 means the list is now empty.
+                                    if ((count > 1)) {
+                                        break;
+                                    }
+                                    // The last sink is gone, so the connection point is released and
+                                    // both fields are nulled. A later add then sees a null connection
+                                    // point and runs Init again instead of reusing a released object.
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
                                     break;
                                 }
-                                // The last sink is gone, so the connection point is released and
-                                // both fields are nulled. A later add then sees a null connection
-                                // point and runs Init again instead of reusing a released object.
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
-                                break;
+                                index = (index + 1);
                             }
-                            index = (index + 1);
+                            while ((index < count));
                         }
-                        while ((index < count));
                     }
                 }
-            }
-            finally {
-                System.Threading.Monitor.Exit(this);
-            }
-        }
-        
-        public void add_CVCError(_DFFilterEvents_CVCErrorEventHandler h) {
-            System.Threading.Monitor.Enter(this);
-            try {
-                if ((this.m_ConnectionPoint == null)) {
-                    this.Init();
+                finally {
+                    System.Threading.Monitor.Exit(this);
                 }
-                _DFFilterEvents_SinkHelper sinkHelper = new _DFFilterEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
-                sinkHelper.m_dwCookie = cookie;
-                // This sink carries only the CVCError delegate. Its ImageUpdated delegate stays
-                // null, so the same sink ignores image-updated notifications.
-                sinkHelper.m_CVCErrorDelegate = h;
-                this.m_aEventSinkHelpers.Add(sinkHelper);
-            }
-            finally {
-                System.Threading.Monitor.Exit(this);
             }
         }
         
-        public void remove_CVCError(_DFFilterEvents_CVCErrorEventHandler h) {
-            System.Threading.Monitor.Enter(this);
-            try {
-                if ((this.m_aEventSinkHelpers != null)) {
-                    int count = this.m_aEventSinkHelpers.Count;
-                    int index = 0;
-                    if ((index < count)) {
-                        do {
-                            _DFFilterEvents_SinkHelper sinkHelper = ((_DFFilterEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
-                            if (((sinkHelper.m_CVCErrorDelegate != null) 
-                                        && sinkHelper.m_CVCErrorDelegate.Equals(h))) {
-                                this.m_aEventSinkHelpers.RemoveAt(index);
-                                this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                // Same rule as for ImageUpdated: teardown happens only when the
-                                // removed sink was the last one, judged by the count taken before
-                                // RemoveAt.
-                                if ((count > 1)) {
+        public event _DFFilterEvents_CVCErrorEventHandler CVCError
+        {
+            add
+            {
+                System.Threading.Monitor.Enter(this);
+                try {
+                    if ((this.m_ConnectionPoint == null)) {
+                        this.Init();
+                    }
+                    _DFFilterEvents_SinkHelper sinkHelper = new _DFFilterEvents_SinkHelper();
+                    int cookie = 0;
+                    this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
+                    sinkHelper.m_dwCookie = cookie;
+                    // This sink carries only the CVCError delegate. Its ImageUpdated delegate stays
+                    // null, so the same sink ignores image-updated notifications.
+                    sinkHelper.m_CVCErrorDelegate = value;
+                    this.m_aEventSinkHelpers.Add(sinkHelper);
+                }
+                finally {
+                    System.Threading.Monitor.Exit(this);
+                }
+            }
+
+            remove
+            {
+                System.Threading.Monitor.Enter(this);
+                try {
+                    if ((this.m_aEventSinkHelpers != null)) {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        int index = 0;
+                        if ((index < count)) {
+                            do {
+                                _DFFilterEvents_SinkHelper sinkHelper = ((_DFFilterEvents_SinkHelper)(this.m_aEventSinkHelpers[index]));
+                                if (((sinkHelper.m_CVCErrorDelegate != null) 
+                                            && sinkHelper.m_CVCErrorDelegate.Equals(value))) {
+                                    this.m_aEventSinkHelpers.RemoveAt(index);
+                                    this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                                    // Same rule as for ImageUpdated: teardown happens only when the
+                                    // removed sink was the last one, judged by the count taken before
+                                    // RemoveAt.
+                                    if ((count > 1)) {
+                                        break;
+                                    }
+                                    // With no sinks left, the connection point is released and reset
+                                    // so that the next add_CVCError or add_ImageUpdated calls Init
+                                    // again.
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
                                     break;
                                 }
-                                // With no sinks left, the connection point is released and reset
-                                // so that the next add_CVCError or add_ImageUpdated calls Init
-                                // again.
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
-                                break;
+                                index = (index + 1);
                             }
-                            index = (index + 1);
+                            while ((index < count));
                         }
-                        while ((index < count));
                     }
                 }
-            }
-            finally {
-                System.Threading.Monitor.Exit(this);
+                finally {
+                    System.Threading.Monitor.Exit(this);
+                }
             }
         }
         
@@ -287,11 +421,11 @@ namespace FFilterLib {
         }
         
         /// <summary>
-        /// Calls Finalize directly and then suppresses the finalizer, so the cleanup runs once, on
+        /// Runs the finalizer's cleanup directly and then suppresses the finalizer, so it runs once, on
         /// Dispose.
         /// </summary>
         public void Dispose() {
-            this.Finalize();
+            this.ReleaseSinks();
             System.GC.SuppressFinalize(this);
         }
     }

@@ -15,9 +15,36 @@ namespace Movie2Lib {
     [Guid("1671509E-0744-44BC-8DF8-03DC00FBBA4C")]
     [ComImport]
     public class Movie2Class : _DMovie2, Movie2, _DMovie2Events_Event {
+        [DispId(1)]
+        public virtual extern long Image { get; set; }
+        [DispId(9)]
+        public virtual extern Movie2_Acq_Mode AcquisitionMode { get; set; }
+        [DispId(10)]
+        public virtual extern int NumCompressors { get; }
+        [DispId(12)]
+        public virtual extern double FrameRate { get; set; }
+        [DispId(13)]
+        public virtual extern bool IsRecording { get; }
+        [DispId(14)]
+        public virtual extern int NumAcquiredFrames { get; }
+        [DispId(15)]
+        public virtual extern int NumDroppedFrames { get; }
+        [DispId(16)]
+        public virtual extern Movie2_Sync_Mode SynchronizationMode { get; set; }
+        [DispId(17)]
+        public virtual extern string TargetFileName { get; set; }
+        [DispId(18)]
+        public virtual extern bool UseMetaData { get; set; }
+        [DispId(19)]
+        public virtual extern int CompressionCodecIndex { get; set; }
+        public virtual extern event _DMovie2Events_ImageUpdatedEventHandler ImageUpdated;
+        public virtual extern event _DMovie2Events_CVCErrorEventHandler CVCError;
+        public virtual extern event _DMovie2Events_ImageSnappedEventHandler ImageSnapped;
+        public virtual extern event _DMovie2Events_ProvideMetaDataEventHandler ProvideMetaData;
+
         /// <summary>
         /// The DispIds here must match those in _DMovie2, since calls go through IDispatch by
-        /// number; 9 and 10 are not used in either.
+        /// number.
         /// </summary>
         [DispId(2)]
         [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
@@ -128,6 +155,29 @@ namespace Movie2Lib {
     [TypeLibType(TypeLibTypeFlags.FDispatchable)]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _DMovie2 {
+        [DispId(1)]
+        long Image { get; set; }
+        [DispId(9)]
+        Movie2_Acq_Mode AcquisitionMode { get; set; }
+        [DispId(10)]
+        int NumCompressors { get; }
+        [DispId(12)]
+        double FrameRate { get; set; }
+        [DispId(13)]
+        bool IsRecording { get; }
+        [DispId(14)]
+        int NumAcquiredFrames { get; }
+        [DispId(15)]
+        int NumDroppedFrames { get; }
+        [DispId(16)]
+        Movie2_Sync_Mode SynchronizationMode { get; set; }
+        [DispId(17)]
+        string TargetFileName { get; set; }
+        [DispId(18)]
+        bool UseMetaData { get; set; }
+        [DispId(19)]
+        int CompressionCodecIndex { get; set; }
+
         [DispId(2)]
         [MethodImplAttribute(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         bool AddFrame();
@@ -271,165 +321,185 @@ namespace Movie2Lib {
             m_aEventSinkHelpers = new ArrayList();
         }
  
-        public void add_ImageUpdated(_DMovie2Events_ImageUpdatedEventHandler value) {
-            // All add and remove methods lock this provider, so list changes, Advise and Unadvise
-            // never interleave for one instance.
-            lock(this) {
-                if (m_ConnectionPoint == null)
-                    Init();
+        public event _DMovie2Events_ImageUpdatedEventHandler ImageUpdated
+        {
+            add
+            {
+                // All add and remove methods lock this provider, so list changes, Advise and Unadvise
+                // never interleave for one instance.
+                lock(this) {
+                    if (m_ConnectionPoint == null)
+                        Init();
  
-                // Each handler gets its own sink and its own Advise cookie, so two handlers mean
-                // two sinks and two Advise calls, and each is Unadvised separately.
-                _DMovie2Events_SinkHelper sinkHelper = new _DMovie2Events_SinkHelper();
-                int dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                // The cookie is the only key Unadvise accepts, so it must be stored before the
-                // sink goes into the list that removal searches.
-                sinkHelper.m_dwCookie = dwCookie;
-                sinkHelper.m_ImageUpdatedDelegate = value;
-                m_aEventSinkHelpers.Add(sinkHelper);
+                    // Each handler gets its own sink and its own Advise cookie, so two handlers mean
+                    // two sinks and two Advise calls, and each is Unadvised separately.
+                    _DMovie2Events_SinkHelper sinkHelper = new _DMovie2Events_SinkHelper();
+                    int dwCookie = 0;
+                    m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
+                    // The cookie is the only key Unadvise accepts, so it must be stored before the
+                    // sink goes into the list that removal searches.
+                    sinkHelper.m_dwCookie = dwCookie;
+                    sinkHelper.m_ImageUpdatedDelegate = value;
+                    m_aEventSinkHelpers.Add(sinkHelper);
+                }
             }
-        }
- 
-        public void remove_ImageUpdated(_DMovie2Events_ImageUpdatedEventHandler value) {
-            lock(this) {
-                // A null list means nothing was ever added, or everything was removed, so there is
-                // nothing to Unadvise.
-                if (m_aEventSinkHelpers == null)
-                    return;
+
+            remove
+            {
+                lock(this) {
+                    // A null list means nothing was ever added, or everything was removed, so there is
+                    // nothing to Unadvise.
+                    if (m_aEventSinkHelpers == null)
+                        return;
                     
-                int iSink = 0;
-                int count = m_aEventSinkHelpers.Count;
-                for (; iSink < count; iSink++) {
-                    _DMovie2Events_SinkHelper sinkHelper = (_DMovie2Events_SinkHelper) m_aEventSinkHelpers[iSink];  
-                    // Only the first sink whose delegate equals the value is removed; a handler
-                    // added twice needs two removals, and a value never added leaves everything
-                    // unchanged.
-                    if (sinkHelper.m_ImageUpdatedDelegate != null && sinkHelper.m_ImageUpdatedDelegate.Equals(value)) {
-                        // count was read before RemoveAt, so count > 1 means other sinks remain
-                        // and the shared connection point stays alive.
-                        m_aEventSinkHelpers.RemoveAt(iSink);
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                        if (count > 1)
+                    int iSink = 0;
+                    int count = m_aEventSinkHelpers.Count;
+                    for (; iSink < count; iSink++) {
+                        _DMovie2Events_SinkHelper sinkHelper = (_DMovie2Events_SinkHelper) m_aEventSinkHelpers[iSink];  
+                        // Only the first sink whose delegate equals the value is removed; a handler
+                        // added twice needs two removals, and a value never added leaves everything
+                        // unchanged.
+                        if (sinkHelper.m_ImageUpdatedDelegate != null && sinkHelper.m_ImageUpdatedDelegate.Equals(value)) {
+                            // count was read before RemoveAt, so count > 1 means other sinks remain
+                            // and the shared connection point stays alive.
+                            m_aEventSinkHelpers.RemoveAt(iSink);
+                            m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                            if (count > 1)
+                                break;
+                            // Reached only when the removed sink was the last one: the connection
+                            // point is released and both fields are nulled, so the next add_ calls
+                            // Init again.
+                            Marshal.ReleaseComObject(m_ConnectionPoint);
+                            m_ConnectionPoint = null;
+                            m_aEventSinkHelpers = null;
                             break;
-                        // Reached only when the removed sink was the last one: the connection
-                        // point is released and both fields are nulled, so the next add_ calls
-                        // Init again.
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
-                        m_ConnectionPoint = null;
-                        m_aEventSinkHelpers = null;
-                        break;
+                        }
                     }
                 }
             }
         }
  
-        public void add_CVCError(_DMovie2Events_CVCErrorEventHandler value) {
-            lock(this) {
-                if (m_ConnectionPoint == null)
-                    Init();
+        public event _DMovie2Events_CVCErrorEventHandler CVCError
+        {
+            add
+            {
+                lock(this) {
+                    if (m_ConnectionPoint == null)
+                        Init();
  
-                _DMovie2Events_SinkHelper sinkHelper = new _DMovie2Events_SinkHelper();
-                int dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
-                sinkHelper.m_CVCErrorDelegate = value;
-                m_aEventSinkHelpers.Add(sinkHelper);
+                    _DMovie2Events_SinkHelper sinkHelper = new _DMovie2Events_SinkHelper();
+                    int dwCookie = 0;
+                    m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
+                    sinkHelper.m_dwCookie = dwCookie;
+                    sinkHelper.m_CVCErrorDelegate = value;
+                    m_aEventSinkHelpers.Add(sinkHelper);
+                }
             }
-        }
- 
-        public void remove_CVCError(_DMovie2Events_CVCErrorEventHandler value) {
-            lock(this) {
-                if (m_aEventSinkHelpers == null)
-                    return;
+
+            remove
+            {
+                lock(this) {
+                    if (m_aEventSinkHelpers == null)
+                        return;
                     
-                int iSink = 0;
-                int count = m_aEventSinkHelpers.Count;
-                for (; iSink < count; iSink++) {
-                    _DMovie2Events_SinkHelper sinkHelper = (_DMovie2Events_SinkHelper) m_aEventSinkHelpers[iSink];  
-                    if (sinkHelper.m_CVCErrorDelegate != null && sinkHelper.m_CVCErrorDelegate.Equals(value)) {
-                        m_aEventSinkHelpers.RemoveAt(iSink);
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                        if (count > 1)
+                    int iSink = 0;
+                    int count = m_aEventSinkHelpers.Count;
+                    for (; iSink < count; iSink++) {
+                        _DMovie2Events_SinkHelper sinkHelper = (_DMovie2Events_SinkHelper) m_aEventSinkHelpers[iSink];  
+                        if (sinkHelper.m_CVCErrorDelegate != null && sinkHelper.m_CVCErrorDelegate.Equals(value)) {
+                            m_aEventSinkHelpers.RemoveAt(iSink);
+                            m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                            if (count > 1)
+                                break;
+                            Marshal.ReleaseComObject(m_ConnectionPoint);
+                            m_ConnectionPoint = null;
+                            m_aEventSinkHelpers = null;
                             break;
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
-                        m_ConnectionPoint = null;
-                        m_aEventSinkHelpers = null;
-                        break;
+                        }
                     }
                 }
             }
         }
  
-        public void add_ImageSnapped(_DMovie2Events_ImageSnappedEventHandler value) {
-            lock(this) {
-                if (m_ConnectionPoint == null)
-                    Init();
+        public event _DMovie2Events_ImageSnappedEventHandler ImageSnapped
+        {
+            add
+            {
+                lock(this) {
+                    if (m_ConnectionPoint == null)
+                        Init();
  
-                _DMovie2Events_SinkHelper sinkHelper = new _DMovie2Events_SinkHelper();
-                int dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
-                sinkHelper.m_ImageSnappedDelegate = value;
-                m_aEventSinkHelpers.Add(sinkHelper);
+                    _DMovie2Events_SinkHelper sinkHelper = new _DMovie2Events_SinkHelper();
+                    int dwCookie = 0;
+                    m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
+                    sinkHelper.m_dwCookie = dwCookie;
+                    sinkHelper.m_ImageSnappedDelegate = value;
+                    m_aEventSinkHelpers.Add(sinkHelper);
+                }
             }
-        }
- 
-        public void remove_ImageSnapped(_DMovie2Events_ImageSnappedEventHandler value) {
-            lock(this) {
-                if (m_aEventSinkHelpers == null)
-                    return;
+
+            remove
+            {
+                lock(this) {
+                    if (m_aEventSinkHelpers == null)
+                        return;
                     
-                int iSink = 0;
-                int count = m_aEventSinkHelpers.Count;
-                for (; iSink < count; iSink++) {
-                    _DMovie2Events_SinkHelper sinkHelper = (_DMovie2Events_SinkHelper) m_aEventSinkHelpers[iSink];  
-                    if (sinkHelper.m_ImageSnappedDelegate != null && sinkHelper.m_ImageSnappedDelegate.Equals(value)) {
-                        m_aEventSinkHelpers.RemoveAt(iSink);
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                        if (count > 1)
+                    int iSink = 0;
+                    int count = m_aEventSinkHelpers.Count;
+                    for (; iSink < count; iSink++) {
+                        _DMovie2Events_SinkHelper sinkHelper = (_DMovie2Events_SinkHelper) m_aEventSinkHelpers[iSink];  
+                        if (sinkHelper.m_ImageSnappedDelegate != null && sinkHelper.m_ImageSnappedDelegate.Equals(value)) {
+                            m_aEventSinkHelpers.RemoveAt(iSink);
+                            m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                            if (count > 1)
+                                break;
+                            Marshal.ReleaseComObject(m_ConnectionPoint);
+                            m_ConnectionPoint = null;
+                            m_aEventSinkHelpers = null;
                             break;
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
-                        m_ConnectionPoint = null;
-                        m_aEventSinkHelpers = null;
-                        break;
+                        }
                     }
                 }
             }
         }
  
-        public void add_ProvideMetaData(_DMovie2Events_ProvideMetaDataEventHandler value) {
-            lock(this) {
-                if (m_ConnectionPoint == null)
-                    Init();
+        public event _DMovie2Events_ProvideMetaDataEventHandler ProvideMetaData
+        {
+            add
+            {
+                lock(this) {
+                    if (m_ConnectionPoint == null)
+                        Init();
  
-                _DMovie2Events_SinkHelper sinkHelper = new _DMovie2Events_SinkHelper();
-                int dwCookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-                sinkHelper.m_dwCookie = dwCookie;
-                sinkHelper.m_ProvideMetaDataDelegate = value;
-                m_aEventSinkHelpers.Add(sinkHelper);
+                    _DMovie2Events_SinkHelper sinkHelper = new _DMovie2Events_SinkHelper();
+                    int dwCookie = 0;
+                    m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
+                    sinkHelper.m_dwCookie = dwCookie;
+                    sinkHelper.m_ProvideMetaDataDelegate = value;
+                    m_aEventSinkHelpers.Add(sinkHelper);
+                }
             }
-        }
- 
-        public void remove_ProvideMetaData(_DMovie2Events_ProvideMetaDataEventHandler value) {
-            lock(this) {
-                if (m_aEventSinkHelpers == null)
-                    return;
+
+            remove
+            {
+                lock(this) {
+                    if (m_aEventSinkHelpers == null)
+                        return;
                     
-                int iSink = 0;
-                int count = m_aEventSinkHelpers.Count;
-                for (; iSink < count; iSink++) {
-                    _DMovie2Events_SinkHelper sinkHelper = (_DMovie2Events_SinkHelper) m_aEventSinkHelpers[iSink];  
-                    if (sinkHelper.m_ProvideMetaDataDelegate != null && sinkHelper.m_ProvideMetaDataDelegate.Equals(value)) {
-                        m_aEventSinkHelpers.RemoveAt(iSink);
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                        if (count > 1)
+                    int iSink = 0;
+                    int count = m_aEventSinkHelpers.Count;
+                    for (; iSink < count; iSink++) {
+                        _DMovie2Events_SinkHelper sinkHelper = (_DMovie2Events_SinkHelper) m_aEventSinkHelpers[iSink];  
+                        if (sinkHelper.m_ProvideMetaDataDelegate != null && sinkHelper.m_ProvideMetaDataDelegate.Equals(value)) {
+                            m_aEventSinkHelpers.RemoveAt(iSink);
+                            m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                            if (count > 1)
+                                break;
+                            Marshal.ReleaseComObject(m_ConnectionPoint);
+                            m_ConnectionPoint = null;
+                            m_aEventSinkHelpers = null;
                             break;
-                        Marshal.ReleaseComObject(m_ConnectionPoint);
-                        m_ConnectionPoint = null;
-                        m_aEventSinkHelpers = null;
-                        break;
+                        }
                     }
                 }
             }
@@ -448,7 +518,7 @@ namespace Movie2Lib {
         /// finalizer.
         /// </summary>
         public void Dispose() {
-            Finalize();
+            ReleaseSinks();
             System.GC.SuppressFinalize(this);
         }
     }

@@ -10,6 +10,33 @@ namespace FLutLib {
 	[System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
 	[System.Runtime.InteropServices.GuidAttribute("25AB3167-EB5A-4538-B75E-1291E630B017")]
 	public interface _DFLut {
+		[System.Runtime.InteropServices.DispIdAttribute(1)]
+		long ImageIn { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(2)]
+		long ImageOut { get; }
+		[System.Runtime.InteropServices.DispIdAttribute(3)]
+		int Entire { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(4)]
+		TLUTMethod LUTMethod { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(5)]
+		int LUTIndex { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(6)]
+		int NumLUTEntries { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(7)]
+		int LUTValue { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(8)]
+		int LUTLevel { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(11)]
+		int Index { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(12)]
+		double X0 { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(13)]
+		double Y0 { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(14)]
+		double X1 { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(15)]
+		double Y1 { get; set; }
+
 		
 		[System.Runtime.InteropServices.DispIdAttribute(9)]
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
@@ -34,6 +61,35 @@ namespace FLutLib {
 	[System.Runtime.InteropServices.ComSourceInterfacesAttribute("FLutLib._DFLutEvents\0\0")]
 	[System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
 	public class FLutClass : _DFLut, FLut, _DFLutEvents_Event {
+		[System.Runtime.InteropServices.DispIdAttribute(1)]
+		public virtual extern long ImageIn { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(2)]
+		public virtual extern long ImageOut { get; }
+		[System.Runtime.InteropServices.DispIdAttribute(3)]
+		public virtual extern int Entire { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(4)]
+		public virtual extern TLUTMethod LUTMethod { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(5)]
+		public virtual extern int LUTIndex { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(6)]
+		public virtual extern int NumLUTEntries { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(7)]
+		public virtual extern int LUTValue { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(8)]
+		public virtual extern int LUTLevel { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(11)]
+		public virtual extern int Index { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(12)]
+		public virtual extern double X0 { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(13)]
+		public virtual extern double Y0 { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(14)]
+		public virtual extern double X1 { get; set; }
+		[System.Runtime.InteropServices.DispIdAttribute(15)]
+		public virtual extern double Y1 { get; set; }
+		public virtual extern event _DFLutEvents_ImageUpdatedEventHandler ImageUpdated;
+		public virtual extern event _DFLutEvents_CVCErrorEventHandler CVCError;
+
 		
 		[System.Runtime.InteropServices.DispIdAttribute(9)]
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
@@ -260,127 +316,137 @@ namespace FLutLib {
 			m_aEventSinkHelpers = new System.Collections.ArrayList();
 		}
 		
-		public void add_ImageUpdated(_DFLutEvents_ImageUpdatedEventHandler handler) {
-			// All add and remove calls lock this instance, so the sink list and the connection
-			// point change as one step.
-			System.Threading.Monitor.Enter(this);
-			try {
-				// The connection point is looked up lazily on the first subscription and again
-				// after the last handler was removed.
-				if ((m_ConnectionPoint == null)) {
-					Init();
+		public event _DFLutEvents_ImageUpdatedEventHandler ImageUpdated
+		{
+			add
+			{
+				// All add and remove calls lock this instance, so the sink list and the connection
+				// point change as one step.
+				System.Threading.Monitor.Enter(this);
+				try {
+					// The connection point is looked up lazily on the first subscription and again
+					// after the last handler was removed.
+					if ((m_ConnectionPoint == null)) {
+						Init();
+					}
+					// Each handler gets its own sink and its own Advise cookie, so one handler can be
+					// detached without touching the others.
+					_DFLutEvents_SinkHelper _DFLutEvents_SinkHelper = new _DFLutEvents_SinkHelper();
+					int cookie = 0;
+					m_ConnectionPoint.Advise(_DFLutEvents_SinkHelper, out cookie);
+					// The cookie must be kept, since Unadvise needs it to detach this exact sink.
+					_DFLutEvents_SinkHelper.m_dwCookie = cookie;
+					_DFLutEvents_SinkHelper.m_ImageUpdatedDelegate = value;
+					m_aEventSinkHelpers.Add(_DFLutEvents_SinkHelper);
 				}
-				// Each handler gets its own sink and its own Advise cookie, so one handler can be
-				// detached without touching the others.
-				_DFLutEvents_SinkHelper _DFLutEvents_SinkHelper = new _DFLutEvents_SinkHelper();
-				int cookie = 0;
-				m_ConnectionPoint.Advise(_DFLutEvents_SinkHelper, out cookie);
-				// The cookie must be kept, since Unadvise needs it to detach this exact sink.
-				_DFLutEvents_SinkHelper.m_dwCookie = cookie;
-				_DFLutEvents_SinkHelper.m_ImageUpdatedDelegate = handler;
-				m_aEventSinkHelpers.Add(_DFLutEvents_SinkHelper);
+				finally {
+					System.Threading.Monitor.Exit(this);
+				}
 			}
-			finally {
-				System.Threading.Monitor.Exit(this);
-			}
-		}
-		
-		public void remove_ImageUpdated(_DFLutEvents_ImageUpdatedEventHandler handler) {
-			System.Threading.Monitor.Enter(this);
-			try {
-				// A null list means no handler was ever added or the last one was removed, so
-				// removing does nothing.
-				if ((m_aEventSinkHelpers != null)) {
-					int _size = m_aEventSinkHelpers.Count;
-					int _index = 0;
-					for (
-					; (_index < _size); 
-					_index = (_index + 1)) {
-						_DFLutEvents_SinkHelper _DFLutEvents_SinkHelper = ((_DFLutEvents_SinkHelper)(m_aEventSinkHelpers[_index]));
-						if (((_DFLutEvents_SinkHelper.m_ImageUpdatedDelegate != null) 
-									&& _DFLutEvents_SinkHelper.m_ImageUpdatedDelegate.Equals(handler))) {
-							// The loop breaks straight after removing, so the shifted list is
-							// never indexed with the stale _size. Only the first sink whose
-							// delegate equals the handler is removed; a handler added twice needs
-							// two removals.
-							m_aEventSinkHelpers.RemoveAt(_index);
-							m_ConnectionPoint.Unadvise(_DFLutEvents_SinkHelper.m_dwCookie);
-							// _size is the count before removal, so 1 means the last sink is gone;
-							// the connection point is released and both fields are nulled so the
-							// next add calls Init again.
-							if ((_size == 1)) {
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
-								m_ConnectionPoint = null;
-								m_aEventSinkHelpers = null;
+
+			remove
+			{
+				System.Threading.Monitor.Enter(this);
+				try {
+					// A null list means no handler was ever added or the last one was removed, so
+					// removing does nothing.
+					if ((m_aEventSinkHelpers != null)) {
+						int _size = m_aEventSinkHelpers.Count;
+						int _index = 0;
+						for (
+						; (_index < _size); 
+						_index = (_index + 1)) {
+							_DFLutEvents_SinkHelper _DFLutEvents_SinkHelper = ((_DFLutEvents_SinkHelper)(m_aEventSinkHelpers[_index]));
+							if (((_DFLutEvents_SinkHelper.m_ImageUpdatedDelegate != null) 
+										&& _DFLutEvents_SinkHelper.m_ImageUpdatedDelegate.Equals(value))) {
+								// The loop breaks straight after removing, so the shifted list is
+								// never indexed with the stale _size. Only the first sink whose
+								// delegate equals the handler is removed; a handler added twice needs
+								// two removals.
+								m_aEventSinkHelpers.RemoveAt(_index);
+								m_ConnectionPoint.Unadvise(_DFLutEvents_SinkHelper.m_dwCookie);
+								// _size is the count before removal, so 1 means the last sink is gone;
+								// the connection point is released and both fields are nulled so the
+								// next add calls Init again.
+								if ((_size == 1)) {
+									System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+									m_ConnectionPoint = null;
+									m_aEventSinkHelpers = null;
+								}
+								break;
 							}
-							break;
 						}
 					}
 				}
-			}
-			finally {
-				System.Threading.Monitor.Exit(this);
-			}
-		}
-		
-		public void add_CVCError(_DFLutEvents_CVCErrorEventHandler handler) {
-			System.Threading.Monitor.Enter(this);
-			try {
-				// The connection point is looked up lazily on the first subscription and again
-				// after the last handler was removed.
-				if ((m_ConnectionPoint == null)) {
-					Init();
+				finally {
+					System.Threading.Monitor.Exit(this);
 				}
-				// Each handler gets its own sink and its own Advise cookie, so one handler can be
-				// detached without touching the others.
-				_DFLutEvents_SinkHelper _DFLutEvents_SinkHelper = new _DFLutEvents_SinkHelper();
-				int cookie = 0;
-				m_ConnectionPoint.Advise(_DFLutEvents_SinkHelper, out cookie);
-				// The cookie must be kept, since Unadvise needs it to detach this exact sink.
-				_DFLutEvents_SinkHelper.m_dwCookie = cookie;
-				_DFLutEvents_SinkHelper.m_CVCErrorDelegate = handler;
-				m_aEventSinkHelpers.Add(_DFLutEvents_SinkHelper);
-			}
-			finally {
-				System.Threading.Monitor.Exit(this);
 			}
 		}
 		
-		public void remove_CVCError(_DFLutEvents_CVCErrorEventHandler handler) {
-			System.Threading.Monitor.Enter(this);
-			try {
-				// A null list means no handler was ever added or the last one was removed, so
-				// removing does nothing.
-				if ((m_aEventSinkHelpers != null)) {
-					int _size = m_aEventSinkHelpers.Count;
-					int _index = 0;
-					for (
-					; (_index < _size); 
-					_index = (_index + 1)) {
-						_DFLutEvents_SinkHelper _DFLutEvents_SinkHelper = ((_DFLutEvents_SinkHelper)(m_aEventSinkHelpers[_index]));
-						if (((_DFLutEvents_SinkHelper.m_CVCErrorDelegate != null) 
-									&& _DFLutEvents_SinkHelper.m_CVCErrorDelegate.Equals(handler))) {
-							// The loop breaks straight after removing, so the shifted list is
-							// never indexed with the stale _size. Only the first sink whose
-							// delegate equals the handler is removed; a handler added twice needs
-							// two removals.
-							m_aEventSinkHelpers.RemoveAt(_index);
-							m_ConnectionPoint.Unadvise(_DFLutEvents_SinkHelper.m_dwCookie);
-							// _size is the count before removal, so 1 means the last sink is gone;
-							// the connection point is released and both fields are nulled so the
-							// next add calls Init again.
-							if ((_size == 1)) {
-								System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
-								m_ConnectionPoint = null;
-								m_aEventSinkHelpers = null;
+		public event _DFLutEvents_CVCErrorEventHandler CVCError
+		{
+			add
+			{
+				System.Threading.Monitor.Enter(this);
+				try {
+					// The connection point is looked up lazily on the first subscription and again
+					// after the last handler was removed.
+					if ((m_ConnectionPoint == null)) {
+						Init();
+					}
+					// Each handler gets its own sink and its own Advise cookie, so one handler can be
+					// detached without touching the others.
+					_DFLutEvents_SinkHelper _DFLutEvents_SinkHelper = new _DFLutEvents_SinkHelper();
+					int cookie = 0;
+					m_ConnectionPoint.Advise(_DFLutEvents_SinkHelper, out cookie);
+					// The cookie must be kept, since Unadvise needs it to detach this exact sink.
+					_DFLutEvents_SinkHelper.m_dwCookie = cookie;
+					_DFLutEvents_SinkHelper.m_CVCErrorDelegate = value;
+					m_aEventSinkHelpers.Add(_DFLutEvents_SinkHelper);
+				}
+				finally {
+					System.Threading.Monitor.Exit(this);
+				}
+			}
+
+			remove
+			{
+				System.Threading.Monitor.Enter(this);
+				try {
+					// A null list means no handler was ever added or the last one was removed, so
+					// removing does nothing.
+					if ((m_aEventSinkHelpers != null)) {
+						int _size = m_aEventSinkHelpers.Count;
+						int _index = 0;
+						for (
+						; (_index < _size); 
+						_index = (_index + 1)) {
+							_DFLutEvents_SinkHelper _DFLutEvents_SinkHelper = ((_DFLutEvents_SinkHelper)(m_aEventSinkHelpers[_index]));
+							if (((_DFLutEvents_SinkHelper.m_CVCErrorDelegate != null) 
+										&& _DFLutEvents_SinkHelper.m_CVCErrorDelegate.Equals(value))) {
+								// The loop breaks straight after removing, so the shifted list is
+								// never indexed with the stale _size. Only the first sink whose
+								// delegate equals the handler is removed; a handler added twice needs
+								// two removals.
+								m_aEventSinkHelpers.RemoveAt(_index);
+								m_ConnectionPoint.Unadvise(_DFLutEvents_SinkHelper.m_dwCookie);
+								// _size is the count before removal, so 1 means the last sink is gone;
+								// the connection point is released and both fields are nulled so the
+								// next add calls Init again.
+								if ((_size == 1)) {
+									System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+									m_ConnectionPoint = null;
+									m_aEventSinkHelpers = null;
+								}
+								break;
 							}
-							break;
 						}
 					}
 				}
-			}
-			finally {
-				System.Threading.Monitor.Exit(this);
+				finally {
+					System.Threading.Monitor.Exit(this);
+				}
 			}
 		}
 		

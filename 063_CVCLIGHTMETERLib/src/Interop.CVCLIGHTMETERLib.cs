@@ -48,62 +48,65 @@ namespace CVCLIGHTMETERLib
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
-        public void add_CVCError(_DCVCLightMeterEvents_CVCErrorEventHandler handler)
+        public event _DCVCLightMeterEvents_CVCErrorEventHandler CVCError
         {
-            // The provider instance itself is the lock, so subscription changes and the lazy Init
-            // never run at the same time.
-            lock (this)
+            add
             {
-                // The connection point is looked up lazily on the first subscription, and again
-                // after the last handler has been removed.
-                if (this.m_ConnectionPoint == null)
+                // The provider instance itself is the lock, so subscription changes and the lazy Init
+                // never run at the same time.
+                lock (this)
                 {
-                    this.Init();
-                }
-                _DCVCLightMeterEvents_SinkHelper element = new _DCVCLightMeterEvents_SinkHelper();
-                int pdwCookie = 0;
-                // Advise must succeed before the helper is recorded. If it throws, the handler is
-                // never added to the list, and a later remove_CVCError for it finds nothing and
-                // does nothing.
-                this.m_ConnectionPoint.Advise(element, out pdwCookie);
-                // The cookie Advise hands back is the only key Unadvise accepts. It is stored on
-                // the helper so the matching subscription can be ended later.
-                element.m_dwCookie = pdwCookie;
-                element.m_CVCErrorDelegate = handler;
-                this.m_aEventSinkHelpers.Add(element);
-            }
-        }
-
-        public void remove_CVCError(_DCVCLightMeterEvents_CVCErrorEventHandler handler)
-        {
-            lock (this)
-            {
-                // Before the first add, and after the last remove, the list is null. Removing in
-                // that state does nothing.
-                if (this.m_aEventSinkHelpers != null)
-                {
-                    int count = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < count; i++)
+                    // The connection point is looked up lazily on the first subscription, and again
+                    // after the last handler has been removed.
+                    if (this.m_ConnectionPoint == null)
                     {
-                        _DCVCLightMeterEvents_SinkHelper helper = (_DCVCLightMeterEvents_SinkHelper) this.m_aEventSinkHelpers[i];
-                        // Matching uses delegate equality, and only the first match is removed. A
-                        // handler added twice needs two removals, and each removal unadvises its
-                        // own cookie.
-                        if ((helper.m_CVCErrorDelegate != null) && helper.m_CVCErrorDelegate.Equals(handler))
+                        this.Init();
+                    }
+                    _DCVCLightMeterEvents_SinkHelper element = new _DCVCLightMeterEvents_SinkHelper();
+                    int pdwCookie = 0;
+                    // Advise must succeed before the helper is recorded. If it throws, the handler is
+                    // never added to the list, and a later remove_CVCError for it finds nothing and
+                    // does nothing.
+                    this.m_ConnectionPoint.Advise(element, out pdwCookie);
+                    // The cookie Advise hands back is the only key Unadvise accepts. It is stored on
+                    // the helper so the matching subscription can be ended later.
+                    element.m_dwCookie = pdwCookie;
+                    element.m_CVCErrorDelegate = value;
+                    this.m_aEventSinkHelpers.Add(element);
+                }
+            }
+
+            remove
+            {
+                lock (this)
+                {
+                    // Before the first add, and after the last remove, the list is null. Removing in
+                    // that state does nothing.
+                    if (this.m_aEventSinkHelpers != null)
+                    {
+                        int count = this.m_aEventSinkHelpers.Count;
+                        for (int i = 0; i < count; i++)
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(i);
-                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            // The count was taken before RemoveAt, so a value of one or less means
-                            // the helper just removed was the last one. The connection point is
-                            // then released and both fields are cleared, so the next add_CVCError
-                            // runs Init again and looks up a fresh connection point.
-                            if (count <= 1)
+                            _DCVCLightMeterEvents_SinkHelper helper = (_DCVCLightMeterEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                            // Matching uses delegate equality, and only the first match is removed. A
+                            // handler added twice needs two removals, and each removal unadvises its
+                            // own cookie.
+                            if ((helper.m_CVCErrorDelegate != null) && helper.m_CVCErrorDelegate.Equals(value))
                             {
-                                Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                                this.m_ConnectionPoint = null;
-                                this.m_aEventSinkHelpers = null;
+                                this.m_aEventSinkHelpers.RemoveAt(i);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                                // The count was taken before RemoveAt, so a value of one or less means
+                                // the helper just removed was the last one. The connection point is
+                                // then released and both fields are cleared, so the next add_CVCError
+                                // runs Init again and looks up a fresh connection point.
+                                if (count <= 1)
+                                {
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                return;
                             }
-                            return;
                         }
                     }
                 }
@@ -122,7 +125,7 @@ namespace CVCLIGHTMETERLib
 
         public void Dispose()
         {
-            this.Finalize();
+            this.ReleaseSinks();
             GC.SuppressFinalize(this);
         }
     }
@@ -130,6 +133,60 @@ namespace CVCLIGHTMETERLib
     [ComImport, Guid("B958A785-D154-11D2-8593-006008298923"), ComSourceInterfaces("CVCLIGHTMETERLib._DCVCLightMeterEvents\0\0"), TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl), ClassInterface(ClassInterfaceType.None)]
     public class CVCLightMeterClass : _DCVCLightMeter, CVCLightMeter, _DCVCLightMeterEvents_Event
     {
+        [DispId(1)]
+        public virtual extern long Image { get; set; }
+        [DispId(2)]
+        public virtual extern int ImageDimension { get; set; }
+        [DispId(3)]
+        public virtual extern int PlaneIndex { get; set; }
+        [DispId(4)]
+        public virtual extern int ProcessFlag { get; set; }
+        [DispId(5)]
+        public virtual extern uint GraphColor { get; set; }
+        [DispId(6)]
+        public virtual extern double AreaX0 { get; set; }
+        [DispId(7)]
+        public virtual extern double AreaX1 { get; set; }
+        [DispId(8)]
+        public virtual extern double AreaX2 { get; set; }
+        [DispId(9)]
+        public virtual extern double AreaY0 { get; set; }
+        [DispId(10)]
+        public virtual extern double AreaY1 { get; set; }
+        [DispId(11)]
+        public virtual extern double AreaY2 { get; set; }
+        [DispId(12)]
+        public virtual extern int Density { get; set; }
+        [DispId(13)]
+        public virtual extern long DataBuffer { get; }
+        [DispId(14)]
+        public virtual extern int DataBufferEntries { get; set; }
+        [DispId(15)]
+        public virtual extern int DataBufferEntrySize { get; }
+        [DispId(16)]
+        public virtual extern int DataType { get; set; }
+        [DispId(17)]
+        public virtual extern double SVTotal { get; set; }
+        [DispId(18)]
+        public virtual extern double SVMean { get; set; }
+        [DispId(19)]
+        public virtual extern double SVMode { get; set; }
+        [DispId(20)]
+        public virtual extern double SVMin { get; set; }
+        [DispId(21)]
+        public virtual extern double SVMax { get; set; }
+        [DispId(22)]
+        public virtual extern double SVVariance { get; set; }
+        [DispId(23)]
+        public virtual extern double SVStdDev { get; set; }
+        [DispId(24)]
+        public virtual extern long DGSList { get; }
+        [DispId(29)]
+        public virtual extern int EntireImage { get; set; }
+        [DispId(30)]
+        public virtual extern int ResetCS { get; set; }
+        public virtual extern event _DCVCLightMeterEvents_CVCErrorEventHandler CVCError;
+
         /// <summary>
         /// With PreserveSig, a failure comes back as the returned int or double rather than as a
         /// thrown exception, so callers must check these values themselves.
@@ -154,6 +211,59 @@ namespace CVCLIGHTMETERLib
     [ComImport, Guid("B958A783-D154-11D2-8593-006008298923"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)]
     public interface _DCVCLightMeter
     {
+        [DispId(1)]
+        long Image { get; set; }
+        [DispId(2)]
+        int ImageDimension { get; set; }
+        [DispId(3)]
+        int PlaneIndex { get; set; }
+        [DispId(4)]
+        int ProcessFlag { get; set; }
+        [DispId(5)]
+        uint GraphColor { get; set; }
+        [DispId(6)]
+        double AreaX0 { get; set; }
+        [DispId(7)]
+        double AreaX1 { get; set; }
+        [DispId(8)]
+        double AreaX2 { get; set; }
+        [DispId(9)]
+        double AreaY0 { get; set; }
+        [DispId(10)]
+        double AreaY1 { get; set; }
+        [DispId(11)]
+        double AreaY2 { get; set; }
+        [DispId(12)]
+        int Density { get; set; }
+        [DispId(13)]
+        long DataBuffer { get; }
+        [DispId(14)]
+        int DataBufferEntries { get; set; }
+        [DispId(15)]
+        int DataBufferEntrySize { get; }
+        [DispId(16)]
+        int DataType { get; set; }
+        [DispId(17)]
+        double SVTotal { get; set; }
+        [DispId(18)]
+        double SVMean { get; set; }
+        [DispId(19)]
+        double SVMode { get; set; }
+        [DispId(20)]
+        double SVMin { get; set; }
+        [DispId(21)]
+        double SVMax { get; set; }
+        [DispId(22)]
+        double SVVariance { get; set; }
+        [DispId(23)]
+        double SVStdDev { get; set; }
+        [DispId(24)]
+        long DGSList { get; }
+        [DispId(29)]
+        int EntireImage { get; set; }
+        [DispId(30)]
+        int ResetCS { get; set; }
+
         [DispId(0x19), MethodImpl(MethodImplOptions.InternalCall), PreserveSig]
         int Execute();
         [PreserveSig, DispId(-552), MethodImpl(MethodImplOptions.InternalCall)]
