@@ -618,7 +618,8 @@ namespace CVDISPLAYLib
 
         ~_DCVdisplayEvents_EventProvider()
         {
-            // The control may be gone by the time the finalizer runs; there is nothing to release then.
+            // The control may be gone by the time the finalizer runs; there is nothing to
+            // release then.
             try { ReleaseSinks(); } catch (Exception) { }
         }
     }
