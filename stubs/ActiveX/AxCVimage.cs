@@ -10,6 +10,18 @@ using Cvb;
 
 namespace AxCVIMAGELib
 {
+  public class _DCVimageEvents_CVCErrorEvent
+  {
+    public int errorCode;
+    public string errorString;
+    public _DCVimageEvents_CVCErrorEvent(int errorCode, string errorString)
+    {
+      this.errorCode = errorCode; this.errorString = errorString;
+    }
+  }
+
+  public delegate void _DCVimageEvents_CVCErrorEventHandler(object sender, _DCVimageEvents_CVCErrorEvent e);
+
   public partial class AxCVimage : Control, ISupportInitialize
   {
     private SharedImg image;
@@ -30,20 +42,26 @@ namespace AxCVIMAGELib
     public void EndInit() { }
 
     public event EventHandler ImageSnaped;
+    public event EventHandler ImageUpdated;
+    public event _DCVimageEvents_CVCErrorEventHandler CVCError;
 
     /// <summary>Handle of the current image, 0 when none is loaded.</summary>
     public long Image
     {
       get { return image; }
-      set
-      {
-        Grab = false;
-        var old = image;
-        image = value == 0 ? null : new SharedImg(value);
-        frames.Clear();
-        if (old != null)
-          old.Dispose();
-      }
+      set { SetImage(value, new List<string>()); }
+    }
+
+    private void SetImage(long handle, List<string> list)
+    {
+      Grab = false;
+      var old = image;
+      image = handle == 0 ? null : new SharedImg(handle);
+      frames = list;
+      frameIndex = 0;
+      if (old != null)
+        old.Dispose();
+      ImageUpdated?.Invoke(this, EventArgs.Empty);
     }
 
     public bool IsGrabber { get { return frames.Count > 0; } }
@@ -67,11 +85,9 @@ namespace AxCVIMAGELib
       SharedImg loaded = null;
       if (!Cvb.Image.LoadImageFile(list.Count > 0 ? list[0] : path, ref loaded))
         return false;
-      Image = loaded;
-      loaded.Dispose();
-      frames = list;
-      frameIndex = 0;
       grabTimer.Interval = Math.Max(1, delay);
+      SetImage(loaded, list);
+      loaded.Dispose();
       return true;
     }
 
@@ -111,6 +127,14 @@ namespace AxCVIMAGELib
         dlg.Filter = "Images and image lists|*.bmp;*.png;*.jpg;*.jpeg;*.tif;*.tiff;*.gif;*.emu|All files|*.*";
         return dlg.ShowDialog() == DialogResult.OK && LoadImage(dlg.FileName);
       }
+    }
+
+    public bool SaveImageByDialog()
+    {
+      if (image == null)
+        return false;
+      using (var dlg = new SaveFileDialog { Filter = "Bitmap|*.bmp|All files|*.*" })
+        return dlg.ShowDialog() == DialogResult.OK && Cvb.Image.WriteImageFile(image, dlg.FileName);
     }
 
     /// <summary>Live acquisition: while on, each listed image in turn becomes the current one.</summary>
