@@ -391,15 +391,17 @@ namespace CSLightMeter
 			m_cvImage.LoadImageByDialog();	
 
 			// The area of interest (AOI) is related to the image size
-            m_areaOfInterest.X0 = m_cvImage.Bounds.Left;
+            m_areaOfInterest.X0 = 0;
 			// The AOI is given as three corners: origin (X0,Y0), the end of the X axis (X1,Y1) and
 			// the end of the Y axis (X2,Y2). For a 640x480 image at 0,0 this gives (0,0), (640,0)
 			// and (0,480).
-			m_areaOfInterest.Y0 = m_cvImage.Bounds.Top;
-			m_areaOfInterest.X1 = m_cvImage.Bounds.Right; 
-			m_areaOfInterest.Y1 = m_cvImage.Bounds.Top;
-			m_areaOfInterest.X2 = m_cvImage.Bounds.Left;
-			m_areaOfInterest.Y2 = m_cvImage.Bounds.Bottom;
+			m_areaOfInterest.Y0 = 0;
+			m_areaOfInterest.X1 = m_cvImage.ImageWidth; 
+			m_areaOfInterest.Y1 = 0;
+			m_areaOfInterest.X2 = 0;
+			m_areaOfInterest.Y2 = m_cvImage.ImageHeight;
+			m_cvDisplay.SetSelectedArea(m_areaOfInterest.X0, m_areaOfInterest.Y0, m_areaOfInterest.X1
+				, m_areaOfInterest.Y1, m_areaOfInterest.X2, m_areaOfInterest.Y2);
 
 			// The image size can have changed. So the AOI has to be changed too
 			m_cvDisplay_RectDraged(this, new System.EventArgs());	
@@ -619,6 +621,30 @@ namespace CSLightMeter
 		{
 			// Must run on the thread that owns the textbox's window handle.
 			m_tbLightMeter.Text = text;
+		}
+
+		// Measure with the lightmeters, show the results and redraw the graph
+		private void Action()
+		{
+			m_cvcLightMeter.Execute();
+			if (m_cvcLightMeter.DataType == 16)
+			{
+				// The graph shows the list of the second lightmeter, which measures the 8 bit image
+				m_cvcLightMeter2.Execute();
+			}
+
+			if (m_tbLightMeter.InvokeRequired)
+			{
+				m_tbLightMeter.Invoke(new InvokeDelegate<string>(SetLightMeterText), "");
+				m_tbLightMeter.Invoke(new Delegate(SetTextToTextbox));
+			}
+			else
+			{
+				SetLightMeterText("");
+				SetTextToTextbox();
+			}
+
+			m_cvcDrawGraph.Refresh();
 		}
 
 		// Set lightmeter results to textbox control

@@ -404,6 +404,12 @@ namespace CSDynThreshBlob {
       // init the timer
       Cvb.Utilities.TWCreate(out Timer);
 
+      // The controls start from the values the form shows.
+      axThresholding1.MaskSize = (int)nudWindowSize.Value;
+      axThresholding1.Threshold = (int)nudThreshold.Value;
+      axFBlob1.FilterBlobSizeMin = (int)nudMinBlobSize.Value;
+      axFBlob1.FilterBlobSizeMax = (int)nudMaxBlobSize.Value;
+
       SetupUI();
       // Set only after SetupUI. Its CheckedChanged handler turns on grabbing, so the first pass
       // runs on the loaded file.

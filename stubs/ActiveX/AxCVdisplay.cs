@@ -134,11 +134,14 @@ namespace AxCVDISPLAYLib
       set
       {
         var old = image;
+        bool changed = value != old;
         image = value == 0 ? null : new SharedImg(value);
         if (old != null)
           old.Dispose();
         Refresh();
-        ImageUpdated?.Invoke(this, EventArgs.Empty);
+        // Raised for another image only, so a handler that assigns the same image again ends there.
+        if (changed)
+          ImageUpdated?.Invoke(this, EventArgs.Empty);
       }
     }
 
