@@ -26,7 +26,22 @@ namespace TeachBench.Base
         /// </summary>
         OkCancel,
         YesNo,
-        YesNoCancel
+        YesNoCancel,
+        /// <summary>
+        /// An OK button alone.
+        /// </summary>
+        Ok,
+        // The other spellings the callers use.
+        OK = Ok,
+        Ok_Cancel = OkCancel,
+        Yes_No = YesNo,
+        YesNoButtons = YesNo,
+        Yes_No_Cancel = YesNoCancel,
+        YesNoCancelButtons = YesNoCancel,
+        YesCancelNo = YesNoCancel,
+        // Yes | No, as a caller writes it, gives YesNo.
+        Yes = YesNo,
+        No = YesNo
     }
 
     /// <summary>
@@ -102,7 +117,11 @@ namespace TeachBench.Base
         /// <summary>
         /// used when this filetype can only be opened
         /// </summary>
-        OpenOnly
+        OpenOnly,
+        // The spellings of the recognizer projects: a file read into a recognizer, and the
+        // recognizer's own file.
+        DeserializationToRecognizer = OpenOnly,
+        SerializationOfRecognizer = OpenAndSave
     }
 
     /// <summary>

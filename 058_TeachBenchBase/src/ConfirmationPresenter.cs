@@ -32,7 +32,7 @@ namespace TeachBench.Base
     /// <returns>
     /// The <see cref="DialogResult"/> that corresponds to the clicked button in the dialog</returns>
     public static DialogResult GetPersistentConfirmation<TPropertyContainer>(
-      TPropertyContainer propContainer, 
+      this TPropertyContainer propContainer, 
       Expression<Func<TPropertyContainer, bool>> propertyExpression,
       string dialogTitle,
       string dialogHint,

@@ -13,7 +13,7 @@ namespace TeachBench.Base {
 		/// <typeparam name="TView">Type of the view to compose and add.</typeparam>
 		/// <param name="container">Container which is used to compose the view.</param>
 		/// <param name="region">Region to which the instance of <typeparamref name="TView"/> is added to.</param>
-		public static TView ComposeAndAdd<TView>( CompositionContainer container, IRegion region ) where TView : new() {
+		public static TView ComposeAndAdd<TView>( this CompositionContainer container, IRegion region ) where TView : new() {
 			// TView needs a public parameterless constructor; MEF fills its imports before the
 			// view enters the region.
 			TView view = new TView();

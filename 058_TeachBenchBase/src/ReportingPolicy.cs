@@ -6,6 +6,9 @@ namespace TeachBench.Base {
         /// <summary>
         /// Report is the first member, so it is the default value of an uninitialised field.
         /// </summary>
-        Report, DontReport
+        Report, DontReport,
+        // The other spellings the callers use.
+        Always = Report, Normal = Report, Default = Report, ReportInUi = Report, RP_Exclusive = Report,
+        DoNotReportInUi = DontReport
     }
 }

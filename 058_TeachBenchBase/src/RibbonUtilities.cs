@@ -42,7 +42,7 @@ namespace TeachBench.Base {
 		/// </summary>
 		/// <param name="content">Item content</param>
 		/// <returns>Button gallery item.</returns>
-		public static RibbonGalleryItem BuildLowKeyGalleryItem(object content) {
+		public static RibbonGalleryItem BuildLowKeyGalleryItem(this object content) {
 			// Marking MouseUp as handled keeps the click from reaching the gallery item, so the
 			// item is not selected or kept pushed.
 			if (content is UIElement)

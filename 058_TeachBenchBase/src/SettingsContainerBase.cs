@@ -69,27 +69,9 @@ namespace TeachBench.Base
       foreach (var prop in GetType().GetProperties())
         if (prop.Name == e.PropertyName && IsBrowsableProperty(prop))
         {
-          // set one potentially default property so that 
-          // a change between identical values is detected
-          object tmp;
-          // The temporary value is chosen to differ from the current one, so that SetProperty
-          // always sees a change and notifies.
-          if (prop.PropertyType.IsValueType)
-          {
-            if (prop.PropertyType == typeof(int))
-              tmp = int.MinValue;
-            else if (prop.PropertyType == typeof(float))
-              tmp = float.MinValue;
-            else if (prop.PropertyType == typeof(double))
-              tmp = double.MinValue;
-            else
-              tmp = Activator.CreateInstance(prop.PropertyType);
-          }
-          else
-            tmp = null;
-          // Only the notification matters here; tmp is a local value that is thrown away
-          // afterwards.
-          SetProperty(ref tmp, prop.GetValue(this), e.PropertyName);
+          // Only the notification matters here, and it is raised even when the new value equals a
+          // type's default (e.g. after Reset or Reload).
+          OnPropertyChanged(e.PropertyName);
         }
     }
 
@@ -107,10 +89,10 @@ namespace TeachBench.Base
     /// Sets the property value using <see cref="BindableBase.SetProperty"/></summary>
     protected void SetBindableProperty<TObj, T>(TObj obj, Expression<Func<TObj, T>> ex, T val)
     {
-      // The scope sets the flag to false, not true, and puts back the previous value when it ends.
+      // The scope sets the flag and puts back the previous value when it ends.
       using (new ScopedState<bool>(
         new Ref<bool>(() => _suppressPropertyChangedEvent,
-                      v => _suppressPropertyChangedEvent = v), false))
+                      v => _suppressPropertyChangedEvent = v), true))
       {
         var prop = (PropertyInfo)((MemberExpression)ex.Body).Member;
         var tmp = prop.GetValue(obj);

@@ -4,6 +4,9 @@ namespace TeachBench.Base {
     /// one.
     /// </summary>
     public enum StatusReportQueuePolicy {
-        Keep, Flush
+        Keep, Flush,
+        // The other spellings the callers use: Flush drops the pending messages and shows the new
+        // one at once.
+        KeepMessage = Keep, IgnoreLater = Keep, ClearPendingMessages = Flush, PreferNewStatusOverOld = Flush
     }
 }

@@ -74,6 +74,12 @@ namespace TeachBench.ViewModels
                         VisibilityYes = Visibility.Visible;
                         VisibilityNo = Visibility.Visible;
                         break;
+                    case ButtonSet.Ok:
+                        VisibilityOk = Visibility.Visible;
+                        VisibilityCancel = Visibility.Collapsed;
+                        VisibilityYes = Visibility.Collapsed;
+                        VisibilityNo = Visibility.Collapsed;
+                        break;
                     // Yes/No/Cancel reuses the Cancel button and hides OK.
                     case ButtonSet.Yes_No_Cancel:
                         VisibilityOk = Visibility.Collapsed;

@@ -16,6 +16,11 @@ namespace TeachBench.Base.Attributes {
         /// <summary>
         /// Update loads the displayed item with the original linked buffer.
         /// </summary>
-        Reload
+        Reload,
+
+        // The other spellings the callers use: each reloads the grid after the change.
+        PropertyValue = Reload,
+        AlwaysUpdate = Reload,
+        UpdateGridAfterChange = Reload
     }
 }

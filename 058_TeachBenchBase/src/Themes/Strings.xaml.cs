@@ -5,5 +5,9 @@ namespace TeachBench.Base.Themes {
 	/// Interaction logic for Strings.xaml
 	/// </summary>
 	public partial class Strings : ResourceDictionary {
+		/// <inheritdoc />
+		public Strings() {
+			InitializeComponent();
+		}
 	}
 }

@@ -51,6 +51,14 @@ namespace TeachBench.Base.ViewModels
 
         public abstract ResultType Process(ResultType image);
 
+        /// <summary>
+        /// The result of the chain up to this processor: the parent's output, processed.
+        /// </summary>
+        public virtual ResultType GetOutput()
+        {
+            return Process(ParentProcessor.GetOutput());
+        }
+
         [Browsable(false)]
         public virtual string SettingsDescription { get { return null; } }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
@@ -18,6 +19,10 @@ namespace TeachBench.Base.Views {
 		}
 
 		private void UserControl_Loaded( object sender, RoutedEventArgs e ) {
+			// The items cleared on Unloaded come back from the bound source when the view shows again.
+			if( viewPort.Items.Count == 0 && viewPort.ItemsSource != null )
+				foreach( var item in viewPort.ItemsSource.OfType<HelixToolkit.Wpf.SharpDX.Element3D>() )
+					viewPort.Items.Add( item );
 			ResetViewPort();
 		}
 
