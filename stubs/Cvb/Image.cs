@@ -148,9 +148,10 @@ namespace Cvb
       return true;
     }
 
-    public static bool CreateDuplicateImage(IMG img, ref SharedImg copy)
+    public static bool CreateDuplicateImage(IMG img, out SharedImg copy)
     {
       var d = Data(img);
+      copy = null;
       if (d == null)
         return false;
       copy = NewImage(d.Duplicate());

@@ -291,12 +291,12 @@ namespace CSBlobExample
 
 		private void BlobDataForm_Load(object sender, System.EventArgs e)
 		{
-			// Closing here does not stop the rest of this handler, so the blob calls below still
-			// run on an invalid blob or missing display.
+			// Without a valid blob or a display the dialog aborts instead of drawing.
 			if (!Cvb.Blob.IsBlob(Blob) || Display == null)
 			{
 				this.DialogResult = DialogResult.Abort;
 				Close();
+				return;
 			}
 			int total = 0;
 

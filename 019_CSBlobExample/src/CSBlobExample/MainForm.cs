@@ -54,8 +54,9 @@ namespace CSBlobExample
 			// %CVB% is resolved from the environment when the file is loaded.
 			cvImg.Filename = "%CVB%\\TUTORIAL\\BRACKET.BMP";
 			
-			SetupUI();
+			// The blob object comes first: SetupUI already processes through the combo box.
 			SetupBlob();
+			SetupUI();
 		}
 
 		/// <summary>
@@ -659,9 +660,9 @@ namespace CSBlobExample
 		private void openButton_Click(object sender, System.EventArgs e)
 		{
 			cvImg.LoadImageByDialog();
-			// A new image needs a fresh selection and a new blob object bound to it.
-			SetupUI();
+			// A new image needs a new blob object bound to it and a fresh selection.
 			SetupBlob();
+			SetupUI();
 		}
 
 		private void grabCheckBox_CheckedChanged(object sender, System.EventArgs e)
@@ -824,6 +825,9 @@ namespace CSBlobExample
 			Cvb.Image.CreateGenericImage(1, cvImg.ImageWidth, cvImg.ImageHeight, false, ref img); 
 			GetResultImage((BLOB)blob, (IMG)img, 0);
 			CombineImage(img);
+			// The binary view of a threshold range shows the blobs found inside the ROI.
+			if (binaryCheckBox.Checked && objFeatureComboBox.SelectedIndex == 2)
+				cvDisp.Image = (long)displayImage;
 
 			int x = 0, y = 0;
 			for (int i=0; i<num; i++)  

@@ -834,7 +834,11 @@ namespace CSFBlobExample
             if (processCheckBox.Checked || Cvb.Foundation.IsFBlob((Cvb.Foundation.FBLOB)blob))
             {
                 ProcessBlob();
-                dataButton.Enabled=true;
+                // Data shows the results of the last run: only when it found blobs and no grab
+                // replaces them.
+                int numberOfBlobs=0;
+                Cvb.Foundation.FBlobGetNumBlobs((Cvb.Foundation.FBLOB)blob, ref numberOfBlobs);
+                dataButton.Enabled=(numberOfBlobs>0)&&(!cvImg.Grab);
             }
             
             if (binaryCheckBox.Checked)
