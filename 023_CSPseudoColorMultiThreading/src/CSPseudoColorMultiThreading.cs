@@ -258,9 +258,9 @@ namespace CSPseudoColorMultiThreading
                 }
                 // The concatenated image is built with the second argument true, so the channel
                 // images are disposed below whether or not it succeeded.
-                SharedImg resultImage;
+                SharedImg resultImage = null;
                 // concatenate the resulting single-channel images to a three-channel image using Image.CreateConcatenatedImage function 
-                if (!Image.CreateConcatenatedImage(resultImages, true, out resultImage))
+                if (!Image.CreateConcatenatedImage(resultImages, true, ref resultImage))
                 {
                     MessageBox.Show("Failed to create concatenated image!", "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -347,7 +347,7 @@ namespace CSPseudoColorMultiThreading
 
                 // Passing false here leaves the channel images to the finally block, which
                 // disposes them itself.
-                if (!Image.CreateConcatenatedImage(new SharedImg[]{bgWorkerData[0].OutputImage,bgWorkerData[1].OutputImage,bgWorkerData[2].OutputImage}, false, out outImage))
+                if (!Image.CreateConcatenatedImage(new SharedImg[]{bgWorkerData[0].OutputImage,bgWorkerData[1].OutputImage,bgWorkerData[2].OutputImage}, false, ref outImage))
                 {
                     MessageBox.Show("Error CreateConcatenatedImage.", "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -81,6 +81,8 @@ namespace AxCVDISPLAYLib
     private Bitmap picture;
     private string statusUserText = "";
     private const int StatusHeight = 18;
+    /// <summary>A display too low for both (a colour bar, say) shows only its image.</summary>
+    private int StatusLine => ClientSize.Height >= 3 * StatusHeight ? StatusHeight : 0;
     private readonly List<Label> labels = new List<Label>();
     private readonly List<Overlay> overlays = new List<Overlay>();
     private readonly double[] area = new double[6];
@@ -287,7 +289,7 @@ namespace AxCVDISPLAYLib
       {
         if (picture == null)
           return RectangleF.Empty;
-        float w = ClientSize.Width, h = Math.Max(1, ClientSize.Height - StatusHeight);
+        float w = ClientSize.Width, h = Math.Max(1, ClientSize.Height - StatusLine);
         float scale = Math.Min(w / picture.Width, h / picture.Height);
         return new RectangleF(0, 0, picture.Width * scale, picture.Height * scale);
       }
@@ -459,6 +461,8 @@ namespace AxCVDISPLAYLib
           using (var pen = new Pen(Color.Yellow) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dash })
             g.DrawPolygon(pen, AreaCorners());
       }
+      if (StatusLine == 0)
+        return;
       var status = new Rectangle(0, ClientSize.Height - StatusHeight, ClientSize.Width, StatusHeight);
       g.FillRectangle(SystemBrushes.Control, status);
       TextRenderer.DrawText(g, StatusText(), Font, status, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
