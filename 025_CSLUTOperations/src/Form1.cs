@@ -423,9 +423,9 @@ namespace CSLUTOperations
 			{
 				SharedImg imgSLU = null;
 				double[] Adim = new double[2];
-				// Maps input range 0..256 linearly onto Min..Max, e.g. Min 64, Max 255 sends 0 to
+				// Maps input range 0..255 linearly onto Min..Max, e.g. Min 64, Max 255 sends 0 to
 				// 64 and 128 to about 160. Min may exceed Max, which inverts the ramp.
-				Adim[0] = 0; Adim[1] = 256;
+				Adim[0] = 0; Adim[1] = 255;
 				LUTSaturation[0] = slSaturationMin.Value;
 				LUTSaturation[1] = slSaturationMax.Value;
 				Foundation.ApplyLUTLinear(imgS, 0, 2, Adim, LUTSaturation, ref imgSLU);
