@@ -79,7 +79,7 @@ namespace CSEllipseFit
                     // The cast truncates toward zero, so the drawn circle can sit up to one pixel
                     // off the displayed rounded centre.
                     Point center = new Point((int)centerX, (int)centerY);
-                    DrawCircleOverlay(pl, center, diameter, Color.Red);
+                    DrawCircleOverlay(pl, center, diameter / 2, Color.Red);
                     _display.Refresh();
                 }
                 return true;
@@ -113,9 +113,7 @@ namespace CSEllipseFit
                 tbDiameter.Text = Math.Round(diameter * 2, 2).ToString();
                 tbMajorAxis.Text = semiMajor.ToString();
                 tbMinorAxis.Text = semiMinor.ToString();
-                // Ovality uses the raw, unsorted values, so it can come out below 1 when the
-                // regression returns minor larger than major.
-                tbOvality.Text = Math.Round((major / minor), 2).ToString();
+                tbOvality.Text = Math.Round((semiMajor / semiMinor), 2).ToString();
                 tbEllipseCenterX.Text = Math.Round(centerX, 2).ToString();
                 tbEllipseCenterY.Text = Math.Round(centerY, 2).ToString();
                 // radAngle is shown with a degree sign and DrawEllipseOverlay converts it with

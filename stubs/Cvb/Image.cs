@@ -35,7 +35,7 @@ namespace Cvb
       public IMG(long handle) { Handle = new IntPtr(handle); }
 
       public static explicit operator IMG(IntPtr handle) { return new IMG(handle); }
-      public static explicit operator IMG(long handle) { return new IMG(handle); }
+      public static implicit operator IMG(long handle) { return new IMG(handle); }
       public static explicit operator IMG(OBJ obj) { return new IMG(OBJ.HandleOf(obj)); }
       public static implicit operator OBJ(IMG img) { return new OBJ(HandleOf(img)); }
       public static implicit operator IntPtr(IMG img) { return HandleOf(img); }
