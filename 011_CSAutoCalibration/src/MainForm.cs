@@ -55,8 +55,8 @@ namespace CSAutoCalibration {
     private void openToolStripMenuItem_Click(object sender, EventArgs e) {
       if (axCVimage.LoadImageByDialog()) {
         axCVdisplay.RemoveAllLabels();
-        // A new image makes the extracted dots invalid, but transformation_ is kept, so saving and
-        // showing stay enabled for the previous fit.
+        // A new image makes the extracted dots invalid, but transformation_ is kept, so saving stays
+        // enabled for the previous fit.
         plOriginal_ = null;
         plTransformed_ = null;
         UpdateUI();
@@ -69,7 +69,7 @@ namespace CSAutoCalibration {
       btnCalculate.Enabled = plOriginal_ != null && plTransformed_ != null;
       btnShowCoefficients.Enabled = (transformation_ != null);
       btnCoefficientsToClipboard.Enabled = btnShowCoefficients.Enabled;
-      btnShowTransformation.Enabled = btnShowCoefficients.Enabled;
+      btnShowTransformation.Enabled = btnShowCoefficients.Enabled && plTransformed_ != null;
     }
 
     private void Recalculate() {

@@ -5,8 +5,8 @@
 //   area's grey range form dots; dots touching the area's border, of fewer than 4 pixels or with a
 //   bounding box more elongated than the maximum ratio are dropped. The origin dot is the one nearest the
 //   dots' centre (uniform pattern) or the largest dot (asymmetric pattern: its marker). Grid indices are
-//   handed on from neighbour to neighbour, starting with the neighbours of the origin nearest to the x
-//   and y directions. The ideal position of dot (i, j) is (i, j) · grid spacing.
+//   handed on from neighbour to neighbour, starting with the next neighbours of the origin closest to the
+//   x and y directions. The ideal position of dot (i, j) is (i, j) · grid spacing.
 // - CreateNLTransform fits polynomials of the given order by least squares: ideal = P(image position)
 //   and the inverse image position = Q(ideal). Terms are ordered by degree d = 0..order, and within a
 //   degree as x^d, x^(d-1)·y, ..., y^d. The quality is the RMS distance between the ideal positions and
@@ -172,10 +172,10 @@ namespace Cvb
       Dot u = null, v = null;
       foreach (var dot in dots)
       {
-        if (dot == origin || Dist(dot.X, dot.Y, origin.X, origin.Y) > 1.5 * nearest)
+        if (dot == origin || Dist(dot.X, dot.Y, origin.X, origin.Y) > 1.25 * nearest)
           continue;
-        if (u == null || dot.X - origin.X > u.X - origin.X) u = dot;
-        if (v == null || dot.Y - origin.Y > v.Y - origin.Y) v = dot;
+        if (u == null || Cos(dot.X - origin.X, dot, origin) > Cos(u.X - origin.X, u, origin)) u = dot;
+        if (v == null || Cos(dot.Y - origin.Y, dot, origin) > Cos(v.Y - origin.Y, v, origin)) v = dot;
       }
       if (u == null || v == null)
         return false;
@@ -210,6 +210,12 @@ namespace Cvb
         }
       }
       return true;
+    }
+
+    /// <summary>Cosine of the angle between the step from origin to dot and an axis, given the step's component along it.</summary>
+    private static double Cos(double component, Dot dot, Dot origin)
+    {
+      return component / Dist(dot.X, dot.Y, origin.X, origin.Y);
     }
 
     private static double Dist(double x0, double y0, double x1, double y1)
