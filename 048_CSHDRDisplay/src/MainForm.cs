@@ -237,6 +237,7 @@ namespace CSHDRDisplay
       // message is drawn instead.
       if (_maxY == _minY)
       {
+        _scaleX = 0;
         _graphBackBuffer.Graphics.Clear(BackColor);
         Font font = new Font("Arial", 8);
         _graphBackBuffer.Graphics.DrawString("Area of Interest is Empty", font, new SolidBrush(Color.Black), new PointF(0, 0));
@@ -282,7 +283,7 @@ namespace CSHDRDisplay
 
     private void panelGraph_MouseDoubleClick(object sender, MouseEventArgs e)
     {
-      if (_graphBackBuffer == null || _projection == null)
+      if (_graphBackBuffer == null || _projection == null || _scaleX == 0)
         return;
 
       // Column e.X maps to sample Round(e.X / _scaleX); e.g. X=129 with scale 6.45 gives sample
@@ -296,7 +297,7 @@ namespace CSHDRDisplay
 
     private void panelGraph_MouseMove(object sender, MouseEventArgs e)
     {
-      if (_graphBackBuffer == null || _projection == null)
+      if (_graphBackBuffer == null || _projection == null || _scaleX == 0)
         return;
 
       Pen p = new Pen(Color.Red);

@@ -381,13 +381,13 @@ namespace AxCVDISPLAYLib
     protected override void OnMouseUp(MouseEventArgs e)
     {
       base.OnMouseUp(e);
-      if (dragStart.HasValue)
+      if (dragStart.HasValue && dragStart.Value != e.Location)
       {
         SetFrame(dragStart.Value, e.Location);
-        dragStart = null;
         RectDraged?.Invoke(this, EventArgs.Empty);
         AreaDraged?.Invoke(this, EventArgs.Empty);
       }
+      dragStart = null;
       dragged = null;
     }
 

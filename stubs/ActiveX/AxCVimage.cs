@@ -49,7 +49,7 @@ namespace AxCVIMAGELib
     public long Image
     {
       get { return image; }
-      set { SetImage(value, new List<string>()); }
+      set { if (value != Image) SetImage(value, new List<string>()); }
     }
 
     private void SetImage(long handle, List<string> list)
@@ -71,7 +71,7 @@ namespace AxCVIMAGELib
     /// <summary>Loads a bitmap, or an .emu list whose first image becomes the current one.</summary>
     public bool LoadImage(string fileName)
     {
-      string path = Cvb.Image.ResolvePath(fileName);
+      string path = VideoFrames(Cvb.Image.ResolvePath(fileName));
       if (string.IsNullOrEmpty(path) || !File.Exists(path))
         return false;
       List<string> list = new List<string>();
@@ -86,6 +86,8 @@ namespace AxCVIMAGELib
       if (!Cvb.Image.LoadImageFile(list.Count > 0 ? list[0] : path, ref loaded))
         return false;
       grabTimer.Interval = Math.Max(1, delay);
+      filename = fileName;
+      OpenVideo(fileName, loaded);
       SetImage(loaded, list);
       loaded.Dispose();
       return true;
@@ -166,6 +168,7 @@ namespace AxCVIMAGELib
         {
           Cvb.Image.Data(image).TakeContentOf(Cvb.Image.Data(next));
           next.Dispose();
+          NotifyFrame(frameIndex);
         }
         ImageSnaped?.Invoke(this, EventArgs.Empty);
       }
