@@ -74,5 +74,11 @@ namespace Cvb
         }
       return true;
     }
+
+    public static bool SetArea(double x0, double y0, double x1, double y1, double x2, double y2, ref TArea area)
+    {
+      area.X0 = x0; area.Y0 = y0; area.X1 = x1; area.Y1 = y1; area.X2 = x2; area.Y2 = y2;
+      return true;
+    }
   }
 }

@@ -46,7 +46,6 @@ namespace Cvb
       return true;
     }
 
-    public static int ImageDatatype(long handle, int plane) { return ImageDatatype(new IMG(handle), plane); }
 
     internal static void CopyPlane(ImageData src, int srcPlane, ImageData dst, int dstPlane)
     {
