@@ -58,9 +58,6 @@ namespace VBNetSchapefinder2
             //Pass CVIMAGE handle to display
             cbDisp.Image = cbImg.Image;
 
-            //Set grab mode
-            cbGrab.Enabled = cbImg.IsGrabber;
-
             //Train is possible
             if (cbImg.Image != 0L)
             {
@@ -79,6 +76,9 @@ namespace VBNetSchapefinder2
             // Clearing the check box also raises cbContinued_CheckedChanged, which turns grabbing
             // off.
             cbContinued.Checked = false;
+
+            //Set grab mode (after clearing Continued search, whose handler enables Grab)
+            cbGrab.Enabled = cbImg.IsGrabber;
 
             //Set display mode
             cbDisp.LeftButtonMode = CVDISPLAYLib.LeftButtonMode.cvDispRect;
