@@ -407,9 +407,8 @@ namespace CSShapeFinderOne
             if (model1_ != null) model1_.Dispose();
             model1_ = model;
             ShowShapeFinderModel(model1_, axCVdisplayModel1);
-            // SetupUI is not called, so the threshold and tolerance controls keep their values
-            // until the next SetupUI call.
             statusLabel.Text = "Created new ShapeFinder model.";
+            SetupUI();
         }
 
         private void btnLine_Click(object sender, EventArgs e)
@@ -432,6 +431,7 @@ namespace CSShapeFinderOne
             model1_ = model;
             ShowShapeFinderModel(model1_, axCVdisplayModel1);
             statusLabel.Text = "Created new ShapeFinder model.";
+            SetupUI();
         }
 
         private void btnInvert_Click(object sender, EventArgs e)
