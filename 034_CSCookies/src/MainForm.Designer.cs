@@ -99,6 +99,7 @@ namespace CSCookies
             this.MinimumSize = new System.Drawing.Size(750, 625);
             this.Name = "MainForm";
             this.Text = "CSCookies";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.axCVdisplay)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.axCVimage)).EndInit();
             this.ResumeLayout(false);

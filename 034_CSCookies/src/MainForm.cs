@@ -250,6 +250,7 @@ namespace CSCookies
         private void btnSnap_Click(object sender, EventArgs e)
         {
             cbGrab.Checked = false;
+            axCVimage.Grab = false;
             axCVimage.Snap();
             // The snapped handler is called directly so that a manual snap also clears the display
             // and runs the search.

@@ -151,13 +151,21 @@ namespace AxCVDISPLAYLib
     /// <summary>Redraws from the image's current pixels.</summary>
     public override void Refresh()
     {
+      TakePicture();
+      base.Refresh();
+    }
+
+    private int shownFrame;
+
+    private void TakePicture()
+    {
       if (picture != null)
         picture.Dispose();
       var data = image == null ? null : Cvb.Image.Data(image);
       picture = data == null ? null : data.ToBitmap();
+      shownFrame = data == null ? 0 : data.Frame;
       if (picture != null && (DisplayGain != 1 || DisplayOffset != 0))
         ApplyGainOffset(picture);
-      base.Refresh();
     }
 
     private void ApplyGainOffset(Bitmap bmp)
@@ -442,6 +450,9 @@ namespace AxCVDISPLAYLib
     {
       base.OnPaint(e);
       var g = e.Graphics;
+      var shown = image == null ? null : Cvb.Image.Data(image);
+      if (shown != null && shown.Frame != shownFrame)
+        TakePicture();
       if (picture != null)
       {
         g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;

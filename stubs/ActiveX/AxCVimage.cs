@@ -86,6 +86,7 @@ namespace AxCVIMAGELib
       if (!Cvb.Image.LoadImageFile(list.Count > 0 ? list[0] : path, ref loaded))
         return false;
       grabTimer.Interval = Math.Max(1, delay);
+      Filename = path;
       SetImage(loaded, list);
       loaded.Dispose();
       return true;
