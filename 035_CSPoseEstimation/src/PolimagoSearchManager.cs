@@ -46,7 +46,7 @@ namespace CSPoseEstimation
 
             // Hits are kept only when their quality is strictly above the threshold, even though
             // the search already received that threshold.
-            for (int resIdx = 0; resIdx < SingleSearchResult; resIdx++)
+            for (int resIdx = 0; resIdx < numberOfResults; resIdx++)
             {
                 if (tmpSearchResults[resIdx].Quality > searchThreshold)
                 {
