@@ -261,8 +261,11 @@ namespace CSMatch3D
 
         private void CreatePseudoColorImage()
         {
-            // Remove Ouliers to display Difference Image in Pseudo Colors
-            RemoveOutliersInFloatImage(_differenceImageFloat);
+            // Remove Ouliers to display Difference Image in Pseudo Colors, on a copy so that the
+            // difference image keeps its values for other limits
+            SharedImg clampedDifferenceImage = null;
+            Image.CreateDuplicateImage(_differenceImageFloat, ref clampedDifferenceImage);
+            RemoveOutliersInFloatImage(clampedDifferenceImage);
 
             // Calculate Look-Up Table (LUT)
             double[] breakpoints = { 0, 63, 127, 190, 255 };
@@ -279,7 +282,7 @@ namespace CSMatch3D
             // Generate Pseudo Color Image and loop over all 3 colors
             SharedImg scalesDifferenceImage = null;
             // Fit Difference Image in the range of 0-255
-            Foundation.ScaleTo8BPPUnsigned(_differenceImageFloat, ref scalesDifferenceImage);
+            Foundation.ScaleTo8BPPUnsigned(clampedDifferenceImage, ref scalesDifferenceImage);
 
             SharedImg[] LUTImages = new SharedImg[3];
 
@@ -290,7 +293,7 @@ namespace CSMatch3D
             }
 
             // Create Concatenated image in RGB format (c=3)
-            Image.CreateConcatenatedImage(LUTImages, true, ref _differenceImagePseudoColor);
+            Image.CreateConcatenatedImage(LUTImages, true, out _differenceImagePseudoColor);
 
             // Display Image
             axCVdisplay_diffImage.Image = _differenceImagePseudoColor;
