@@ -293,7 +293,7 @@ namespace CSMatch3D
             }
 
             // Create Concatenated image in RGB format (c=3)
-            Image.CreateConcatenatedImage(LUTImages, true, out _differenceImagePseudoColor);
+            Image.CreateConcatenatedImage(LUTImages, true, ref _differenceImagePseudoColor);
 
             // Display Image
             axCVdisplay_diffImage.Image = _differenceImagePseudoColor;

@@ -22,9 +22,8 @@ namespace Cvb
     }
 
     /// <summary>A new image with the planes of all given images in turn (same size and data type); the caller owns it.</summary>
-    public static bool CreateConcatenatedImage(SharedImg[] images, bool copy, out SharedImg result)
+    public static bool CreateConcatenatedImage(SharedImg[] images, bool copy, ref SharedImg result)
     {
-      result = null;
       if (images == null || images.Length == 0)
         return false;
       var parts = Array.ConvertAll(images, i => Data(i));
