@@ -575,6 +575,7 @@ namespace CSMorphology
 			// Clears any previously loaded custom mask, so MM_Custom needs a new mask image after
 			// each new source image.
 			cvImgMask.Image = 0;
+			cvDisplay3.Image = 0;
 			// Runs the selected operator once, so the result display matches the newly loaded
 			// image straight away.
 			bExecute_Click(this, new EventArgs());
@@ -700,7 +701,9 @@ namespace CSMorphology
 			cvDisplay2.Image = ImgDest;
 			// The display is given the image first and the local reference is disposed only
 			// afterwards. Reversing these two steps would hand the display a disposed image.
-			ImgDest.Dispose();
+			// Without a source image (or a custom mask image) the operator makes none.
+			if (ImgDest != null)
+				ImgDest.Dispose();
 			cvDisplay2.Refresh();
 		}
 
@@ -712,7 +715,8 @@ namespace CSMorphology
 									tbMaskWidth.Value, tbMaskHeight.Value, tbMaskOffsetX.Value, tbMaskOffsetY.Value,
 									cvImgMask.Image, ref ImgDest );
 			cvDisplay2.Image = ImgDest;
-			ImgDest.Dispose();
+			if (ImgDest != null)
+				ImgDest.Dispose();
 
 			cvDisplay2.Refresh();
 		}
@@ -726,7 +730,8 @@ namespace CSMorphology
 										cvImgMask.Image, ref ImgDest );
 
 			cvDisplay2.Image = ImgDest;
-			ImgDest.Dispose();
+			if (ImgDest != null)
+				ImgDest.Dispose();
 			cvDisplay2.Refresh();
 		}
 
@@ -739,7 +744,8 @@ namespace CSMorphology
 										cvImgMask.Image, ref ImgDest );
 
 			cvDisplay2.Image = ImgDest;
-			ImgDest.Dispose();
+			if (ImgDest != null)
+				ImgDest.Dispose();
 			cvDisplay2.Refresh();
 		}
 
@@ -772,17 +778,21 @@ namespace CSMorphology
 		{
             cvImgMask.LoadImageByUserDialog(@"%CVB%\Tutorial\Foundation\Images\Morphology\", "Load Mask", "*");
  
-			// A custom mask must have a bit depth of 8 in plane 0. If it is rejected, it is not
-			// shown in cvDisplay3.
+			// A custom mask must have a bit depth of 8 in plane 0. If it is rejected, there is no
+			// mask: none is shown in cvDisplay3 nor used.
 			if ( Cvb.Image.ImageDatatype(cvImgMask.Image, 0) != 8 )
 			{
 				MessageBox.Show("The Mask Image is an image with bitdepth of 8.", "Error", MessageBoxButtons.OK);
+				cvImgMask.Image = 0;
+				cvDisplay3.Image = 0;
 				return;
 			}
 			// A custom mask may be at most 256 x 256 pixels.
 			if ( ( cvImgMask.ImageWidth > 256 ) || ( cvImgMask.ImageHeight > 256 ) )
 			{
 				MessageBox.Show("The Mask Image is an image of max. 256 x 256 pixel of size.", "Error", MessageBoxButtons.OK);
+				cvImgMask.Image = 0;
+				cvDisplay3.Image = 0;
 				return;
 			}
 

@@ -42,9 +42,12 @@ namespace Tests.CSPseudoColorMultiThreading
     private List<string> Process()
     {
       var shown = Dialogs.Dismiss(() => Reflect.Call(form, "buttonProcess_Click", form, EventArgs.Empty));
-      TestImages.PumpUntil(() => !new[] { "backgroundWorker1", "backgroundWorker2", "backgroundWorker3" }.Any(w => Reflect.Get<BackgroundWorker>(form, w).IsBusy));
+      Idle();
       return shown;
     }
+
+    // The workers count as busy until their completions, posted to the message loop, are handled.
+    private void Idle() => TestImages.PumpUntil(() => !new[] { "backgroundWorker1", "backgroundWorker2", "backgroundWorker3" }.Any(w => Reflect.Get<BackgroundWorker>(form, w).IsBusy));
 
     [Fact]
     public void StartShowsBothTablesOnRampsAndReportsTheMissingVideo()
@@ -86,6 +89,9 @@ namespace Tests.CSPseudoColorMultiThreading
     public void GrabColoursEveryFrameAndTheStillImageWhenStopped()
     {
       var list = TestImages.Emu(Path.Combine(dir, "frames.emu"), Ramp("a.bmp"), Ramp("b.bmp", 100));
+      // Frames far enough apart for the workers' completions to come in between (Mono may run a due
+      // timer before them).
+      File.WriteAllText(list, File.ReadAllText(list).Replace("Delay = 10", "Delay = 100"));
       Assert.True(Source.LoadImage(list));
       var grab = Reflect.Get<CheckBox>(form, "checkBoxGrab");
       Assert.True(grab.Enabled);
@@ -95,8 +101,10 @@ namespace Tests.CSPseudoColorMultiThreading
       grab.Checked = true;
       // Grey 64 and grey 164 (the second frame) in red.
       Assert.True(TestImages.PumpUntil(() => seen.SetEquals(new[] { 198, 255 })));
+      Source.Grab = false;
+      Idle();
       grab.Checked = false;
-      TestImages.PumpUntil(() => !Reflect.Get<BackgroundWorker>(form, "backgroundWorker1").IsBusy);
+      Idle();
       Assert.Equal(Pixels.At(Source.Image, 64, 0) == 64 ? 198 : 255, Pixels.At(Result.Image, 64, 0));
     }
   }

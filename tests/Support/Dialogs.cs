@@ -13,12 +13,13 @@ namespace Tests.Support
       var before = new HashSet<Form>();
       foreach (Form f in Application.OpenForms) before.Add(f);
       var seen = new List<string>();
+      var opened = new Dictionary<Form, DateTime>();
       using (var timer = new Timer { Interval = 50 })
       {
         timer.Tick += (s, e) =>
         {
           foreach (Form f in new List<Form>(ToList(Application.OpenForms)))
-            if (!before.Contains(f) && f.Visible)
+            if (!before.Contains(f) && f.Visible && !Busy(f, opened))
             {
               seen.Add(f.Text + "|" + TextOf(f));
               f.DialogResult = DialogResult.Cancel;
@@ -29,6 +30,19 @@ namespace Tests.Support
         action();
       }
       return seen;
+    }
+
+    /// <summary>
+    /// Mono's file dialogs draw thumbnails on a thread that calls back into the dialog; closing one
+    /// meanwhile deadlocks. They are answered once open for half a second, as a user would.
+    /// </summary>
+    private static bool Busy(Form f, Dictionary<Form, DateTime> opened)
+    {
+      if (f.GetType().DeclaringType != typeof(CommonDialog))
+        return false;
+      if (!opened.ContainsKey(f))
+        opened[f] = DateTime.Now;
+      return DateTime.Now - opened[f] < TimeSpan.FromMilliseconds(500);
     }
 
     private static IEnumerable<Form> ToList(FormCollection forms)
