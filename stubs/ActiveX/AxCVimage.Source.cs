@@ -23,17 +23,8 @@ namespace AxCVIMAGELib
     public int ImageDimension { get { return Cvb.Image.ImageDimension(image); } }
 
     /// <summary>Origin of the image's coordinate system, in pixels.</summary>
-    public double OriginX
-    {
-      get { var d = Cvb.Image.Data(image); return d == null ? 0 : d.OriginX; }
-      set { var d = Cvb.Image.Data(image); if (d != null) d.OriginX = value; }
-    }
-
-    public double OriginY
-    {
-      get { var d = Cvb.Image.Data(image); return d == null ? 0 : d.OriginY; }
-      set { var d = Cvb.Image.Data(image); if (d != null) d.OriginY = value; }
-    }
+    public double OriginX { get { var d = Cvb.Image.Data(image); return d == null ? 0 : d.OriginX; } }
+    public double OriginY { get { var d = Cvb.Image.Data(image); return d == null ? 0 : d.OriginY; } }
 
     // The coordinate system's matrix: the images here are never rotated or scaled.
     public double CSA11 { get { return 1; } }
