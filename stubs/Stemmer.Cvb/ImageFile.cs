@@ -110,7 +110,7 @@ namespace Stemmer.Cvb
     }
 
     /// <summary>A 24-bit bitmap of the image: one or two planes give grey, three or more R, G, B.</summary>
-    public Bitmap ToBitmap()
+    internal Bitmap ToBitmap()
     {
       Check();
       int w = Width, h = Height;

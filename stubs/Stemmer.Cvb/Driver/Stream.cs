@@ -52,6 +52,7 @@ namespace Stemmer.Cvb.Driver
     private readonly Device _parent;
     private readonly Stopwatch _clock = new Stopwatch();
     private long _nextDue;
+    private readonly object _sync = new object();
 
     internal Stream(Device parent)
     {
@@ -77,9 +78,14 @@ namespace Stemmer.Cvb.Driver
       IsRunning = true;
     }
 
-    public void Stop() => IsRunning = false;
+    /// <summary>Stops the acquisition; no frame is delivered once it returns.</summary>
+    public void Stop()
+    {
+      lock (_sync)
+        IsRunning = false;
+    }
 
-    public void Abort() => IsRunning = false;
+    public void Abort() => Stop();
 
     /// <summary>Waits for the next frame of the running stream.</summary>
     public StreamImage Wait() => WaitFor(MaxTimeoutValue);
@@ -97,8 +103,13 @@ namespace Stemmer.Cvb.Driver
       }
       if (wait > 0)
         Thread.Sleep((int)wait);
-      _nextDue = Math.Max(_nextDue, _clock.ElapsedMilliseconds - _parent.FrameDelay) + _parent.FrameDelay;
-      return Deliver();
+      lock (_sync)
+      {
+        if (!IsRunning)
+          throw new InvalidOperationException("The stream was stopped.");
+        _nextDue = Math.Max(_nextDue, _clock.ElapsedMilliseconds - _parent.FrameDelay) + _parent.FrameDelay;
+        return Deliver();
+      }
     }
 
     public StreamImage WaitFor(UsTimeSpan timeout) => WaitFor((TimeSpan)timeout);
@@ -114,7 +125,8 @@ namespace Stemmer.Cvb.Driver
       if (timeout < TimeSpan.FromMilliseconds(_parent.FrameDelay))
         return null;
       Thread.Sleep(_parent.FrameDelay);
-      return Deliver();
+      lock (_sync)
+        return Deliver();
     }
 
     public StreamImage GetTimedSnapshot(UsTimeSpan timeout) => GetTimedSnapshot((TimeSpan)timeout);
