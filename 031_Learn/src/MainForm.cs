@@ -24,7 +24,14 @@ namespace Learn
             // ShowProgress marshals each report to the UI thread.
             _factory.LearnProgress += (s, e)=> ShowProgress(e);
 
-            _mts = new TrainingSet(@"%CVB%\Tutorial\Minos\Images\OCR\Training Set\Numbers.mts");
+            try
+            {
+                _mts = new TrainingSet(@"%CVB%\Tutorial\Minos\Images\OCR\Training Set\Numbers.mts");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show($"Training set loading failed. Hint: {ex.Message}");
+            }
             UpdateUserInterface();
         }
 
@@ -35,6 +42,8 @@ namespace Learn
                 DialogResult res = DialogResult.None;
                 TrainingSet mts = FileDialogs.LoadByDialog(s => new TrainingSet(s),
                   "Load Minos Training Set", "Minos Training Set (*.mts)|*.mts|All Files (*.*)|*.*", ref res);
+                if (res != DialogResult.OK)
+                    return;
 
                 // The old set is disposed only after the new one loaded; if loading throws, _mts
                 // stays unchanged.
@@ -85,7 +94,11 @@ namespace Learn
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show($"Learning failed. Hint: {ex.Message}");
+                        this.Invoke(new MethodInvoker(() =>
+                            {
+                                _learnProgress.Hide();
+                                MessageBox.Show($"Learning failed. Hint: {ex.Message}");
+                            }));
                     }
                     finally
                     {
@@ -109,9 +122,9 @@ namespace Learn
 
         private void ShowProgress(LearnProgressEventArgs e)
         {
-            // BeginInvoke returns without waiting, so the learner thread is not held up by UI
-            // updates.
-            this.BeginInvoke(new MethodInvoker(() =>
+            // Invoke waits until the progress form has shown the report and set e.Continue, so
+            // the learner reads the user's cancel request when the handler returns.
+            this.Invoke(new MethodInvoker(() =>
                 {
                     _learnProgress.ShowState(e);
                 }));
