@@ -9,6 +9,13 @@ using System.Runtime.Serialization.Json;
 
 namespace Stemmer.Cvb
 {
+  /// <summary>Options for creating point clouds.</summary>
+  [Flags]
+  public enum PointCloudFlags
+  {
+    None = 0,
+  }
+
   public partial class Calibrator3D
   {
     [DataContract]
@@ -49,12 +56,9 @@ namespace Stemmer.Cvb
     /// <summary>The dense cloud of plane 0 of a range map: one point per pixel, NaN where the map is invalid.</summary>
     public PointCloud CreatePointCloud(Image rangeMap, PointCloudFlags flags)
     {
-      var data = PointCloud.NewData(rangeMap.Width, rangeMap.Height, false);
       var r = rangeMap.Planes[0];
-      var px = data.Planes[0].GetLinearAccess<float>();
-      var py = data.Planes[1].GetLinearAccess<float>();
-      var pz = data.Planes[2].GetLinearAccess<float>();
       var m = _model;
+      var points = new Point3Dcf[rangeMap.Width * rangeMap.Height];
       for (int v = 0; v < rangeMap.Height; v++)
         for (int u = 0; u < rangeMap.Width; u++)
         {
@@ -62,9 +66,9 @@ namespace Stemmer.Cvb
           var p = value == m.InvalidValue
             ? new Point3Dd(double.NaN, double.NaN, double.NaN)
             : ExtrinsicMatrix.Transform(new Point3Dd(m.OffsetX + m.ScaleX * u, m.OffsetY + m.ScaleY * v, m.OffsetZ + m.ScaleZ * value));
-          px[u, v] = (float)p.X; py[u, v] = (float)p.Y; pz[u, v] = (float)p.Z;
+          points[v * rangeMap.Width + u] = new Point3Dcf((float)p.X, (float)p.Y, (float)p.Z, 1);
         }
-      return new DensePointCloud(data);
+      return new DensePointCloud(points, rangeMap.Size, false);
     }
   }
 }

@@ -48,23 +48,24 @@ namespace Stemmer.Cvb.Foundation
     internal Point3Dd[] Segment(DensePointCloud cloud)
     {
       var size = cloud.LatticeSize;
-      var valid = new bool[size.Width, size.Height];
-      foreach (var v in cloud.ValidPoints())
-        valid[v.X, v.Y] = true;
+      var all = cloud.Check().Points;
+      Func<int, int, bool> valid = (x, y) => x >= 0 && y >= 0 && x < size.Width && y < size.Height
+        && !float.IsNaN(all[y * size.Width + x].X) && !float.IsNaN(all[y * size.Width + x].Y) && !float.IsNaN(all[y * size.Width + x].Z);
       int h = Math.Max(0, WindowSize / 2);
       var points = new List<Point3Dd>();
-      foreach (var v in cloud.ValidPoints())
-      {
-        bool whole = true;
-        for (int dy = -h; dy <= h && whole; dy++)
-          for (int dx = -h; dx <= h && whole; dx++)
+      for (int y = 0; y < size.Height; y++)
+        for (int x = 0; x < size.Width; x++)
+        {
+          bool whole = true;
+          for (int dy = -h; dy <= h && whole; dy++)
+            for (int dx = -h; dx <= h && whole; dx++)
+              whole = valid(x + dx, y + dy);
+          if (whole)
           {
-            int x = v.X + dx, y = v.Y + dy;
-            whole = x >= 0 && y >= 0 && x < size.Width && y < size.Height && valid[x, y];
+            var p = all[y * size.Width + x];
+            points.Add(new Point3Dd(p.X, p.Y, p.Z));
           }
-        if (whole)
-          points.Add(v.Point);
-      }
+        }
       if (points.Count < 12)
         throw new CvbException($"Only {points.Count} usable points in the cloud; the piece needs at least twelve.");
       return KMeans(points, 12);
