@@ -59,7 +59,7 @@ namespace Stemmer.Cvb
     public ImagePlaneCollection Planes => _planes ?? (_planes = new ImagePlaneCollection(this));
 
     /// <summary>This stand-in keeps no overlay bit in its pixels.</summary>
-    public bool HasOverlayMask => false;
+    public bool HasOverlayMask { get; internal set; }
 
     public bool IsDisposed => Buffers == null;
 

@@ -273,6 +273,8 @@ namespace TeachBench.Base.Overlays
                 @this.FeatureExtentTop = rect.Top;
                 @this.FeatureExtentRight = rect.Right;
                 @this.FeatureExtentBottom = rect.Bottom;
+                // The guard keeps the extent handlers out, so the third form is set here.
+                @this.RectDExtent = new RectD(rect.Left, rect.Top, rect.Right, rect.Bottom);
             }
             finally
             {
@@ -307,6 +309,8 @@ namespace TeachBench.Base.Overlays
                 @this.FeatureExtentTop = rect.Top;
                 @this.FeatureExtentRight = rect.Right;
                 @this.FeatureExtentBottom = rect.Bottom;
+                // The guard keeps the extent handlers out, so the third form is set here.
+                @this.RectExtent = new Stemmer.Cvb.Rect((int)rect.Left, (int)rect.Top, (int)rect.Right, (int)rect.Bottom);
             }
             finally
             {
