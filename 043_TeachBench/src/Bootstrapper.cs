@@ -45,7 +45,9 @@ namespace TeachBench
             // Plug-in modules come only from the directory scan below.
             this.AggregateCatalog.Catalogs.Add(new AssemblyCatalog(typeof(Bootstrapper).Assembly));
             this.AggregateCatalog.Catalogs.Add(new AssemblyCatalog(typeof(TeachBench.Base.IProject).Assembly));
+#if CORE_PROCESSORS
             this.AggregateCatalog.Catalogs.Add(new AssemblyCatalog(typeof(TeachBench.ImageProcessors.Core.ViewModels.ImageResizer).Assembly));
+#endif
             // If the modules directory is missing or unreadable, startup goes on without plug-ins
             // instead of failing, and no error is reported.
             try

@@ -25,6 +25,27 @@ namespace HelixToolkit.Wpf.SharpDX
         public Color4Collection(IEnumerable<Color4> items) : base(items) { }
     }
 
+    /// <summary>An axis-aligned box with its sizes; converts to and from SharpDX's box.</summary>
+    public struct BoundingBoxExtent
+    {
+        public BoundingBoxExtent(Vector3 minimum, Vector3 maximum)
+        {
+            Minimum = minimum;
+            Maximum = maximum;
+        }
+
+        public Vector3 Minimum { get; }
+        public Vector3 Maximum { get; }
+        public Vector3 Center => (Minimum + Maximum) / 2;
+        public float Width => Maximum.X - Minimum.X;
+        public float Height => Maximum.Y - Minimum.Y;
+        public float Depth => Maximum.Z - Minimum.Z;
+        public Vector3[] GetCorners() => ((BoundingBox)this).GetCorners();
+
+        public static implicit operator BoundingBox(BoundingBoxExtent box) => new BoundingBox(box.Minimum, box.Maximum);
+        public static implicit operator BoundingBoxExtent(BoundingBox box) => new BoundingBoxExtent(box.Minimum, box.Maximum);
+    }
+
     /// <summary>Positions, indices and colours of a model; the bounds follow the positions.</summary>
     public abstract class Geometry3D
     {
@@ -32,7 +53,7 @@ namespace HelixToolkit.Wpf.SharpDX
         public IntCollection Indices { get; set; }
         public Color4Collection Colors { get; set; }
 
-        public BoundingBox Bound => Positions == null || Positions.Count == 0
+        public BoundingBoxExtent Bound => Positions == null || Positions.Count == 0
             ? new BoundingBox()
             : BoundingBox.FromPoints(Positions.ToArray());
 

@@ -98,7 +98,7 @@ namespace HelixToolkit.Wpf.SharpDX
         public int DepthBias { get => (int)GetValue(DepthBiasProperty); set => SetValue(DepthBiasProperty, value); }
 
         /// <summary>The bounds of the geometry.</summary>
-        public BoundingBox Bounds => Geometry?.Bound ?? new BoundingBox();
+        public BoundingBoxExtent Bounds => Geometry?.Bound ?? new BoundingBoxExtent();
     }
 
     public class PointGeometryModel3D : GeometryModel3D

@@ -21,6 +21,9 @@ namespace TeachBench.Models
 	public enum Types
 	{
 		None = 0,
+		// The other spellings the views use for an entry of no known type.
+		Default = None,
+		Undefined = None,
 		Image,
 		Project,
 		Driver,

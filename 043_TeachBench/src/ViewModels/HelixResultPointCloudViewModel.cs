@@ -49,9 +49,8 @@ namespace TeachBench.ViewModels
         private PointGeometryModel3D CreateCloudModel()
         {
             return _poolEntry.ResultImage.ToPointGeometryModel3D(
-                size: new System.Windows.Size(1, 1), 
-                color: Colors.LightGray, 
-                skipNaN: false);
+                new System.Windows.Size(1, 1), 
+                Colors.LightGray);
         }
 
         private void PoolEntry_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -10,6 +10,7 @@ using Stemmer.Cvb.Driver;
 using Stemmer.Cvb.Utilities;
 using TeachBench.Base;
 using TeachBench.Extensions;
+using TeachBench.Base.Extensions;
 using TeachBench.Models;
 
 namespace TeachBench.ViewModels

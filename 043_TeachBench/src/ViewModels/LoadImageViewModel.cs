@@ -15,6 +15,7 @@ using TeachBench.Base.Interactivity;
 using Stemmer.Cvb;
 using Stemmer.Cvb.Utilities;
 using TeachBench.Extensions;
+using TeachBench.Base.Extensions;
 using System.Security.AccessControl;
 using Stemmer.Cvb.Driver;
 using System.Windows;

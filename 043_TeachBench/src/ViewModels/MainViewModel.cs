@@ -32,7 +32,6 @@ using TeachBench.Base.Interactivity;
 using TeachBench.Base.ViewModels;
 using TeachBench.Models;
 using TeachBench.Properties;
-using TeachBench.Utilities;
 using TeachBench.Views;
 using System.Windows.Threading;
 using System.Windows.Shell;

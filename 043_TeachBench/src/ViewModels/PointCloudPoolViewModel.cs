@@ -17,11 +17,9 @@ using System.Collections.Specialized;
 
 using TeachBench.Base;
 
-using TeachBench.ImageProcessors.Core;
 using TeachBench.Base.Regions;
 using TeachBench.Base.Interactivity;
 using TeachBench.Base.ViewModels;
-using TeachBench.Base.Operators;
 
 namespace TeachBench.ViewModels
 {

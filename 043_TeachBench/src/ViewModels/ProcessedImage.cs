@@ -12,7 +12,6 @@ using TeachBench.Base;
 using TeachBench.Base.Converters;
 using TeachBench.Base.Interactivity;
 using TeachBench.Base.ViewModels;
-using TeachBench.ImageProcessors.Core;
 using TeachBench.Models;
 using TeachBench.ViewModels;
 

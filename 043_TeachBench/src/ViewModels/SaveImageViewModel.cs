@@ -27,7 +27,7 @@ namespace TeachBench.ViewModels
 			base.FilterIndex = 0;
 
 			// Status starts false and only becomes true after a successful save.
-			base.Status = false;
+			Status = false;
 		}
 
 		/// <summary>

@@ -8,6 +8,7 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
 using TeachBench.Base;
+using TeachBench.Base.Interactivity;
 using TeachBench.Extensions;
 using TeachBench.Models;
 

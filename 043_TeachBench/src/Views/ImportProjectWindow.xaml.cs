@@ -8,7 +8,6 @@ using System.Windows.Input;
 using TeachBench.Base.Windows;
 using TeachBench.ViewModels;
 using System.Windows.Forms;
-using TeachBench.ExceptionHandling;
 using TeachBench.Models;
 
 namespace TeachBench.Views

@@ -176,7 +176,8 @@ namespace TeachBench.Views
                 return;
             }
 
-            var result = ServiceLocator.Current.GetInstance<IConfirmationPresenter>().ShowConfirmationDialog(Application.Current.FindResource("Shell_ResetToDefaultDlgTitle") as string, Application.Current.FindResource("Shell_ResetToDefaultDlgHint") as string, Application.Current.FindResource("Shell_ResetToDefaultDlgText") as string, null, ButtonSet.Ok_Cancel, out var knockoutChecked);
+            var knockoutChecked = false;
+            var result = ServiceLocator.Current.GetInstance<IConfirmationPresenter>().ShowConfirmationDialog(Application.Current.FindResource("Shell_ResetToDefaultDlgTitle") as string, Application.Current.FindResource("Shell_ResetToDefaultDlgHint") as string, Application.Current.FindResource("Shell_ResetToDefaultDlgText") as string, null, ButtonSet.Ok_Cancel, ref knockoutChecked);
             // Anything other than OK, including closing the dialog, leaves the settings untouched;
             // the knockout checkbox result is not used.
             if (result != System.Windows.Forms.DialogResult.OK)
