@@ -38,15 +38,6 @@ namespace TeachBench.Models
 			Load();
 		}
 
-		/// <summary>
-		/// Destructor. Stores contents of the recently used files before finalization.
-		/// </summary>
-		~RecentlyUsedFiles()
-		{
-			// Saving runs only in the finalizer, so the list is written when the object is
-			// collected, and it may not be written at all.
-			Store();
-		}
 		#endregion Constructors
 
 		#region Attributes
@@ -97,6 +88,8 @@ namespace TeachBench.Models
 
 				SortAndTruncate();
 			}
+			// The list is written after each change.
+			Store();
         }
 
         public void RemoveEntry(string path)
@@ -104,6 +97,7 @@ namespace TeachBench.Models
             // Compares the path exactly, without normalizing it, and throws if no entry matches.
             RecentlyUsedFileInfo tmp = _innerCollection.First(i => i.Path == path);
             _innerCollection.Remove(tmp);
+            Store();
         }
 
         /// <summary>

@@ -107,9 +107,15 @@ namespace TeachBench.ViewModels
             }
 
             bool showSettingsDialog = false;
+            bool firstImage = true;
 
             foreach (ProcessedImage image in SelectedImages.OfType<ProcessedImage>())
             {
+                // Each image gets its own processor: the first the resolved one, the others a copy
+                // of it (with the settings confirmed for the first), since a processor has one
+                // parent.
+                var imageProc = firstImage ? proc : (IProcessor<Image, ImageFormat>)proc.Clone();
+                firstImage = false;
                 bool autoProcess = image.AutoProcess;
 
                 // Automatic processing is switched off while the processor is added and restored
@@ -121,11 +127,11 @@ namespace TeachBench.ViewModels
                     var lastProcessor = image.Processors.Last();
                     // The new processor is chained after the last one in the stack, or after a
                     // root wrapping the original image when the stack is empty.
-                    proc.ParentProcessor = lastProcessor;
+                    imageProc.ParentProcessor = lastProcessor;
                 }
                 else
                 {
-                    proc.ParentProcessor = new RootImageProcessor(image.OriginalImage);
+                    imageProc.ParentProcessor = new RootImageProcessor(image.OriginalImage);
                 }
 
                 try
@@ -133,9 +139,9 @@ namespace TeachBench.ViewModels
                     // The settings dialog is shown at most once, for the first selected image. Its
                     // confirmed result is then reused for the remaining images, and a cancel stops
                     // the whole loop.
-                    if (!showSettingsDialog && proc.HasSettings)
+                    if (!showSettingsDialog && imageProc.HasSettings)
                     {
-                        showSettingsDialog = ShowProcessEdit(proc) == true;
+                        showSettingsDialog = ShowProcessEdit(imageProc) == true;
                     }
                     else
                     {
@@ -144,10 +150,11 @@ namespace TeachBench.ViewModels
 
                     if (!showSettingsDialog)
                     {
+                        image.AutoProcess = autoProcess;
                         return;
                     }
 
-                    image.Processors.Add(proc);
+                    image.Processors.Add(imageProc);
                     image.UpdateResultImage();
                 }
                 catch (Exception e)
@@ -544,9 +551,10 @@ namespace TeachBench.ViewModels
                                 try
                                 {
                                     string filePath;
-                                    if (string.IsNullOrEmpty(img.Path))
+                                    if (string.IsNullOrEmpty(img.Path) || !ImageSourceCreator.IsImageFile(img.Path))
                                     {
-                                        // Unnamed images get numbered names such as Image_000.bmp.
+                                        // Unnamed images, generated ones ("Image1") and device
+                                        // images get numbered names such as Image_000.bmp.
                                         // The counter advances for every image, including failures
                                         // and named ones, so numbers can have gaps.
                                         filePath = Path.Combine(fbd.SelectedPath, "Image_" + nextFileNumber.ToString("000") + ".bmp");

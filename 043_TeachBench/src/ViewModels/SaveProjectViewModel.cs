@@ -16,6 +16,7 @@ namespace TeachBench.ViewModels
     /// The ViewModel for saving the <see cref="IProject"/>.
     /// </summary>
     [Export]
+    [PartCreationPolicy(CreationPolicy.NonShared)]
     public class SaveProjectViewModel : ShowFileBrowserFilteredActionArgument
     {
         /// <summary>
@@ -60,7 +61,6 @@ namespace TeachBench.ViewModels
             projectManager.Current.LocationFolder = System.IO.Path.GetDirectoryName(Path);
             projectManager.Current.Name = System.IO.Path.GetFileName(Path);
             await Save(projectManager.Current);
-            mvm.SaveCompanionData();
         }
 
         /// <summary>
