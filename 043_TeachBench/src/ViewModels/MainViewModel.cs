@@ -45,6 +45,7 @@ namespace TeachBench.ViewModels
   [Export(typeof(IConfirmationPresenter))]
   [Export(typeof(IStatusReporter))]
   [Export("MainView", typeof(IMessagePresenter))]
+  [Export(typeof(IMessagePresenter))]
   public class MainViewModel : CommandNotificationObject, IMessagePresenter, IBusyIndicator, IImageSaver, IConfirmationPresenter, IStatusReporter
   {
     #region Message display
