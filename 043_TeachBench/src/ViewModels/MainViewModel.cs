@@ -32,7 +32,6 @@ using TeachBench.Base.Interactivity;
 using TeachBench.Base.ViewModels;
 using TeachBench.Models;
 using TeachBench.Properties;
-using TeachBench.Utilities;
 using TeachBench.Views;
 using System.Windows.Threading;
 using System.Windows.Shell;
@@ -46,6 +45,7 @@ namespace TeachBench.ViewModels
   [Export(typeof(IConfirmationPresenter))]
   [Export(typeof(IStatusReporter))]
   [Export("MainView", typeof(IMessagePresenter))]
+  [Export(typeof(IMessagePresenter))]
   public class MainViewModel : CommandNotificationObject, IMessagePresenter, IBusyIndicator, IImageSaver, IConfirmationPresenter, IStatusReporter
   {
     #region Message display
