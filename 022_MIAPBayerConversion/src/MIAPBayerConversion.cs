@@ -82,7 +82,7 @@ namespace MIAPBayerConversion
             if (Cvb.Image.ImageDimension(imgIn) != 1)
                 return false;
 
-            int result = Cvb.BayerToRGB.CreateOutputImage(imgIn, ref imgOut, Cvb.BayerToRGB.RGB.INTERPOLATE);
+            int result = Cvb.BayerToRGB.CreateOutputImage(imgIn, ref imgOut, m_rgb);
 
             // If the output image cannot be created, the input itself is passed on as the output.
             if (result != 0)
@@ -118,6 +118,12 @@ namespace MIAPBayerConversion
 			if (frmConfig.ShowDialog() == DialogResult.OK)
 			{
 				m_pm = frmConfig.PixelMode;
+				// Another RGB mode gives another output size, so the target image is made anew.
+				if (m_rgb != frmConfig.RGBMode)
+				{
+					Cvb.Image.ReleaseObj(m_imgRGB);
+					Cvb.BayerToRGB.CreateOutputImage(AImage, ref m_imgRGB, frmConfig.RGBMode);
+				}
 				m_rgb = frmConfig.RGBMode;
 				m_wb = frmConfig.WhiteBalance;
 				m_gamma = frmConfig.GammaMode;

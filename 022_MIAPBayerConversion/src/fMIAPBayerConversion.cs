@@ -107,6 +107,16 @@ namespace MIAPBayerConversion
 			cvDisp.Refresh();
 		}
 
+		/// <summary>
+		/// The output size depends on the RGB mode, so a mode change needs a new output image.
+		/// </summary>
+		private void NewOutputImage()
+		{
+			Cvb.Image.ReleaseObj(m_ImgOutput);
+			Cvb.BayerToRGB.CreateOutputImage(m_ImgInput, ref m_ImgOutput, m_rgb);
+			cvDisp.Image = (long)(Cvb.Image.OBJ)m_ImgOutput;
+		}
+
 		public Cvb.BayerToRGB.PM PixelMode
 		{
 			get { return m_pm;  }
@@ -202,18 +212,21 @@ namespace MIAPBayerConversion
 		private void rbInterpolated_Click(object sender, System.EventArgs e)
 		{
 			m_rgb = Cvb.BayerToRGB.RGB.INTERPOLATE;
+			NewOutputImage();
 			PreviewResult();
 		}
 
 		private void rbNeighbour_Click(object sender, System.EventArgs e)
 		{
 			m_rgb = Cvb.BayerToRGB.RGB.NEIGHBOUR;
+			NewOutputImage();
 			PreviewResult();
 		}
 
 		private void rbHalf_Click(object sender, System.EventArgs e)
 		{
 			m_rgb = Cvb.BayerToRGB.RGB.HALF;
+			NewOutputImage();
 			PreviewResult();
 		}
 

@@ -1,5 +1,5 @@
 using System;
-using Cvb.Image;
+using static Cvb.Image;
 namespace MovieInteractive2PlugIn
 {
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Cvb.Image;                  // needed for PlugIns
+using static Cvb.Image;           // needed for PlugIns
 namespace MovieInteractive2PlugIn
 {
     /// <summary>

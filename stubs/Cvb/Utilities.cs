@@ -18,6 +18,14 @@ namespace Cvb
     {
       internal readonly Stopwatch[] Watches = { new Stopwatch(), new Stopwatch(), new Stopwatch(), new Stopwatch() };
       internal TTWUNIT Unit = TTWUNIT.Ms;
+
+      /// <summary>Only the null handle converts: stopwatches are made by TWCreate.</summary>
+      public static explicit operator TIMEWATCH(IntPtr handle)
+      {
+        if (handle != IntPtr.Zero)
+          throw new InvalidCastException("Stopwatches are made by TWCreate.");
+        return null;
+      }
     }
 
     public static bool TWCreate(out TIMEWATCH watch)
@@ -47,14 +55,14 @@ namespace Cvb
       return true;
     }
 
-    /// <summary>Time since the stopwatch's start, in milliseconds or in ticks.</summary>
+    /// <summary>Time since the stopwatch's start, in milliseconds or in ticks of one microsecond.</summary>
     public static bool TWReadStopWatch(TIMEWATCH watch, int index, out double time)
     {
       time = 0;
       if (watch == null || index < 0 || index >= watch.Watches.Length)
         return false;
       var w = watch.Watches[index];
-      time = watch.Unit == TTWUNIT.TTW_TICK ? w.ElapsedTicks : w.Elapsed.TotalMilliseconds;
+      time = watch.Unit == TTWUNIT.TTW_TICK ? w.Elapsed.TotalMilliseconds * 1000.0 : w.Elapsed.TotalMilliseconds;
       return true;
     }
 

@@ -3,9 +3,6 @@ using System.Drawing.Design;
 
 
 using MovieInteractive2;
-using iCVCDRIVERLib;
-using iCVCIMGLib;
-using CVCUTILLIB;
 
 namespace MIAPhistoTrigger
 {

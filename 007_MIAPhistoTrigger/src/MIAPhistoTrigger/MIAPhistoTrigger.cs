@@ -81,7 +81,7 @@ namespace MIAPhistoTrigger
 				
 				cvDisp.GetSelectedArea( ref dLeft, ref dTop, ref dRight, ref dBottom, ref d3, ref d4 );
 				// The six values are three corner points in the order SetSelectedArea takes them:
-				// origin, end of the x edge, end of the y edge. The +1 counts both edge pixels, so
+				// origin, end of the y edge, end of the x edge. The +1 counts both edge pixels, so
 				// edges at 10 and 19 give a size of 10.
 				m_Data.Rect = new System.Drawing.Rectangle( (int) dLeft, (int) dTop, (int) (d3 - dLeft) + 1, (int) (dBottom - dTop) + 1 );
 
@@ -90,9 +90,9 @@ namespace MIAPhistoTrigger
 			set
 			{
 				m_Data = value;
-				// Passes the rectangle as three points: top left as origin, top right as the end
-				// of the x edge, bottom left as the end of the y edge.
-				cvDisp.SetSelectedArea( m_Data.Rect.Left, m_Data.Rect.Top, m_Data.Rect.Right, m_Data.Rect.Top, m_Data.Rect.Left, m_Data.Rect.Bottom );
+				// Passes the rectangle as three points: top left as origin, bottom left as the end
+				// of the y edge, top right as the end of the x edge (its last pixels, included).
+				cvDisp.SetSelectedArea( m_Data.Rect.Left, m_Data.Rect.Top, m_Data.Rect.Left, m_Data.Rect.Bottom - 1, m_Data.Rect.Right - 1, m_Data.Rect.Top );
 				UpdateUI();
 			}
 		}
@@ -624,7 +624,7 @@ namespace MIAPhistoTrigger
                 TWSetUnit( m_tw[i], TTWUNIT.TW_UNIT_MS );
                 // Both watches start at construction, so the hold time is counted from creation
                 // until the first trigger.
-                TWStartStopWatch( m_tw[i], i );
+                TWStartStopWatch( m_tw[i], 0 );
             }
         }
 
@@ -739,7 +739,7 @@ namespace MIAPhistoTrigger
             TArea area = new TArea();
 
             // return area
-            SetArea( TheData.Rect.Left, TheData.Rect.Top, TheData.Rect.Right, TheData.Rect.Top, TheData.Rect.Left, TheData.Rect.Bottom, ref area );
+            SetArea( TheData.Rect.Left, TheData.Rect.Top, TheData.Rect.Right - 1, TheData.Rect.Top, TheData.Rect.Left, TheData.Rect.Bottom - 1, ref area );
 
             int iDim = ImageDimension( img );
 

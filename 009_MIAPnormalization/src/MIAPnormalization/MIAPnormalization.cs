@@ -91,10 +91,11 @@ namespace MIAPnormalization {
 
             fMIAPnormalzation dlg = new fMIAPnormalzation();
             dlg.TheInput = AImage;
+            // The parent comes first, so that setting the data already computes the preview.
+            dlg.TheParent = this;
             // The dialog gets a copy of the struct, so edits there leave m_Data untouched unless
             // OK is returned.
             dlg.TheData = m_Data;
-            dlg.TheParent = this;
 
             if (dlg.ShowDialog() == DialogResult.OK) {
                 m_Data = dlg.TheData;

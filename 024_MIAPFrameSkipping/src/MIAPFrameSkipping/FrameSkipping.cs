@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Cvb.Image;
+using static Cvb.Image;
 using MovieInteractive2PlugIn;
 
 namespace MIAPFrameSkipping

@@ -42,8 +42,8 @@ namespace MIAPaoiCut
         }
         public Rectangle AOI
         {
-            // The display reports the selection as three points: the origin, the end of the top
-            // edge and the end of the left edge.
+            // The display reports the selection as three points: the origin, the end of the left
+            // edge and the end of the top edge.
             get
             {
                 double left, top, right, bottom;
@@ -61,15 +61,15 @@ namespace MIAPaoiCut
                 cvDisp.GetSelectedArea(ref left, ref top, ref right, ref bottom, ref x2, ref y2);
                 // Width comes from the top edge and height from the left edge; both ends count, so
                 // left 10 and right 109 give a width of 100.
-                return new Rectangle((int)left, (int)top, (int)(right - left) + 1, (int)(y2 - top) + 1);
+                return new Rectangle((int)left, (int)top, (int)(x2 - left) + 1, (int)(bottom - top) + 1);
             }
             set
             {
-                // The selection is passed as the same three points, with the top edge reaching to
-                // Right and the left edge reaching down to Bottom.
+                // The selection is passed as the same three points, with the left edge reaching down
+                // to the last row and the top edge reaching to the last column of the rectangle.
                 cvDisp.SetSelectedArea(value.Left, value.Top,
-                                       value.Right, value.Top,
-                                       value.Left, value.Bottom);
+                                       value.Left, value.Bottom - 1,
+                                       value.Right - 1, value.Top);
 
             }
         }

@@ -1,0 +1,33 @@
+// Stand-in for the imaging SDK: image maps (a rectangle of an image resampled to a new size) and copies
+// handed out as plain image handles; the caller owns the one share of the new image.
+using System;
+
+namespace Cvb
+{
+  public static partial class Image
+  {
+    /// <summary>Maps the rectangle from (x0, y0) to (x1, y1), both corners included, onto a new image of
+    /// width × height pixels (nearest pixel); rectangle points outside the image repeat its border.</summary>
+    public static bool CreateImageMap(IMG img, int x0, int y0, int x1, int y1, int width, int height, ref IMG map)
+    {
+      var s = Data(img);
+      if (s == null || width < 1 || height < 1)
+        return false;
+      var d = new ImageData(s.Planes, width, height, s.DataType);
+      double sx = (x1 - x0 + 1) / (double)width, sy = (y1 - y0 + 1) / (double)height;
+      for (int p = 0; p < s.Planes; p++)
+        for (int y = 0; y < height; y++)
+          for (int x = 0; x < width; x++)
+            d.Set(p, x, y, s.GetClamped(p, x0 + (int)Math.Floor((x + 0.5) * sx), y0 + (int)Math.Floor((y + 0.5) * sy)));
+      map = new IMG(Handles.Add(d));
+      return true;
+    }
+
+    public static bool CreateDuplicateImage(IMG img, out IMG copy)
+    {
+      var d = Data(img);
+      copy = d == null ? null : new IMG(Handles.Add(d.Duplicate()));
+      return d != null;
+    }
+  }
+}
