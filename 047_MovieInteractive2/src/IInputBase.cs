@@ -69,7 +69,7 @@ namespace MovieInteractive2
 			// nothing.
 			set
 			{
-				if (value.Equals(m_Img)) return;
+				if (value == m_Img) return;
 				if (Cvb.Image.IsImage(value))
 				{
 					if (Driver.IGrab2.CanGrab2(value) ||
@@ -512,7 +512,7 @@ namespace MovieInteractive2
 			// nothing.
 			set
 			{
-				if (value.Equals(m_Img)) return;
+				if (value == m_Img) return;
 				if (Cvb.Image.IsImage(value))
 				{
 					if (Driver.IGrab2.CanGrab2(value) ||

@@ -142,8 +142,8 @@ namespace MovieInteractive2
             if (!m_bRunning) return 0; //not running
 
             // If the callback already ended the loop, the thread has finished and there is nothing
-            // to cancel or join.
-            if (m_ctAcquistion.ThreadState == System.Threading.ThreadState.Running)
+            // to cancel or join. A thread waiting for a frame or for the lock is alive too.
+            if (m_ctAcquistion.IsAlive)
             {
                 //stop thread loop
                 lock (m_Params.theLock)

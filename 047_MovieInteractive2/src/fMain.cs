@@ -1,7 +1,7 @@
 namespace MovieInteractive2
 {
     using Cvb;
-    using Cvb.Driver;
+    using static Cvb.Driver;
     using MovieInteractive2PlugIn;
     using System;
     using System.Collections.Generic;
@@ -214,11 +214,17 @@ namespace MovieInteractive2
 
         private bool DoProcessing(Cvb.Image.IMG theSourceImage, out Cvb.Image.IMG theOutputImage)
         {
-            return this.DoProcessing(theSourceImage, out theOutputImage, null);
+            return this.DoProcessing(theSourceImage, out theOutputImage, null, true);
         }
 
         private bool DoProcessing(Cvb.Image.IMG theSourceImage, out Cvb.Image.IMG theOutputImage, IMovieInteractive2PlugIn piBreak)
         {
+            return this.DoProcessing(theSourceImage, out theOutputImage, piBreak, false);
+        }
+
+        private bool DoProcessing(Cvb.Image.IMG theSourceImage, out Cvb.Image.IMG theOutputImage, IMovieInteractive2PlugIn piBreak, bool bDropFrame)
+        {
+            bool bAccepted = true;
             // The lock keeps the plugin list from changing during a run. Add and Remove lock it
             // too, because snap callbacks can call this method from outside the UI thread.
             lock (m_Lock)
@@ -232,17 +238,23 @@ namespace MovieInteractive2
                     // that plugin receives as input, as needed by its configuration dialog.
                     if (piMovieInteractive == piBreak)
                     {
-                        return true;
+                        return bAccepted;
                     }
                     // Each plugin gets the original source and the current chain output. A false
-                    // result stops the chain and the whole call returns false.
-                    if (!piMovieInteractive.Execute(theSourceImage, theOutputImage, ref theOutputImage))
+                    // result drops the frame: for an acquired frame the chain stops there; otherwise
+                    // the later plugins still run, so that they see the image format the chain gives
+                    // them, and the whole call returns false.
+                    if (!piMovieInteractive.Execute(theSourceImage, theOutputImage, out theOutputImage))
                     {
-                        return false;
+                        bAccepted = false;
+                        if (bDropFrame)
+                        {
+                            return false;
+                        }
                     }
                 }
             }
-            return true;
+            return bAccepted;
         }
 
         private void FlushProcessing()
@@ -1314,12 +1326,14 @@ namespace MovieInteractive2
                 {
                     base.BeginInvoke(new OnImageDisplayDelegate(this.OnImageDisplay));
                 }
-                if (this.m_StopEvent != null)
+                fStopEvent stopEvent = this.m_StopEvent;
+                if (stopEvent != null)
                 {
                     // The counter is bumped through BeginInvoke so the stop dialog's FrameCounter
                     // is only touched on the UI thread, never from the acquisition callback that
-                    // runs this method.
-                    base.BeginInvoke(new FrameStopDelegate(() => ++ this.m_StopEvent.FrameCounter));
+                    // runs this method. The dialog is held here, because OnEndRecording may clear
+                    // m_StopEvent before the queued call runs.
+                    base.BeginInvoke(new FrameStopDelegate(() => ++ stopEvent.FrameCounter));
                 }
                 // While recording, the return value of AddFrame is passed back to the input, so a
                 // failed AddFrame is reported to the input instead of being swallowed here.
@@ -1527,10 +1541,10 @@ namespace MovieInteractive2
                 if (this.m_dFPS != 0.0)
                 {
                     this.lblHint.Text = this.lblHint.Text + "Acquisition rate is " + this.m_dFPS.ToString(".0") + " FPS. ";
-                    // Bytes per second are planes * width * height * bits / 8 * FPS, divided by
-                    // 1048576 for MB/s. Bits is already summed over all planes, so planes appears
-                    // twice. For example, 1 plane, 640x480, 8 bits at 25 FPS gives about 7.3 MB/s.
-                    this.lblHint.Text = this.lblHint.Text + "Data rate is " + ((((planes * width * height * bits) / 8.0) * this.m_dFPS) / 1048576.0).ToString(".0") + " MByte/s. ";
+                    // Bytes per second are width * height * bits / 8 * FPS, divided by 1048576 for
+                    // MB/s; bits is already summed over all planes. For example, 1 plane, 640x480, 8
+                    // bits at 25 FPS gives about 7.3 MB/s.
+                    this.lblHint.Text = this.lblHint.Text + "Data rate is " + ((((width * height * bits) / 8.0) * this.m_dFPS) / 1048576.0).ToString(".0") + " MByte/s. ";
                 }
                 if (this.m_pInputBase.MetaDataAvailable)
                 {
@@ -1572,7 +1586,7 @@ namespace MovieInteractive2
                 this.cbGrab.Checked = false;
             }
             Cvb.Image.IMG theOutputImage = this.m_pInputBase.TheImage;
-            this.DoProcessing(this.m_pInputBase.TheImage, out theOutputImage);
+            this.DoProcessing(this.m_pInputBase.TheImage, out theOutputImage, null);
             // The output is opened with the processed image, so its format follows the end of the
             // plugin chain and not the raw input.
             Cvb.Image.IMG recordingImage = this.m_pOutputBase.BeginRecording(this.m_pInputBase, theOutputImage);
@@ -1616,7 +1630,7 @@ namespace MovieInteractive2
                                 // Every plugin gets the unprocessed frame as source, and the chain
                                 // output is carried along through frameImage. A plugin that fails
                                 // skips only this frame.
-                                success = piMovieInteractive.Execute(this.m_pInputBase.TheImage, frameImage, ref frameImage);
+                                success = piMovieInteractive.Execute(this.m_pInputBase.TheImage, frameImage, out frameImage);
                                 if (!success)
                                 {
                                     break;
@@ -1716,7 +1730,7 @@ namespace MovieInteractive2
                     Cvb.Image.IMG theImage = this.m_pInputBase.TheImage;
                     // The new plugin is initialised with the image coming out of the current
                     // chain, because it will be appended at the end.
-                    this.DoProcessing(this.m_pInputBase.TheImage, out theImage);
+                    this.DoProcessing(this.m_pInputBase.TheImage, out theImage, null);
                     Cvb.Image.IMG theOutputImage;
                     if (!plugin.Instance.Initialize(theImage, out theOutputImage))
                     {
@@ -1730,7 +1744,7 @@ namespace MovieInteractive2
                     this.lbUsedPlugIns.DisplayMember = "Name";
                     // One run of the new plugin gives the chain's new output format. The outputs
                     // are then re-checked against it.
-                    plugin.Instance.Execute(this.m_pInputBase.TheImage, theImage, ref theImage);
+                    plugin.Instance.Execute(this.m_pInputBase.TheImage, theImage, out theImage);
                     foreach (IOutputBase output in this.m_Outputs)
                     {
                         output.Available = output.AcceptInputImage(theImage);
@@ -1773,7 +1787,7 @@ namespace MovieInteractive2
                 // again to refresh the display.
                 plugIn.Initialize();
                 theImage = this.m_pInputBase.TheImage;
-                this.DoProcessing(this.m_pInputBase.TheImage, out theImage);
+                this.DoProcessing(this.m_pInputBase.TheImage, out theImage, null);
                 if ((Cvb.Image.OBJ)theImage == (Cvb.Image.OBJ)this.cvDisplay.Image)
                 {
                     this.cvDisplay.Refresh();
@@ -1799,7 +1813,7 @@ namespace MovieInteractive2
                     this.lbUsedPlugIns.SelectedIndex = 0;
                 }
                 Cvb.Image.IMG theImage = this.m_pInputBase.TheImage;
-                this.DoProcessing(this.m_pInputBase.TheImage, out theImage);
+                this.DoProcessing(this.m_pInputBase.TheImage, out theImage, null);
                 foreach (IOutputBase output in this.m_Outputs)
                 {
                     output.Available = output.AcceptInputImage(theImage);

@@ -14,6 +14,11 @@ namespace Cvb
 {
   public static partial class Image
   {
+    public static bool IsImage(IMG img)
+    {
+      return Data(img) != null;
+    }
+
     /// <summary>Opens an image list as a device (see Driver) or loads a bitmap file. The caller owns the
     /// one share of the image.</summary>
     public static bool LoadImageFile(string fileName, out IMG img)

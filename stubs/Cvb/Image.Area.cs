@@ -1,7 +1,6 @@
-// Stand-in for the imaging SDK: areas of interest. An area is the parallelogram spanned by three corners,
-// P0 (origin), P1 and P2, in pixel coordinates; its fourth corner is P1 + P2 - P0.
-using System;
-
+// Stand-in for the imaging SDK: areas of interest. A TArea is a parallelogram given by its origin P0 and
+// the two corners P1 and P2 next to it (the fourth corner is P1 + P2 - P0); a TDRect is an upright
+// rectangle.
 namespace Cvb
 {
   public static partial class Image
@@ -11,43 +10,15 @@ namespace Cvb
       public double X0, Y0, X1, Y1, X2, Y2;
     }
 
+    public struct TDRect
+    {
+      public double Left, Top, Right, Bottom;
+    }
+
     public static bool SetArea(double x0, double y0, double x1, double y1, double x2, double y2, ref TArea area)
     {
       area.X0 = x0; area.Y0 = y0; area.X1 = x1; area.Y1 = y1; area.X2 = x2; area.Y2 = y2;
       return true;
-    }
-
-    /// <summary>The whole image: P0 top left, P1 bottom left, P2 top right.</summary>
-    public static bool MaxImageArea(IMG img, ref TArea area)
-    {
-      var d = Data(img);
-      if (d == null)
-        return false;
-      return SetArea(0, 0, 0, d.Height - 1, d.Width - 1, 0, ref area);
-    }
-
-    /// <summary>Calls <paramref name="visit"/> for every pixel of the image inside the area, row by row.</summary>
-    internal static void ForEachInArea(ImageData d, TArea a, Action<int, int> visit)
-    {
-      double ux = a.X1 - a.X0, uy = a.Y1 - a.Y0, vx = a.X2 - a.X0, vy = a.Y2 - a.Y0;
-      double det = ux * vy - uy * vx;
-      int left = (int)Math.Floor(Math.Min(Math.Min(a.X0, a.X1), Math.Min(a.X2, a.X1 + vx)));
-      int right = (int)Math.Ceiling(Math.Max(Math.Max(a.X0, a.X1), Math.Max(a.X2, a.X1 + vx)));
-      int top = (int)Math.Floor(Math.Min(Math.Min(a.Y0, a.Y1), Math.Min(a.Y2, a.Y1 + vy)));
-      int bottom = (int)Math.Ceiling(Math.Max(Math.Max(a.Y0, a.Y1), Math.Max(a.Y2, a.Y1 + vy)));
-      for (int y = Math.Max(0, top); y <= Math.Min(d.Height - 1, bottom); y++)
-        for (int x = Math.Max(0, left); x <= Math.Min(d.Width - 1, right); x++)
-        {
-          if (Math.Abs(det) > 1e-9)
-          {
-            // Coordinates of the pixel along P0→P1 (s) and P0→P2 (t); inside means both in 0..1.
-            double px = x - a.X0, py = y - a.Y0;
-            double s = (px * vy - py * vx) / det, t = (ux * py - uy * px) / det;
-            if (s < -1e-9 || s > 1 + 1e-9 || t < -1e-9 || t > 1 + 1e-9)
-              continue;
-          }
-          visit(x, y);
-        }
     }
   }
 }
