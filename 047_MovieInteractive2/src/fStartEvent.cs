@@ -35,6 +35,8 @@ namespace MovieInteractive2
 
         private void fStartEvent_KeyDown(object sender, KeyEventArgs e)
         {
+            // Keys are events here, not presses of the focused button.
+            e.SuppressKeyPress = true;
             if (m_Main.rbStartEventKeyboard.Checked && e.KeyCode != Keys.Escape)
                 Start();
         }
@@ -104,6 +106,7 @@ namespace MovieInteractive2
             this.Text = "Waiting for the start event";
             this.Click += new EventHandler(this.lblInfo_Click);
             this.KeyDown += new KeyEventHandler(this.fStartEvent_KeyDown);
+            this.KeyUp += delegate(object sender, KeyEventArgs e) { e.Handled = true; };
             this.ResumeLayout(false);
         }
 

@@ -51,6 +51,8 @@ namespace MovieInteractive2
 
         private void fStopEvent_KeyDown(object sender, KeyEventArgs e)
         {
+            // Keys are events here, not presses of the focused button.
+            e.SuppressKeyPress = true;
             if (m_Main.rbStopEventKeyboard.Checked && e.KeyCode != Keys.Escape)
                 Stop();
         }
@@ -139,6 +141,7 @@ namespace MovieInteractive2
             this.Text = "Waiting for the stop event";
             this.Click += new EventHandler(this.lblInfo_Click);
             this.KeyDown += new KeyEventHandler(this.fStopEvent_KeyDown);
+            this.KeyUp += delegate(object sender, KeyEventArgs e) { e.Handled = true; };
             this.Shown += new EventHandler(this.fStopEvent_Shown);
             this.ResumeLayout(false);
         }

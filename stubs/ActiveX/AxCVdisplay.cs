@@ -148,9 +148,14 @@ namespace AxCVDISPLAYLib
       set { statusUserText = value ?? ""; Invalidate(); }
     }
 
-    /// <summary>Redraws from the image's current pixels.</summary>
+    /// <summary>Redraws from the image's current pixels (on the control's thread when called from another one).</summary>
     public override void Refresh()
     {
+      if (InvokeRequired)
+      {
+        BeginInvoke(new Action(Refresh));
+        return;
+      }
       if (picture != null)
         picture.Dispose();
       var data = image == null ? null : Cvb.Image.Data(image);
