@@ -81,6 +81,8 @@ namespace AxCVDISPLAYLib
     private Bitmap picture;
     private string statusUserText = "";
     private const int StatusHeight = 18;
+    /// <summary>A display too low for both (a colour bar, say) shows only its image.</summary>
+    private int StatusLine => ClientSize.Height >= 3 * StatusHeight ? StatusHeight : 0;
     private readonly List<Label> labels = new List<Label>();
     private readonly List<Overlay> overlays = new List<Overlay>();
     private readonly double[] area = new double[6];
@@ -134,11 +136,14 @@ namespace AxCVDISPLAYLib
       set
       {
         var old = image;
+        bool changed = value != old;
         image = value == 0 ? null : new SharedImg(value);
         if (old != null)
           old.Dispose();
         Refresh();
-        ImageUpdated?.Invoke(this, EventArgs.Empty);
+        // Raised for another image only, so a handler that assigns the same image again ends there.
+        if (changed)
+          ImageUpdated?.Invoke(this, EventArgs.Empty);
       }
     }
 
@@ -292,7 +297,7 @@ namespace AxCVDISPLAYLib
       {
         if (picture == null)
           return RectangleF.Empty;
-        float w = ClientSize.Width, h = Math.Max(1, ClientSize.Height - StatusHeight);
+        float w = ClientSize.Width, h = Math.Max(1, ClientSize.Height - StatusLine);
         float scale = Math.Min(w / picture.Width, h / picture.Height);
         return new RectangleF(0, 0, picture.Width * scale, picture.Height * scale);
       }
@@ -464,6 +469,8 @@ namespace AxCVDISPLAYLib
           using (var pen = new Pen(Color.Yellow) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dash })
             g.DrawPolygon(pen, AreaCorners());
       }
+      if (StatusLine == 0)
+        return;
       var status = new Rectangle(0, ClientSize.Height - StatusHeight, ClientSize.Width, StatusHeight);
       g.FillRectangle(SystemBrushes.Control, status);
       TextRenderer.DrawText(g, StatusText(), Font, status, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
