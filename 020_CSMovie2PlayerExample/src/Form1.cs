@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Cvb;
-using Cvb.Driver;
+using static Cvb.Driver;
 using CVDISPLAYLib;
 
 namespace CSMovie2PlayerExample

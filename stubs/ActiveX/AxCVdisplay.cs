@@ -153,9 +153,14 @@ namespace AxCVDISPLAYLib
       set { statusUserText = value ?? ""; Invalidate(); }
     }
 
-    /// <summary>Redraws from the image's current pixels.</summary>
+    /// <summary>Redraws from the image's current pixels (on the control's thread when called from another one).</summary>
     public override void Refresh()
     {
+      if (InvokeRequired)
+      {
+        BeginInvoke(new Action(Refresh));
+        return;
+      }
       TakePicture();
       base.Refresh();
     }

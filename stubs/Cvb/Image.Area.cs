@@ -31,6 +31,12 @@ namespace Cvb
       public double Left, Top, Right, Bottom;
     }
 
+    public static bool SetArea(double x0, double y0, double x1, double y1, double x2, double y2, ref TArea area)
+    {
+      area.X0 = x0; area.Y0 = y0; area.X1 = x1; area.Y1 = y1; area.X2 = x2; area.Y2 = y2;
+      return true;
+    }
+
     /// <summary>The axis-parallel rectangle around the four corners of an area mapped through a coordinate system.</summary>
     public static bool BoundingRectangle(TArea area, TCoordinateMap cs, ref TDRect rect)
     {
@@ -72,12 +78,6 @@ namespace Cvb
           if (sx >= 0 && sy >= 0 && sx < s.Width && sy < s.Height && dx >= 0 && dy >= 0 && dx < d.Width && dy < d.Height)
             d.Set(dstPlane, dx, dy, s.Get(srcPlane, sx, sy));
         }
-      return true;
-    }
-
-    public static bool SetArea(double x0, double y0, double x1, double y1, double x2, double y2, ref TArea area)
-    {
-      area.X0 = x0; area.Y0 = y0; area.X1 = x1; area.Y1 = y1; area.X2 = x2; area.Y2 = y2;
       return true;
     }
   }

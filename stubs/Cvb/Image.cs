@@ -81,7 +81,6 @@ namespace Cvb
     }
 
     public static IMG ToCvbIMG(IMG img) { return img; }
-    public static IMG ToCvbIMG(long handle) { return new IMG(handle); }
     public static OBJ ToCvbOBJ(OBJ obj) { return obj; }
 
     public static bool IsImage(OBJ obj)
