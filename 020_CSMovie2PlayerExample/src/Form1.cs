@@ -26,6 +26,7 @@ namespace CSMovie2PlayerExample
         /// </summary>
         Cvb.Driver.INotify.NONOTIFYCALLBACK MetaDataChangedDelegate;
         private IntPtr m_MetaDataCallbackCookie = IntPtr.Zero;
+        private long m_MetaDataImage = 0;
 
         public Form1()
         {
@@ -131,8 +132,9 @@ namespace CSMovie2PlayerExample
             // Register for the MetaData Callback
             if (m_MetaDataCallbackCookie != IntPtr.Zero)
             {
-                // The cookie is unregistered against the current image.
-                Cvb.Driver.INotify.NOUnregister(m_cvImage.Image, m_MetaDataCallbackCookie);
+                // The cookie is unregistered against the image it was registered for.
+                Cvb.Driver.INotify.NOUnregister(m_MetaDataImage, m_MetaDataCallbackCookie);
+                m_MetaDataCallbackCookie = IntPtr.Zero;
             }
 
             // check if the NotifyEvent works well
@@ -149,6 +151,7 @@ namespace CSMovie2PlayerExample
                 {
                     Cvb.Driver.INotify.NORegister(m_cvImage.Image, Cvb.Driver.INotify.CVNotifyEventID.WBUFNEF_MetaDataChanged,
                         this.MetaDataChangedDelegate, this.Handle, ref m_MetaDataCallbackCookie);
+                    m_MetaDataImage = m_cvImage.Image;
                 }
                 else
                 {

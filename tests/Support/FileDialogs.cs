@@ -23,7 +23,7 @@ namespace Tests.Support
               continue;
             done = true;
             name.Text = fileName;
-            ok.PerformClick();
+            f.BeginInvoke((Action)(() => ok.PerformClick()));
             return;
           }
         };
