@@ -59,10 +59,11 @@ namespace AxCVGRABBERLib
       long metaData = 0;
       bool notifies = Cvb.Driver.INotify.CanNotify(Image) &&
         Cvb.Driver.INotify.NOGetStatus(Image, Cvb.Driver.INotify.CVNotifyEventID.WBUFNEF_MetaDataChanged, Cvb.Driver.INotify.CVNotifyInfoCmd.WBUFNIC_MetaDataAvail, ref metaData) == 0;
+      Cvb.Image.IMG img = image;
       string text = image == null ? "No image." : string.Format(
         "Image: {0} x {1}, {2} plane(s) of {3} bits\r\nMetadata: {4}",
-        Cvb.Image.ImageWidth(image), Cvb.Image.ImageHeight(image), Cvb.Image.ImageDimension(image),
-        Cvb.Image.ImageDatatype(image, 0) & 0xFF, notifies && metaData == 1 ? "available" : "none");
+        Cvb.Image.ImageWidth(img), Cvb.Image.ImageHeight(img), Cvb.Image.ImageDimension(img),
+        Cvb.Image.ImageDatatype(img, 0) & 0xFF, notifies && metaData == 1 ? "available" : "none");
       using (var page = new Form { Text = "Grabber Properties", ClientSize = new Size(320, 110), FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false })
       using (var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(235, 75) })
       {
