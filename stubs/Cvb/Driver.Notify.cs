@@ -11,11 +11,11 @@ namespace Cvb
   {
     public static partial class INotify
     {
-      public enum CVNotifyEventID { WBUFNEF_MetaDataChanged }
+      public enum CVNotifyEventID { WBUFNEF_MetaDataChanged, CVN_META_DATA_AND_IMAGE_STATUS = WBUFNEF_MetaDataChanged }
 
-      public enum CVNotifyInfoCmd { WBUFNIC_MetaDataAvail }
+      public enum CVNotifyInfoCmd { WBUFNIC_MetaDataAvail, CVNI_IS_AVAILABLE = WBUFNIC_MetaDataAvail }
 
-      public enum CVNotifyDataType { WBUFNINF_MetaData }
+      public enum CVNotifyDataType { WBUFNINF_MetaData, CVE_String = WBUFNINF_MetaData }
 
       public delegate void NONOTIFYCALLBACK(CVNotifyEventID eventID, IntPtr buffer, int size, CVNotifyDataType dataType, IntPtr userData);
 

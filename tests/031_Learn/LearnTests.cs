@@ -41,22 +41,23 @@ namespace Tests.Learn
     /// <summary>Runs Learn Classifier until the form is enabled again, closing the message box it shows; gives the number of those.</summary>
     private int Learn()
     {
-      int boxes = 0;
+      // A box being closed may still be visible at the next tick: each is counted once.
+      var boxes = new System.Collections.Generic.HashSet<Form>();
       using (var timer = new Timer { Interval = 50 })
       {
         timer.Tick += (s, e) =>
         {
           foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != form && !(f is ProgressForm)).ToList())
           {
-            boxes++;
+            boxes.Add(box);
             box.Close();
           }
         };
         timer.Start();
         Reflect.Call(form, "LearnClassifierToolStripMenuItem__Click", null, null);
-        Assert.True(TestImages.PumpUntil(() => form.Enabled && boxes > 0, 20000));
+        Assert.True(TestImages.PumpUntil(() => form.Enabled && boxes.Count > 0, 20000));
       }
-      return boxes;
+      return boxes.Count;
     }
 
     [Fact]
