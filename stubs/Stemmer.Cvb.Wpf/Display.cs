@@ -12,7 +12,7 @@ using Stemmer.Cvb.Wpf.ImageEditorTools;
 
 namespace Stemmer.Cvb.Wpf.Controls
 {
-  public class Display : Control
+  public partial class Display : Control
   {
     public static readonly DependencyProperty ImageProperty = DependencyProperty.Register(
       "Image", typeof(Image), typeof(Display), new FrameworkPropertyMetadata(null, OnImageChanged));
@@ -99,6 +99,7 @@ namespace Stemmer.Cvb.Wpf.Controls
       var image = Image;
       _bitmap = image == null || image.IsDisposed ? null : image.ToBitmapSource();
       InvalidateVisual();
+      OnImageDataUpdated();
     }
 
     /// <summary>The offset of the image's top left corner in the control.</summary>
