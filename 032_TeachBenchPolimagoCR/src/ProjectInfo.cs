@@ -38,10 +38,10 @@ namespace TeachBench.PolimagoCR
                     }, 
                     new[]
                     {
-                        FileNameExtensionUsage.DeserializationToRecognizer,
-                        FileNameExtensionUsage.SerializationOfRecognizer
+                        FileNameExtensionUsage.OpenAndSave,
+                        FileNameExtensionUsage.OpenOnly
                     },
-                    Resources.PolimagoCR_32x32)
+                    Properties.Resources.PolimagoCR_32x32)
         {
             // Help topic used when no more specific help keyword applies.
             FallbackHelpKeyword = "Polimago CR Project";

@@ -147,7 +147,7 @@ namespace TeachBench.PolimagoCR
         [LocalizedCategory("PolimagoCRSettingsCategory_Testing"),
          LocalizedDisplayName("PolimagoCRSettingsName_HeatmapAnalysisSubsampling"),
          LocalizedDescription("PolimagoCRSettingsDescription_HeatmapAnalysisSubsampling")]
-        public HeatmapAnalysis.Subsampling HeatmapAnalysisSubsampling
+        public ViewModels.HeatmapAnalysis.Subsampling HeatmapAnalysisSubsampling
         {
             get
             {

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using Stemmer.Cvb;
-using Stemmer.Cvb.SampleDatabase.SampleImageList;
+using static Stemmer.Cvb.SampleDatabase.SampleImageList;
 
 namespace TeachBench.PolimagoCR.Converters
 {

@@ -17,7 +17,6 @@ using Stemmer.Cvb.Wpf.Controls;
 using Stemmer.Cvb.Polimago;
 using TeachBench.Base;
 using TeachBench.Base.Animations;
-using TeachBench.Base.Mvvm;
 using TeachBench.PolimagoCR.ViewModels;
 using Microsoft.Practices.ServiceLocation;
 using Image = Stemmer.Cvb.Image;

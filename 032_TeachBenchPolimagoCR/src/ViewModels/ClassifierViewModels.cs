@@ -9,8 +9,6 @@ using Stemmer.Cvb.Polimago;
 using Stemmer.Cvb.Wpf;
 using TeachBench.Base;
 using TeachBench.Base.Attributes;
-using TeachBench.Base.ComponentModel;
-using TeachBench.Base.Events.Logging;
 using TeachBench.Base.PropertyEditors;
 using TeachBench.Base.Views;
 using TeachBench.ImageProcessors.Core.Models;

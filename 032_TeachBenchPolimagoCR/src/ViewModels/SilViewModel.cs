@@ -849,7 +849,7 @@ namespace TeachBench.PolimagoCR.ViewModels
 
         private async Task OnRunLeaveOutTest()
         {
-            if (!ConfirmationPresenter.GetPersistentConfirmation(Settings.Default, x => x.ConfirmRunLeaveOutTest,
+            if (ConfirmationPresenter.GetPersistentConfirmation(Settings.Default, x => x.ConfirmRunLeaveOutTest,
                 Localization.GetString("PolimagoCR_Confirm_LengthyOperation"),
                 Localization.GetString("PolimagoCR_Confirm_LengthyOperation"),
                 Localization.GetString("PolimagoCR_Confirm_RunLeaveOutTest")) != DialogResult.OK)
@@ -997,7 +997,7 @@ namespace TeachBench.PolimagoCR.ViewModels
         {
             try
             {
-                if (!ConfirmationPresenter.GetPersistentConfirmation(Settings.Default, x => x.ConfirmRunHeatmapAnalysis,
+                if (ConfirmationPresenter.GetPersistentConfirmation(Settings.Default, x => x.ConfirmRunHeatmapAnalysis,
                     Localization.GetString("PolimagoCR_Confirm_LengthyOperation"),
                     Localization.GetString("PolimagoCR_Confirm_LengthyOperation"),
                     Localization.GetString("PolimagoCR_Confirm_RunHeatmapAnalysis")) != DialogResult.OK)
@@ -1172,7 +1172,7 @@ namespace TeachBench.PolimagoCR.ViewModels
 
         private async Task OnCreateClassifier()
         {
-            if (!ConfirmationPresenter.GetPersistentConfirmation(Settings.Default, x => x.ConfirmLearnClassifier,
+            if (ConfirmationPresenter.GetPersistentConfirmation(Settings.Default, x => x.ConfirmLearnClassifier,
                 Localization.GetString("PolimagoCR_Confirm_LengthyOperation"),
                 Localization.GetString("PolimagoCR_Confirm_LengthyOperation"),
                 Localization.GetString("PolimagoCR_Confirm_CreateClassifier")) != DialogResult.OK)
@@ -1970,7 +1970,7 @@ namespace TeachBench.PolimagoCR.ViewModels
             IConfirmationPresenter senator = ServiceLocator.Current.GetInstance<IConfirmationPresenter>();
             bool dummy = false;
             switch (senator.ShowConfirmationDialog(Localization.GetString("PolimagoCR_ConfirmUnsavedClassifierTitle"), Localization.GetString("PolimagoCR_ConfirmUnsavedClassifierHeader"), Localization.GetString("PolimagoCR_ConfirmUnsavedClassifierText"),
-                null, bs, out dummy))
+                null, bs, ref dummy))
             {
                 // Yes saves and then checks again. If the save failed or was abandoned, the flag
                 // is still set and the user is asked once more. After this branch the method
@@ -2011,7 +2011,7 @@ namespace TeachBench.PolimagoCR.ViewModels
             IConfirmationPresenter senator = ServiceLocator.Current.GetInstance<IConfirmationPresenter>();
             bool dummy = false;
             switch (senator.ShowConfirmationDialog(Localization.GetString("PolimagoCR_ConfirmUnsavedTestResultTitle"), Localization.GetString("PolimagoCR_ConfirmUnsavedTestResultHeader"), Localization.GetString("PolimagoCR_ConfirmUnsavedTestResultText"),
-                null, bs, out dummy))
+                null, bs, ref dummy))
             {
                 // Yes saves and asks again while the result is still unsaved, then returns true.
                 case DialogResult.Yes:

@@ -7,7 +7,6 @@ namespace TeachBench.PolimagoCR.Views
     using System.Windows;
     using System.Windows.Controls;
     using Microsoft.Practices.ServiceLocation;
-    using Stemmer.Cvb.Polimago.Recognition;
     using TeachBench.Base.Views;
     using TeachBench.PolimagoCR.ViewModels;
 

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.DataVisualization.Charting;
 using System.Windows.Input;
 using TeachBench.Base;
-using TeachBench.Base.ComponentModel;
 using TeachBench.Base.Views;
 using TeachBench.PolimagoCR.ViewModels;
 using c = System.ComponentModel;

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Stemmer.Cvb.Polimago.Training;
 using Stemmer.Cvb.SampleDatabase;
 
 namespace Stemmer.Cvb.Polimago
@@ -21,12 +22,17 @@ namespace Stemmer.Cvb.Polimago
     /// <summary>The feature window relative to the position a prediction is made for.</summary>
     public Rect FeatureWindowExtent => WindowExtent;
 
-    internal virtual Rect WindowExtent => new Rect();
+    internal virtual Rect WindowExtent => Window;
+
+    /// <summary>The feature window of an object that is no predictor (a test result: its predictor's).</summary>
+    internal Rect Window;
 
     /// <summary>The number of image planes the object works on.</summary>
     public int ImagePlanes => PlaneCount;
 
-    internal virtual int PlaneCount => 0;
+    internal virtual int PlaneCount => Planes;
+
+    internal int Planes;
 
     /// <summary>The size of the window the features are taken from (the stand-in takes the feature window as it is).</summary>
     public Size2D RetinaSize => new Size2D(WindowExtent.Width, WindowExtent.Height);
@@ -113,7 +119,10 @@ namespace Stemmer.Cvb.Polimago
       _targets = targets.ToArray();
     }
   }
+}
 
+namespace Stemmer.Cvb.Polimago.Training
+{
   public abstract partial class PredictorFactoryBaseEx : PredictorFactoryBase
   {
     public InterpolationType Interpolation { get; set; }
@@ -145,10 +154,6 @@ namespace Stemmer.Cvb.Polimago
       return predictor;
     }
   }
-}
-
-namespace Stemmer.Cvb.Polimago.Training
-{
   /// <summary>Learns a classification predictor from a sample list of at least two classes.</summary>
   public class ClassificationPredictorFactory : PredictorFactoryBaseEx
   {

@@ -7,7 +7,10 @@ using System;
 namespace Stemmer.Cvb.Polimago
 {
   public enum InterpolationType { Disabled, Enabled }
+}
 
+namespace Stemmer.Cvb.Polimago.Training
+{
   /// <summary>A phase of a lengthy operation starts.</summary>
   public class StartProgressReportEventArgs : EventArgs
   {

@@ -11,11 +11,12 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Stemmer.Cvb.Polimago.Training;
 using Stemmer.Cvb.SampleDatabase;
 
 namespace Stemmer.Cvb.Polimago.Testing
 {
-  public abstract class TestResultBase : IDisposable
+  public abstract class TestResultBase : PolimagoFactoryCreatedObject, IDisposable
   {
     protected static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
@@ -42,7 +43,13 @@ namespace Stemmer.Cvb.Polimago.Testing
           throw new FormatException();
         TestResultBase result = head[1] == "Classification" ? new ClassificationTestResult() : head[1] == "Regression" ? (TestResultBase)new RegressionTestResult() : throw new FormatException();
         result.FeatureResolution = int.Parse(lines[1].Split(' ')[1], Inv);
-        result.Read(lines, 2);
+        var window = lines[2].Split(' ');
+        if (window[0] != "Window")
+          throw new FormatException();
+        result.Window = new Rect(int.Parse(window[1], Inv), int.Parse(window[2], Inv), int.Parse(window[3], Inv), int.Parse(window[4], Inv));
+        result.Planes = int.Parse(window[5], Inv);
+        result.Read(lines, 3);
+        result.FileName = fileName;
         return result;
       }
       catch (Exception ex) when (ex is FormatException || ex is IndexOutOfRangeException || ex is OverflowException || ex is ArgumentException)
@@ -56,8 +63,10 @@ namespace Stemmer.Cvb.Polimago.Testing
       var sb = new StringBuilder();
       sb.AppendLine("PolimagoTestResult " + (this is ClassificationTestResult ? "Classification" : "Regression"));
       sb.AppendLine("FeatureResolution " + FeatureResolution.ToString(Inv));
+      sb.AppendLine(string.Format(Inv, "Window {0} {1} {2} {3} {4}", Window.Left, Window.Top, Window.Right, Window.Bottom, Planes));
       Write(sb);
       File.WriteAllText(Image.ResolvePath(fileName), sb.ToString());
+      FileName = fileName;
     }
 
     internal abstract void Read(string[] lines, int at);
@@ -69,6 +78,33 @@ namespace Stemmer.Cvb.Polimago.Testing
     protected static string Text(IEnumerable<double> values) => string.Join(" ", values.Select(v => v.ToString("R", Inv)));
 
     public void Dispose() { }
+  }
+
+  internal static class TestResultSource
+  {
+    /// <summary>Takes the learning parameters and the feature window of the predictor tested.</summary>
+    internal static T From<T>(this T result, PredictorBaseEx predictor) where T : TestResultBase
+    {
+      result.FeatureResolution = predictor.FeatureResolution;
+      result.Lambda = predictor.Lambda;
+      result.Preprocessing = predictor.Preprocessing;
+      result.Interpolation = predictor.Interpolation;
+      result.Window = predictor.FeatureWindowExtent;
+      result.Planes = predictor.ImagePlanes;
+      return result;
+    }
+
+    /// <summary>Takes the learning parameters of the hold-out test and the sample list's feature window.</summary>
+    internal static T From<T>(this T result, PredictorFactoryBaseEx factory, Rect window, int planes) where T : TestResultBase
+    {
+      result.FeatureResolution = factory.FeatureResolution;
+      result.Lambda = factory.Lambda;
+      result.Preprocessing = factory.Preprocessing;
+      result.Interpolation = factory.Interpolation;
+      result.Window = window;
+      result.Planes = planes;
+      return result;
+    }
   }
 
   public class ClassificationTestResult : TestResultBase
@@ -165,8 +201,7 @@ namespace Stemmer.Cvb.Polimago.Testing
         TrueClassIndices = samples.Select(s => classes.IndexOf(((SampleClassificationImageList.ImageClassificationLabelInfo)s.Item2).Label)).ToArray(),
         PredictedClassIndices = confidences.Select(c => Array.IndexOf(c, c.Max())).ToArray(),
         Confidences = confidences.ToArray(),
-        FeatureResolution = predictor.FeatureResolution
-      };
+      }.From(predictor);
     }
 
     public RegressionTestResult RunTest(RegressionPredictor predictor, SampleRegressionImageList list)
@@ -188,8 +223,7 @@ namespace Stemmer.Cvb.Polimago.Testing
         ExampleIndices = samples.Select(s => s.Item1).ToArray(),
         TargetValues = samples.Select(s => ((SampleRegressionImageList.ImageRegressionLabelInfo)s.Item2).Label.Select(v => (double)v).ToArray()).ToArray(),
         PredictedValues = predicted.ToArray(),
-        FeatureResolution = predictor.FeatureResolution
-      };
+      }.From(predictor);
     }
 
     /// <summary>The samples of the labels not excluded, with their index over all classes.</summary>
@@ -238,8 +272,7 @@ namespace Stemmer.Cvb.Polimago.Testing
         TrueClassIndices = features.Select(f => classes.IndexOf(((SampleClassificationImageList.ImageClassificationLabelInfo)f.Key).Label)).ToArray(),
         PredictedClassIndices = confidences.Select(c => Array.IndexOf(c, c.Max())).ToArray(),
         Confidences = confidences,
-        FeatureResolution = FeatureResolution
-      };
+      }.From(this, extent, list.ImageDimension);
     }
 
     public RegressionTestResult RunTest(int holdoutSize, SampleRegressionImageList list)
@@ -269,8 +302,7 @@ namespace Stemmer.Cvb.Polimago.Testing
         ExampleIndices = indices.ToArray(),
         TargetValues = targets,
         PredictedValues = predicted,
-        FeatureResolution = FeatureResolution
-      };
+      }.From(this, PredictorBase.ExtentOf(list), list.ImageDimension);
     }
 
     private void Folds(int count, int holdoutSize, Action<int, int> test)

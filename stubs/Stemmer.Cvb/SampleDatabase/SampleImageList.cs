@@ -476,3 +476,13 @@ namespace Stemmer.Cvb.SampleDatabase
     }
   }
 }
+
+namespace Stemmer.Cvb.SampleDatabase
+{
+  public static class LabelExtensions
+  {
+    /// <summary>A regression label as text: its values joined by the separator.</summary>
+    public static string ToLabelString(this float[] label, string separator = "; ")
+      => label == null ? string.Empty : string.Join(separator, label.Select(v => v.ToString(CultureInfo.CurrentCulture)));
+  }
+}

@@ -158,6 +158,9 @@ namespace TeachBench.PolimagoCR.ViewModels.HeatmapAnalysis
                         accX /= subsampling;
                         accY /= subsampling;
                     }
+                    // With subsampling, a position near the roi's right or bottom edge can fall
+                    // outside the smaller heatmap.
+                    if (accX >= RawData.Width || accY >= RawData.Height) continue;
                     loopAction(x, y, rawDataAccess, accX, accY);
                 }
             });

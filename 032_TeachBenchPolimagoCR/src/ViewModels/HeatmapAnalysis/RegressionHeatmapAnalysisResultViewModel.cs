@@ -31,9 +31,8 @@ namespace TeachBench.PolimagoCR.ViewModels.HeatmapAnalysis
         {
             get
             {
-                // Counts the test image's planes, which is not necessarily the number of RawData
-                // planes indexed by SelectedPlane.
-                return _data.TestImage.Planes.Count; 
+                // One plane of RawData per regression component, indexed by SelectedPlane.
+                return _data.RawData.Planes.Count;
             }
         }
         public int SelectedPlane
