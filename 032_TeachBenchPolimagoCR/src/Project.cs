@@ -274,11 +274,12 @@ namespace TeachBench.PolimagoCR
                             // The first successfully read annotation fixes the geometry of the
                             // whole new list, and later images are added against it. For example,
                             // Location (100, 80) with ExtentLeft -20 and ExtentTop -10 gives
-                            // shiftIn (80, 70). ExtentBottom 10 and ExtentRight 20 then give
-                            // shiftOut (10 + 10, 20 + 20) = (20, 40).
+                            // shiftIn (80, 70). ExtentRight 20 and ExtentBottom 10 then give
+                            // shiftOut (20 + 20, 10 + 10) = (40, 20), width before height.
                             var shiftIn = new Point2D(((int)data.Location.LocationX) + data.Extent.ExtentLeft, ((int)data.Location.LocationY) + data.Extent.ExtentTop);
-                            var shiftOut = new Size2D(data.Extent.ExtentBottom + (Math.Abs(data.Extent.ExtentTop)), data.Extent.ExtentRight + (Math.Abs(data.Extent.ExtentLeft)));
-                            var shiftCenter = new Point2D((int)data.Location.LocationX, (int)data.Location.LocationY);
+                            var shiftOut = new Size2D(data.Extent.ExtentRight + (Math.Abs(data.Extent.ExtentLeft)), data.Extent.ExtentBottom + (Math.Abs(data.Extent.ExtentTop)));
+                            // The origin is relative to the feature window, as New() gives it.
+                            var shiftCenter = new Point2D((int)data.Location.LocationX - shiftIn.X, (int)data.Location.LocationY - shiftIn.Y);
                                         
                             var sdt = new SampleListImageDataType(
                                 image.Size,

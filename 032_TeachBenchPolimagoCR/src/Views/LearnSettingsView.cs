@@ -49,7 +49,8 @@ namespace TeachBench.PolimagoCR.Views
             {
                 this.Usage.Items.Add(Base.Localization.GetString("PolimagoCR_RibbonClassifyOneVersusAll"));
                 this.Usage.Items.Add(Base.Localization.GetString("PolimagoCR_RibbonClassifyOneVersusOne"));
-                this.Usage.SelectedIndex = 0;
+                // Shows the saved usage; the selection handler writes it back unchanged.
+                this.Usage.SelectedIndex = (int)this.Settings.ClassifierUsage;
                 this.Usage.IsEnabled = true;
             }
         }
