@@ -40,6 +40,18 @@ namespace TeachBench.PolimagoCR.Views
                         -= view.DataContext_PropertyChanged;
                 }
 
+                // A hint request opens the hint popup, placed by the view model's HintPopupData.
+                var oldViewModel = e.OldValue as NewSilProjectViewModel;
+                if (oldViewModel != null)
+                {
+                    oldViewModel.ShowHintPopupRequest.Raised -= view.ShowHintPopupRequest_Raised;
+                }
+                var newViewModel = e.NewValue as NewSilProjectViewModel;
+                if (newViewModel != null)
+                {
+                    newViewModel.ShowHintPopupRequest.Raised += view.ShowHintPopupRequest_Raised;
+                }
+
                 var newValueINotifyPropertyChanged = e.NewValue as INotifyPropertyChanged;
                 if (newValueINotifyPropertyChanged != null)
                 {
@@ -98,6 +110,11 @@ namespace TeachBench.PolimagoCR.Views
                     this.featureWindowDimension.SelectedIndex = 0;
                 }
             }
+        }
+
+        private void ShowHintPopupRequest_Raised(object sender, Microsoft.Practices.Prism.Interactivity.InteractionRequest.InteractionRequestedEventArgs e)
+        {
+            this.hintPopup.IsOpen = true;
         }
 
         private void featureWindowDimension_SelectionChanged(object sender, SelectionChangedEventArgs e)
