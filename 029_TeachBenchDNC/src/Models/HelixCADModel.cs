@@ -32,9 +32,15 @@ namespace TeachBench.DNC.Models
 			var indices = new IntCollection();
 			foreach (var p in CvbMesh.GetPolygonIndices())
 			{
-				// Only the first three indices of each polygon are kept, so quads and larger
-				// polygons lose their remaining corners.
-				indices.AddRange(p.Take(3));
+				// Each polygon is split into a fan of triangles from its first corner, so quads and
+				// larger polygons keep all their corners.
+				var corners = p.ToList();
+				for (int i = 1; i + 1 < corners.Count; i++)
+				{
+					indices.Add(corners[0]);
+					indices.Add(corners[i]);
+					indices.Add(corners[i + 1]);
+				}
 			}
 
 			_mesh = new MeshGeometry3D { Positions = positions, Indices = indices };

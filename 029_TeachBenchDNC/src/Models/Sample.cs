@@ -127,7 +127,9 @@ namespace TeachBench.DNC.Models
 			}
 			// The focal length and the a1 and a2 points are dropped; only the six angles are
 			// returned, each given in degrees.
-			return new CreationAngles(Angle.FromDegrees(tilt), Angle.FromDegrees(slant), Angle.FromDegrees(verge), Angle.FromDegrees(startScanAngle), Angle.FromDegrees(y), Angle.FromDegrees(z));
+			// The native call gives the camera's longitude before its latitude; CreationAngles holds
+			// the latitude as CamX and the longitude as CamY, as the sample generation builds them.
+			return new CreationAngles(Angle.FromDegrees(tilt), Angle.FromDegrees(slant), Angle.FromDegrees(verge), Angle.FromDegrees(y), Angle.FromDegrees(startScanAngle), Angle.FromDegrees(z));
 		}
 
 		private ZMaps CreateZMaps()

@@ -24,6 +24,7 @@ namespace TeachBench.DNC.ViewModels
     using System.Windows.Controls;
     using System.Windows.Controls.Ribbon;
     using System.Windows;
+    using Localization = TeachBench.Base.Localization;
 
     /// <summary>
     /// Represents the viewmodel of a DNC project.
@@ -297,6 +298,7 @@ namespace TeachBench.DNC.ViewModels
             {
                 using (StopWatch sw = new StopWatch())
                 {
+                    sw.Start();
                     // If the provided cloud is not dense, the cast yields null. The Find command's
                     // CanExecute only allows a DensePointCloud with an existing finder.
                     SearchResult[] res = Project.DNCProj.Finder.Find(_pointCloudProvider.ProvidedPointCloud as DensePointCloud, FindParametersVM.GetFindParameters());

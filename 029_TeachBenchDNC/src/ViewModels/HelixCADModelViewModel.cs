@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Media.Media3D;
+using TeachBench.Base.ViewModels;
 using TeachBench.DNC.Models;
 using MeshGeometry3D = HelixToolkit.Wpf.SharpDX.MeshGeometry3D;
 using PhongMaterials = HelixToolkit.Wpf.SharpDX.PhongMaterials;
@@ -221,8 +222,9 @@ namespace TeachBench.DNC.ViewModels
         /// Only MeshModels are disposed here; CameraModels and SimulatedCameraModel are left as
         /// they are. A second call does nothing.
         /// </summary>
-        protected virtual void Dispose(bool disposing)
+        protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
             if (!_disposedValue)
             {
                 if (disposing)
@@ -293,9 +295,9 @@ namespace TeachBench.DNC.ViewModels
             midPointTextZ.X += offsetValue;
 
             var textModel = new BillboardText3D();
-            textModel.TextInfo.Add(new TextInfo($"{bb.Width} (X)", midPointTextX) { Foreground = SharpDX.Color.White, Scale = TEXTSCALE });
-            textModel.TextInfo.Add(new TextInfo($"{bb.Height} (Y)", midPointTextY) { Foreground = SharpDX.Color.White, Scale = TEXTSCALE });
-            textModel.TextInfo.Add(new TextInfo($"{bb.Depth} (Z)", midPointTextZ) { Foreground = SharpDX.Color.White, Scale = TEXTSCALE });
+            textModel.TextInfo.Add(new TextInfo($"{bb.Maximum.X - bb.Minimum.X} (X)", midPointTextX) { Foreground = SharpDX.Color.White, Scale = TEXTSCALE });
+            textModel.TextInfo.Add(new TextInfo($"{bb.Maximum.Y - bb.Minimum.Y} (Y)", midPointTextY) { Foreground = SharpDX.Color.White, Scale = TEXTSCALE });
+            textModel.TextInfo.Add(new TextInfo($"{bb.Maximum.Z - bb.Minimum.Z} (Z)", midPointTextZ) { Foreground = SharpDX.Color.White, Scale = TEXTSCALE });
             return new Tuple<LineGeometry3D, BillboardText3D>(lines, textModel);
         }
         private Matrix3D CalculateCameraTransformation()

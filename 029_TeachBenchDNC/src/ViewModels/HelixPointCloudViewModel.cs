@@ -2,6 +2,7 @@ using HelixToolkit.Wpf.SharpDX;
 using Stemmer.Cvb;
 using System;
 using System.Linq;
+using TeachBench.Base.ViewModels;
 using SharpDXData = SharpDX;
 
 namespace TeachBench.DNC.ViewModels {
@@ -20,6 +21,8 @@ namespace TeachBench.DNC.ViewModels {
       }
 
       Points = GeneratePoints(cloud);
+      // Shown by the base library's point-cloud view, which draws the view model's Items.
+      Items.Add(new PointGeometryModel3D { Geometry = Points, Color = System.Windows.Media.Colors.LightGray });
     }
 
     private PointGeometry3D GeneratePoints(PointCloud cloud) {
@@ -55,7 +58,8 @@ namespace TeachBench.DNC.ViewModels {
       return result;
     }
 
-    protected virtual void Dispose(bool disposing) {
+    protected override void Dispose(bool disposing) {
+      base.Dispose(disposing);
       if (!_disposedValue) {
         // Only drops the geometry reference; no native resource is released here.
         Points = null;

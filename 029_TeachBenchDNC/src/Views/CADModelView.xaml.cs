@@ -44,6 +44,28 @@ namespace TeachBench.DNC.Views
 
         private void ViewPort_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            // Besides the model (the viewport's ItemsSource), the ground plate and the simulated
+            // camera where the view model shows them.
+            var model = e.NewValue as TeachBench.DNC.ViewModels.HelixCADModelViewModel;
+            if (model != null)
+            {
+                // The model turns by RotateX, RotateY and RotateZ about its centre (the sample
+                // generation preview sets them).
+                var rotation = new Transform3DGroup();
+                foreach (var axis in new[] { new System.Tuple<Vector3D, string>(new Vector3D(1, 0, 0), "RotateX"), new System.Tuple<Vector3D, string>(new Vector3D(0, 1, 0), "RotateY"), new System.Tuple<Vector3D, string>(new Vector3D(0, 0, 1), "RotateZ") })
+                {
+                    var angle = new AxisAngleRotation3D(axis.Item1, 0);
+                    System.Windows.Data.BindingOperations.SetBinding(angle, AxisAngleRotation3D.AngleProperty, new System.Windows.Data.Binding(axis.Item2) { Source = model });
+                    rotation.Children.Add(new RotateTransform3D(angle, model.RotateCenterX, model.RotateCenterY, model.RotateCenterZ));
+                }
+                if (model.MeshModels.Count > 0)
+                    model.MeshModels[0].Transform = rotation;
+                if (model.ShowSurface)
+                    ViewPort.Items.Add(new HelixToolkit.Wpf.SharpDX.MeshGeometryModel3D { Geometry = model.Surface, Material = model.SurfaceMaterial });
+                if (model.ShowSimulatedCamera)
+                    foreach (var item in model.CameraModels)
+                        ViewPort.Items.Add(item);
+            }
             ResetViewPort();
         }
 

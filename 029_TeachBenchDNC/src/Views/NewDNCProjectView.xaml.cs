@@ -27,6 +27,12 @@ namespace TeachBench.DNC.Views
             }
         }
 
+        private void OkButton_Click(object sender, RoutedEventArgs e)
+        {
+            // Confirms the model, resolution and fringe; Project.New reads them from the view model.
+            DialogResult = true;
+        }
+
         [Import]
         public NewDNCProjectViewModel ViewModel
         {
