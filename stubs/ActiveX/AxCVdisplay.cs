@@ -153,22 +153,23 @@ namespace AxCVDISPLAYLib
       set { statusUserText = value ?? ""; Invalidate(); }
     }
 
-    /// <summary>Redraws from the image's current pixels (on the control's thread when called from another one).</summary>
+    /// <summary>Redraws from the image's current pixels; an acquisition thread may call it while the control paints.</summary>
     public override void Refresh()
     {
-      if (InvokeRequired)
-      {
-        BeginInvoke(new Action(Refresh));
-        return;
-      }
-      if (picture != null)
-        picture.Dispose();
       var data = image == null ? null : Cvb.Image.Data(image);
-      picture = data == null ? null : data.ToBitmap();
-      if (picture != null && (DisplayGain != 1 || DisplayOffset != 0))
-        ApplyGainOffset(picture);
+      var next = data == null ? null : data.ToBitmap();
+      if (next != null && (DisplayGain != 1 || DisplayOffset != 0))
+        ApplyGainOffset(next);
+      lock (paintLock)
+      {
+        if (picture != null)
+          picture.Dispose();
+        picture = next;
+      }
       base.Refresh();
     }
+
+    private readonly object paintLock = new object();
 
     private void ApplyGainOffset(Bitmap bmp)
     {
@@ -449,6 +450,12 @@ namespace AxCVDISPLAYLib
 
     #region Painting
     protected override void OnPaint(PaintEventArgs e)
+    {
+      lock (paintLock)
+        PaintContent(e);
+    }
+
+    private void PaintContent(PaintEventArgs e)
     {
       base.OnPaint(e);
       var g = e.Graphics;

@@ -119,6 +119,7 @@ namespace MIAPnormalization {
         public IMG TheInput {
             set {
                 m_img = value;
+                cvDisp.Image = (long)(Image.OBJ)value;
                 // Only images that can be grabbed from change over time, so only those get the
                 // periodic preview refresh; a still image is recomputed only when a target
                 // changes.
