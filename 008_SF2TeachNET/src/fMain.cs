@@ -1535,7 +1535,7 @@ namespace SF2TeachNET
                 }
                 else
                 {
-                    return true;
+                    return false;
                 }
             }
 

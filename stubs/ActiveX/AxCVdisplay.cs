@@ -87,6 +87,7 @@ namespace AxCVDISPLAYLib
     private bool hasArea;
     private Point? dragStart;
     private Overlay dragged;
+    private double[] draggedPoint;
     private PointF dragFrom;
     private Point mouse;
 
@@ -157,6 +158,8 @@ namespace AxCVDISPLAYLib
       picture = data == null ? null : data.ToBitmap();
       if (picture != null && (DisplayGain != 1 || DisplayOffset != 0))
         ApplyGainOffset(picture);
+      if (picture != null)
+        MarkOverlayBits(data, picture);
       base.Refresh();
     }
 
@@ -220,7 +223,9 @@ namespace AxCVDISPLAYLib
         lock (list)
           foreach (var p in list.Points)
             points.Add((double[])p.Clone());
-      overlays.Add(new Overlay { Type = type, Name = name, Dragable = dragable, Color = color, Id = id, Points = points.ToArray(), Data = Plugin.DataOf(plugInData) });
+      var data = Plugin.DataOf(plugInData);
+      var shape = data as IOverlayShape;
+      overlays.Add(new Overlay { Type = type, Name = name, Dragable = dragable, Color = color, Id = id, Points = shape != null ? shape.Shape(points.ToArray()) : points.ToArray(), Data = data });
       Invalidate();
     }
 
@@ -338,7 +343,8 @@ namespace AxCVDISPLAYLib
         LabelClicked?.Invoke(this, new _DCVdisplayEvents_LabelClickedEvent(label));
         return;
       }
-      var overlay = OverlayAt(e.Location);
+      int index;
+      var overlay = OverlayAt(e.Location, out index);
       if (overlay != null)
       {
         OverlayObjectClick?.Invoke(this, new _DCVdisplayEvents_OverlayObjectClickEvent(overlay.Id));
@@ -346,9 +352,13 @@ namespace AxCVDISPLAYLib
         {
           dragged = overlay;
           dragFrom = at;
+          var shape = overlay.Data as IOverlayShape;
+          draggedPoint = shape != null && shape.MovesAlone(index) ? overlay.Points[index] : null;
         }
         return;
       }
+      if (e.Button == MouseButtons.Left && Draw(at, true))
+        return;
       if (e.Button == MouseButtons.Left && LeftButtonMode == LeftButtonMode.LB_FRAME && picture != null)
         dragStart = e.Location;
     }
@@ -360,7 +370,7 @@ namespace AxCVDISPLAYLib
       var at = ToImage(e.Location);
       if (dragged != null)
       {
-        foreach (var p in dragged.Points)
+        foreach (var p in draggedPoint != null ? new[] { draggedPoint } : dragged.Points)
         {
           p[0] += at.X - dragFrom.X;
           p[1] += at.Y - dragFrom.Y;
@@ -374,6 +384,8 @@ namespace AxCVDISPLAYLib
         RectDrag?.Invoke(this, EventArgs.Empty);
         AreaDrag?.Invoke(this, EventArgs.Empty);
       }
+      else if (e.Button == MouseButtons.Left)
+        Draw(at, false);
       MouseMoveEvent?.Invoke(this, new _DCVdisplayEvents_MouseMoveEvent((short)ButtonCode(e.Button), (short)ModifierCode(), e.X, e.Y));
       Invalidate();
     }
@@ -424,15 +436,16 @@ namespace AxCVDISPLAYLib
       return int.MinValue;
     }
 
-    private Overlay OverlayAt(Point client)
+    private Overlay OverlayAt(Point client, out int index)
     {
       foreach (var o in overlays)
-        foreach (var pt in o.Points)
+        for (index = 0; index < o.Points.Length; index++)
         {
-          var p = ToClient(pt[0], pt[1]);
+          var p = ToClient(o.Points[index][0], o.Points[index][1]);
           if (Math.Abs(p.X - client.X) <= 4 && Math.Abs(p.Y - client.Y) <= 4)
             return o;
         }
+      index = -1;
       return null;
     }
     #endregion

@@ -59,6 +59,7 @@ namespace AxCVIMAGELib
       image = handle == 0 ? null : new SharedImg(handle);
       frames = list;
       frameIndex = 0;
+      fileName = "";
       if (old != null)
         old.Dispose();
       ImageUpdated?.Invoke(this, EventArgs.Empty);
@@ -87,6 +88,7 @@ namespace AxCVIMAGELib
         return false;
       grabTimer.Interval = Math.Max(1, delay);
       SetImage(loaded, list);
+      this.fileName = path;
       loaded.Dispose();
       return true;
     }

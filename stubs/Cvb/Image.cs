@@ -18,6 +18,7 @@ namespace Cvb
       public static explicit operator OBJ(IntPtr handle) { return new OBJ(handle); }
       public static explicit operator OBJ(long handle) { return new OBJ(handle); }
       public static implicit operator IntPtr(OBJ obj) { return HandleOf(obj); }
+      public static explicit operator long(OBJ obj) { return HandleOf(obj).ToInt64(); }
       public static bool operator ==(OBJ a, OBJ b) { return HandleOf(a) == HandleOf(b); }
       public static bool operator !=(OBJ a, OBJ b) { return HandleOf(a) != HandleOf(b); }
       public override bool Equals(object o) { return o is OBJ && this == (OBJ)o; }

@@ -514,6 +514,19 @@ namespace Cvb
     {
       double x = pose.X, y = pose.Y, a = angles[pose.A], s = scales[pose.S];
       double da = angles.Length > 1 ? Math.Abs(angles[1] - angles[0]) : 0;
+      // where several whole-pixel places have the same quality, take the one with the strongest response
+      for (int step = 0; step < 3 && precision > 0; step++)
+      {
+        double bx = x, by = y, best = Response(x, y, a, s);
+        for (int v = -1; v <= 1; v++)
+          for (int u = -1; u <= 1; u++)
+          {
+            double r = Response(x + u, y + v, a, s);
+            if (r > best + 1e-9) { best = r; bx = x + u; by = y + v; }
+          }
+        if (bx == x && by == y) break;
+        x = bx; y = by;
+      }
       for (int round = 0; round < precision && round < 2; round++)
       {
         double h = round == 0 ? 1 : 0.5;
