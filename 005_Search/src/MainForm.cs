@@ -29,7 +29,14 @@ namespace Search
             streamHandler.NewImage += (s, e) => { OnNewImage(); };
 
             GenericLoad(@"%CVB%\Tutorial\Minos\Images\OCR\Test Images\_LoadMe.emu");
-            _clf = new Classifier(@"%CVB%\Tutorial\Minos\Images\OCR\Training Set\Numbers.clf");
+            try
+            {
+                _clf = new Classifier(@"%CVB%\Tutorial\Minos\Images\OCR\Training Set\Numbers.clf");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(string.Format("Unable to open file. Hint: {0}.", ex.Message));
+            }
 
             UpdateUserInterface();
         }
@@ -41,6 +48,8 @@ namespace Search
             {
                 var classifier = FileDialogs.LoadByDialog<Classifier>(s => new Classifier(s),
                     "Load Minos Classifier", "Minos Classifier (*.clf)|*.clf|All Files (*.*)|*.*", ref res);
+                if (res != DialogResult.OK)
+                    return;
 
                 // The old classifier is disposed only after the new one has loaded, so a failing
                 // load leaves the current one in place.
@@ -79,7 +88,7 @@ namespace Search
             // Searching using the classifier
             var result = _clf.Search(mainDisplay.Image.Planes[0], SearchMode.AcceptOlap, mainDisplay.SelectedArea2D, (double)nudDensity.Value);
             // The single best hit is wrapped so both search kinds share one display path.
-            DisplayResults(new[] { result }, stopwatch.TimeSpan.TotalMilliseconds);
+            DisplayResults(result != SearchResult.Empty ? new[] { result } : new SearchResult[0], stopwatch.TimeSpan.TotalMilliseconds);
         }
 
         /// <summary>
@@ -223,6 +232,7 @@ namespace Search
             filters += "|" + SystemInfo.ImageFileLoadFormatFilter;
 
             FileDialogs.LoadByDialog<Image>(s => GenericLoad(s), filters);
+            UpdateUserInterface();
         }
 
         private void SaveToolStripMenuItem_Click(object sender, EventArgs e)

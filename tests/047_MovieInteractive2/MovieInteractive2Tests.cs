@@ -147,7 +147,10 @@ namespace Tests.MovieInteractive2
     [Fact]
     public void AVideoFileTellsItsFrameCountAndSeeks()
     {
-      var video = Open<usInputAVI>("usInputAVI", List("clip.avi", 10, 20, 30, 40));
+      // The video stand-in serves clip.avi from the image list clip.emu beside it.
+      List("clip.emu", 10, 20, 30, 40);
+      File.WriteAllText(Path.Combine(dir, "clip.avi"), "");
+      var video = Open<usInputAVI>("usInputAVI", Path.Combine(dir, "clip.avi"));
 
       Assert.Equal(4, video.NumFrames);
       video.FrameNumber = 3;
@@ -258,11 +261,14 @@ namespace Tests.MovieInteractive2
 
       Assert.Equal(new[] { "Recording ended" }, messages);
       Assert.True(output.NumFramesRecorded >= 6);
-      string list = File.ReadAllText(file);
-      Assert.Equal(output.NumFramesRecorded, Regex.Matches(list, @"^File\d+ = ", RegexOptions.Multiline).Count);
-      Assert.Equal(output.NumFramesRecorded, Regex.Matches(list, @"^Frame\d+ = \d+ Ticks", RegexOptions.Multiline).Count);
+      string[] metaData = File.ReadAllLines(Path.ChangeExtension(file, ".txt"));
+      Assert.Equal(output.NumFramesRecorded, metaData.Length);
+      Assert.All(metaData, m => Assert.Matches(@"^\d+ Ticks$", m));
       var video = Open<usInputAVI>("usInputAVI", file);
       Assert.Equal(output.NumFramesRecorded, video.NumFrames);
+      Assert.True(video.MetaDataAvailable);
+      video.FrameNumber = 1;
+      Assert.Equal(metaData[1], video.MetaData);
     }
 
     [Fact]
