@@ -309,7 +309,7 @@ namespace MovieInteractive2
     /// </summary>
     public class usOutputRawVideoFile : usOutputBase
     {
-        public usOutputRawVideoFile() : base("Raw Video File", Movie2Recorder.RecordingEngineType.RawVideo) { }
+        public usOutputRawVideoFile() : base("Raw Video", Movie2Recorder.RecordingEngineType.RawVideo) { }
 
         public override string ToolTip
         {
