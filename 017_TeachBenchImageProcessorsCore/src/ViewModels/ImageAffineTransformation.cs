@@ -797,7 +797,7 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
             {
                  ErrorsContainer.ClearErrors(() => MatrixVal1String);
             }
-            if (!HasPropertyErrors(() => MatrixVal1String))
+            if (!this.HasPropertyErrors(() => MatrixVal1String))
                 return true;
             return false;
         }
@@ -849,7 +849,7 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
             {
                 ErrorsContainer.ClearErrors(() => MatrixVal2String);
             }
-            if (!HasPropertyErrors(() => MatrixVal2String))
+            if (!this.HasPropertyErrors(() => MatrixVal2String))
                 return true;
             return false;
         }

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
 using Image = Stemmer.Cvb.Image;
-using Matrix = Stemmer.Cvb.Matrix;
 using Stemmer.Cvb.Utilities;
 using TeachBench.ImageProcessors.Core.Models;
 using Stemmer.Cvb.Wpf;

@@ -125,10 +125,10 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
             // run as 5x5.
             if (SelectedFilterSize == LowPassFilterSize.FilterSize3x3)
             {
-                return Filter.LowPass(image, Stemmer.Cvb.Foundation.FixedFilterSize.Kernel3x3);
+                return Filter.LowPass(image, Stemmer.Cvb.Foundation.FixedFilterSize.FilterSize3x3);
             }
 
-            return Filter.LowPass(image, FixedFilterSize.Kernel5x5);
+            return Filter.LowPass(image, FixedFilterSize.FilterSize5x5);
         }
 
         #endregion

@@ -1160,7 +1160,7 @@ namespace TeachBench.ViewModels
       {
         // Explorer is opened with the file preselected. A failure to start it is ignored, because
         // this is only a convenience action.
-        Process.Start("explorer.exe", string.Format("/select,\"{0}\"", path));
+        System.Diagnostics.Process.Start("explorer.exe", string.Format("/select,\"{0}\"", path));
       }
       catch
       { }

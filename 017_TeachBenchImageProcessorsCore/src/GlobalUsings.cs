@@ -1,0 +1,3 @@
+// Localization is the base library's string lookup, not System.Windows.Localization, in every file
+// of the core processors.
+global using Localization = TeachBench.Base.Localization;
