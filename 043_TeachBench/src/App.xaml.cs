@@ -49,6 +49,9 @@ namespace TeachBench
             base.OnStartup(e);
             RegisterDefaultLanguageDictionary(new TeachBench.Base.Themes.Resources());
             RegisterDefaultLanguageDictionary(new TeachBench.Base.Themes.Strings());
+#if CORE_PROCESSORS
+            RegisterDefaultLanguageDictionary(new TeachBench.ImageProcessors.Core.Themes.Strings());
+#endif
 
             var bootstrapper = new Bootstrapper();
             bootstrapper.Run();
