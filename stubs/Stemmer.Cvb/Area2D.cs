@@ -32,8 +32,14 @@ namespace Stemmer.Cvb
 
     public bool IsEmpty => P0 == P1 && P0 == P2;
 
-    /// <summary>The area with its corners mapped by the matrix (about the origin).</summary>
-    public Area2D Transform(Matrix2D m) => new Area2D(m * P0, m * P1, m * P2);
+    /// <summary>Maps the corners of this area by the matrix (about the origin); returns the result.</summary>
+    public Area2D Transform(Matrix2D m)
+    {
+      P0 = m * P0;
+      P1 = m * P1;
+      P2 = m * P2;
+      return this;
+    }
 
     /// <summary>The area moved by an offset.</summary>
     public Area2D Translate(Point2Dd offset) => new Area2D(P0 + offset, P1 + offset, P2 + offset);

@@ -5,11 +5,11 @@ using TeachBench.Base;
 namespace TeachBench.ImageProcessors.Core.Models
 {
     /// <summary>
-    /// Shared processor named "Standard" in Name, though its MEF contract name is "Equal".
+    /// Shared processor named "Standard", in Name and as its MEF contract name.
     /// </summary>
     [Export(typeof(IImageRGBToMonoProcessor))]
     [PartCreationPolicy(CreationPolicy.Shared)]
-    [Export("Equal", typeof(IImageRGBToMonoProcessor))]
+    [Export("Standard", typeof(IImageRGBToMonoProcessor))]
     [DataContract(Namespace = "ImageProcessors.Core.Model")]
     class ImageRGBToMonoStandard : ImageRGBToMonoReadOnly, IImageRGBToMonoProcessor
     {

@@ -24,7 +24,7 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
     [Export(typeof(IProcessor<Image, ImageFormat>))]
     [Export(ProcessorName, typeof(IProcessor<Image, ImageFormat>))]
     [PartCreationPolicy(CreationPolicy.NonShared)]
-    public class ImageNormalizeMinMax : CorePreviewableProcessor<ImageNormalizeMinMax, Image, ImageFormat>
+    public class ImageNormalizeMinMax : CorePreviewableProcessor<ImageNormalizeMinMax, Image, ImageFormat>, INotifyDataErrorInfo
     {
         /// <summary>
         /// The name of the processor.

@@ -151,7 +151,7 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
 
             // Creates a new one-plane image of the same size and copies the selected plane's
             // pixels into it.
-            Image outputImage = new Image(image.Width, image.Height, 1);
+            Image outputImage = new Image(image.Width, image.Height, 1, image.Planes[SelectedIndex].DataType);
             image.Planes[SelectedIndex].CopyTo( outputImage.Planes[0] );
             return outputImage;
         }

@@ -65,11 +65,18 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
         #region Constructors
 
         /// <summary>
+        /// Set by the constructor only: a new transform takes its ring from its first parent's
+        /// image size; a loaded or cloned one (made without the constructor) keeps its settings.
+        /// </summary>
+        private bool _takeDefaultsFromParent;
+
+        /// <summary>
         /// These defaults hold only until a parent is attached. The ParentProcessor setter then
-        /// replaces them with values taken from the parent's image size.
+        /// replaces them, once, with values taken from the parent's image size.
         /// </summary>
         public ImagePolarTransform()
         {
+            _takeDefaultsFromParent = true;
             _centerX = 1;
             _centerY = 1;
             _startAngle = 0;
@@ -159,8 +166,9 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
                 // for their bounds. Order matters within the block too: CenterX and CenterY are
                 // checked against the new size.
                 base.ParentProcessor = value;
-                if (value != null)
+                if (value != null && _takeDefaultsFromParent)
                 {
+                    _takeDefaultsFromParent = false;
                     CenterX = ParentProcessor.GetOutputFormat().Size.Width /2;
                     CenterY = ParentProcessor.GetOutputFormat().Size.Height / 2;
                     // Zero would also pass the StartAngle check, so 0.1 is a deliberate starting

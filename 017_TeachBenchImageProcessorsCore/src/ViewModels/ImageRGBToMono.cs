@@ -76,20 +76,31 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
             if (Processors.Any(proc => proc.Name == "UserDefined"))
             {
                 // The cast assumes the processor named "UserDefined" is an ImageRGBToMonoUser.
-                // Because that instance is shared, every new ImageRGBToMono adds another handler
-                // and resets its weights to 0.299, 0.587 and 0.114. An edit to the weights
-                // therefore refreshes the preview of every instance.
-                ImageRGBToMonoUser userProcessor = (ImageRGBToMonoUser)Processors.First(proc => proc.Name == "UserDefined");
-                userProcessor.PropertyChanged += (s, e) =>
+                // Its export is NonShared, so each conversion gets its own weights, starting at
+                // 0.299, 0.587 and 0.114.
+                _userProcessor = (ImageRGBToMonoUser)ServiceLocator.Current.GetInstance<IImageRGBToMonoProcessor>(ImageRGBToMonoUser.ProcessorName);
+                WatchUserProcessor();
+
+                _userProcessor.RedComponent = 0.299;
+                _userProcessor.GreenComponent = 0.587;
+                _userProcessor.BlueComponent = 0.114;
+            }
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            WatchUserProcessor();
+        }
+
+        private void WatchUserProcessor()
+        {
+            if (_userProcessor != null)
+                _userProcessor.PropertyChanged += (s, e) =>
                 {
                     // Weight edits change the converted output, so the preview is re-evaluated.
                     OnPropertyChanged(() => PreviewImage);
                 };
-
-                userProcessor.RedComponent = 0.299;
-                userProcessor.GreenComponent = 0.587;
-                userProcessor.BlueComponent = 0.114;
-            }
         }
 
 		static Type[] InitKnownTypes()
@@ -230,7 +241,9 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
                     // The name is stored before the processor, so PreviewImage is raised after
                     // both are consistent.
                     SetProperty(ref _selectedProcessorName, value);
-                    SelectedProcessor = Processors.First(proc => proc.Name == value);
+                    SelectedProcessor = value == ImageRGBToMonoUser.ProcessorName && _userProcessor != null
+                        ? _userProcessor
+                        : Processors.First(proc => proc.Name == value);
                 }
             }
         }
@@ -241,6 +254,11 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
 
         private IImageRGBToMonoProcessor _selectedProcessor;
         private string _selectedProcessorName;
+
+        // This conversion's user-defined weights, saved with the chain. Data members are read in
+        // the order of their names, so these come before SelectedProcessorName, which selects them.
+        [DataMember(Name = "CustomWeights", IsRequired = false)]
+        private ImageRGBToMonoUser _userProcessor;
 
         #endregion Backing fields
     }

@@ -42,8 +42,16 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
             _largeIcon = Properties.Resources.Crop_32x32.ToBitmapSource();
         }
 
+        /// <summary>
+        /// Set by the constructor only: a new cropper takes its bounds from the cloud when its
+        /// display is first made; a loaded or cloned one (made without the constructor) keeps its
+        /// bounds and shows them.
+        /// </summary>
+        bool _takeBoundsFromCloud;
+
         public PointCloudCropper()
         {
+            _takeBoundsFromCloud = true;
         }
 
         #endregion
@@ -140,12 +148,13 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
 
         public override PointCloudFormat GetOutputFormat()
         {
-            return null; // no change to parent pictureOut format
+            // Cropping keeps the parent's layout and planes.
+            return ParentProcessor.GetOutputFormat();
         }
 
         public override bool IsAcceptableInput(PointCloudFormat check)
         {
-            return !check.Equals(ImageFormat.None);
+            return check != null;
         }
 
         public override PointCloud Process(PointCloud data)
@@ -172,17 +181,29 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
         {
             get
             {
-                // On first access the display view model's initial bounds overwrite the stored
-                // fields, deserialized ones included; this needs a parent processor.
+                // Made on first access; this needs a parent processor.
                 if (_displayVM == null)
                 {
                     SetProperty(ref _displayVM, new PointCloudCropperDisplayViewModel(ParentProcessor.GetOutput()));
-                    _lowerZCropBound = _displayVM.LowerZCropBound;
-                    _upperZCropBound = _displayVM.UpperZCropBound;
-                    _lowerXCropBound = _displayVM.LowerXCropBound;
-                    _upperXCropBound = _displayVM.UpperXCropBound;
-                    _lowerYCropBound = _displayVM.LowerYCropBound;
-                    _upperYCropBound = _displayVM.UpperYCropBound;
+                    if (_takeBoundsFromCloud)
+                    {
+                        _takeBoundsFromCloud = false;
+                        _lowerZCropBound = _displayVM.LowerZCropBound;
+                        _upperZCropBound = _displayVM.UpperZCropBound;
+                        _lowerXCropBound = _displayVM.LowerXCropBound;
+                        _upperXCropBound = _displayVM.UpperXCropBound;
+                        _lowerYCropBound = _displayVM.LowerYCropBound;
+                        _upperYCropBound = _displayVM.UpperYCropBound;
+                    }
+                    else
+                    {
+                        _displayVM.LowerZCropBound = (float)LowerZCropBound;
+                        _displayVM.UpperZCropBound = (float)UpperZCropBound;
+                        _displayVM.LowerXCropBound = (float)LowerXCropBound;
+                        _displayVM.UpperXCropBound = (float)UpperXCropBound;
+                        _displayVM.LowerYCropBound = (float)LowerYCropBound;
+                        _displayVM.UpperYCropBound = (float)UpperYCropBound;
+                    }
                 }
                 return _displayVM;
             }

@@ -191,9 +191,10 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
         {
             double a = Math.Sin(Phi.Rad) * Math.Sin(Theta.Rad) / Math.Cos(Theta.Rad);
             double b = Math.Cos(Phi.Rad) * Math.Sin(Theta.Rad) / Math.Cos(Theta.Rad);
-            var matrix = new Matrix3D(1, 0, a, 0,
-                                0, 1, b, 0,
-                                0, 0, 1, 0,
+            // WPF multiplies row vectors from the left, so the shear by z sits in the third row.
+            var matrix = new Matrix3D(1, 0, 0, 0,
+                                0, 1, 0, 0,
+                                a, b, 1, 0,
                                 0, 0, 0, 1);
 
 

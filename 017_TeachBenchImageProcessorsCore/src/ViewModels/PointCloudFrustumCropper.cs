@@ -46,8 +46,16 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
             _largeIcon = Properties.Resources.Crop_32x32.ToBitmapSource();
         }
 
+        /// <summary>
+        /// Set by the constructor only: a new cropper takes its bounds from the cloud when its
+        /// display is first made; a loaded or cloned one (made without the constructor) keeps its
+        /// bounds and shows them.
+        /// </summary>
+        bool _takeBoundsFromCloud;
+
         public PointCloudFrustumCropper()
         {
+            _takeBoundsFromCloud = true;
         }
 
         #endregion
@@ -62,7 +70,7 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
 
         public override string Description
         {
-            get { return Localization.GetString("ImageProcessors_ImageCropper_Description"); }
+            get { return Localization.GetString("PointCloudProcessors_PointCloudFrustumCropper_Description"); }
         }
 
         public override string Group
@@ -77,7 +85,7 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
 
         public override string Name
         {
-            get { return Localization.GetString("ImageProcessors_ImageCropper_Name"); }
+            get { return Localization.GetString("PointCloudProcessors_PointCloudFrustumCropper_Name"); }
         }
 
         public override string SettingsDescription
@@ -145,13 +153,13 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
 
         public override PointCloudFormat GetOutputFormat()
         {
-            // A null format signals that the output format is the parent's format.
-            return null; // no change to parent pictureOut format
+            // Cropping keeps the parent's layout and planes.
+            return ParentProcessor.GetOutputFormat();
         }
 
         public override bool IsAcceptableInput(PointCloudFormat check)
         {
-            return !check.Equals(ImageFormat.None);
+            return check != null;
         }
 
         public override PointCloud Process(PointCloud data)
@@ -184,16 +192,28 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
                 // ParentProcessor.GetOutput() is called on null.
                 if (_displayVM == null)
                 {
-                    // On first access the bounds are overwritten by the display view model's
-                    // initial values, so deserialized bounds do not survive the first read of this
-                    // property.
                     SetProperty(ref _displayVM, new PointCloudCropperDisplayViewModel(ParentProcessor.GetOutput()));
-                    _lowerZCropBound = _displayVM.LowerZCropBound;
-                    _upperZCropBound = _displayVM.UpperZCropBound;
-                    _lowerXCropBound = _displayVM.LowerXCropBound;
-                    _upperXCropBound = _displayVM.UpperXCropBound;
-                    _lowerYCropBound = _displayVM.LowerYCropBound;
-                    _upperYCropBound = _displayVM.UpperYCropBound;
+                    if (_takeBoundsFromCloud)
+                    {
+                        _takeBoundsFromCloud = false;
+                        _lowerZCropBound = _displayVM.LowerZCropBound;
+                        _upperZCropBound = _displayVM.UpperZCropBound;
+                        _lowerXCropBound = _displayVM.LowerXCropBound;
+                        _upperXCropBound = _displayVM.UpperXCropBound;
+                        _lowerYCropBound = _displayVM.LowerYCropBound;
+                        _upperYCropBound = _displayVM.UpperYCropBound;
+                    }
+                    else
+                    {
+                        _displayVM.LowerZCropBound = (float)LowerZCropBound;
+                        _displayVM.UpperZCropBound = (float)UpperZCropBound;
+                        _displayVM.LowerXCropBound = (float)LowerXCropBound;
+                        _displayVM.UpperXCropBound = (float)UpperXCropBound;
+                        _displayVM.LowerYCropBound = (float)LowerYCropBound;
+                        _displayVM.UpperYCropBound = (float)UpperYCropBound;
+                        _displayVM.Theta = _theta;
+                        _displayVM.Phi = _phi;
+                    }
                 }
                 return _displayVM;
             }

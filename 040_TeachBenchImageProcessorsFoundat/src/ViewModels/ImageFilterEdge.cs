@@ -106,6 +106,17 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
             return knownTypes.ToArray();
         }
 
+        /// <summary>
+        /// A loaded or cloned edge filter holds its own copy of the filter (with its saved
+        /// settings), which reports its changes and errors to this view model.
+        /// </summary>
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            _selectedProcessor.ParentViewModel = this;
+            _selectedProcessor.ErrorContainer = ErrorsContainer;
+        }
+
         public void UpdatePreviewImage()
         {
             OnPropertyChanged(() => PreviewImage);
@@ -256,7 +267,6 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
 
         #region UserVisibles
 
-        [DataMember(Name = "Processor", IsRequired = true)]
         [LocalizedCategory("ImageProcessors_Category_Settings")]
         [LocalizedDisplayName("ImageProcessors_ImageFilterEdge_SelectedProcessor_Title")]
         [LocalizedDescription("ImageProcessors_ImageFilterEdge_SelectedProcessor_Description")]

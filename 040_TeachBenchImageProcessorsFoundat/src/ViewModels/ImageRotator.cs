@@ -77,8 +77,22 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
         /// </summary>
         public ImageRotator()
         {
-            RotationFunction = RotationMode.ImageManagerMatrixTransform;
             _selectedInterpolation = RotatorInterpolation.Linear;
+            ChooseRotationFunction();
+        }
+
+        /// <summary>
+        /// A loaded or cloned rotator asks for the licence again, as the rotation mode is not saved.
+        /// </summary>
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            ChooseRotationFunction();
+        }
+
+        private void ChooseRotationFunction()
+        {
+            RotationFunction = RotationMode.ImageManagerMatrixTransform;
             // Any failure while querying the licence leaves the matrix transform in place instead
             // of failing construction.
             try
@@ -230,8 +244,8 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
         #region Overridden methods
 
         /// <summary>
-        /// Estimates the bounding size of the rotated image; for example 100 x 50 at 90° gives
-        /// |round(0 + 50)| = 50 by |round(100 + 0)| = 100.
+        /// The bounding size of the rotated image; for example 100 x 50 at 90° gives
+        /// round(0 + 50) = 50 by round(100 + 0) = 100.
         /// </summary>
         public override ImageFormat GetOutputFormat()
         {
@@ -239,10 +253,8 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
             var width = baseFormat.Size.Width;
             var height = baseFormat.Size.Height;
             var angle = this.Degree * Math.PI / 180.0;
-            // For angles where sine and cosine have opposite signs the terms partly cancel, so
-            // this estimate is smaller than the true bounding box.
-            var newWidth = Math.Abs(Math.Round(Math.Cos(angle) * width + Math.Sin(angle) * height));
-            var newHeight = Math.Abs(Math.Round(Math.Sin(angle) * width + Math.Cos(angle) * height));
+            var newWidth = Math.Round(Math.Abs(Math.Cos(angle)) * width + Math.Abs(Math.Sin(angle)) * height);
+            var newHeight = Math.Round(Math.Abs(Math.Sin(angle)) * width + Math.Abs(Math.Cos(angle)) * height);
             // The plane types are cloned so the returned format does not share the parent's array.
             return new ImageFormat(new System.Windows.Size(newWidth, newHeight), (DataType[]) baseFormat.Planes.Clone());
         }

@@ -14,6 +14,10 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
     /// <summary>
     /// Provides the ability to compute an upsampled version of an image.
     /// </summary>
+    [Export(typeof(IProcessor<Image, ImageFormat>))]
+    [Export("IamgeTransformationPyramidUp", typeof(IProcessor<Image, ImageFormat>))]
+    [PartCreationPolicy(CreationPolicy.NonShared)]
+    [DataContract(Namespace = "ImageProcessors.Foundation")]
     public class ImageTransformationPyramidUp : FoundationImageProcessor<ImageTransformationPyramidUp, Image, ImageFormat>
     {
         /// <summary>

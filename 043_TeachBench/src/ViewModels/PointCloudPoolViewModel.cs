@@ -427,15 +427,24 @@ namespace TeachBench.ViewModels
                 // point cloud pool tab.
                 RibbonRegion.SetTabName(ribbonGroup, "pointCloudPoolTab");
 
-                var ribbonButton = new RibbonButton
+                // One button per processor of the group, running the command made for it.
+                foreach (var processor in processors.Where(p => p.Group == item).OrderBy(p => p.Name))
                 {
-                    Command = this.FrustumCropPointCloudCommand,
-                    LargeImageSource = new BitmapImage(new Uri("/TeachBench;component/Images/CropPointCloud_32x32.png", UriKind.Relative)),
-                    SmallImageSource = new BitmapImage(new Uri("/TeachBench;component/Images/CropPointCloud_32x32.png", UriKind.Relative)),
-                    Label = "Crop"
-                };
+                    var command = processor.ID == "PointCloudCropper" ? this.CropPointCloudCommand
+                        : processor.ID == "PointCloudFrustumCropper" ? this.FrustumCropPointCloudCommand : null;
+                    if (command == null)
+                        continue;
 
-                ribbonGroup.Items.Add(ribbonButton);
+                    var ribbonButton = new RibbonButton
+                    {
+                        Command = command,
+                        LargeImageSource = new BitmapImage(new Uri("/TeachBench;component/Images/CropPointCloud_32x32.png", UriKind.Relative)),
+                        SmallImageSource = new BitmapImage(new Uri("/TeachBench;component/Images/CropPointCloud_32x32.png", UriKind.Relative)),
+                        Label = processor.Name
+                    };
+
+                    ribbonGroup.Items.Add(ribbonButton);
+                }
 
                 RegionManager.AddToRegion("RibbonRegion", ribbonGroup);
             }
