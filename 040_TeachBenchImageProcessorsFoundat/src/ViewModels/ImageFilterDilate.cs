@@ -457,8 +457,8 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
         }
 
         [LocalizedCategory("ImageProcessors_Category_Settings")]
-        [LocalizedDisplayName("ImageProcessors_ImageFilterDilate_MaskOffsetX_Title")]
-        [LocalizedDescription("ImageProcessors_ImageFilterDilate_MaskOffsetX_Description")]
+        [LocalizedDisplayName("ImageProcessors_ImageFilterDilate_MaskOffsetY_Title")]
+        [LocalizedDescription("ImageProcessors_ImageFilterDilate_MaskOffsetY_Description")]
         public int MaskOffsetY
         {
             get { return _maskOffsetY; }
