@@ -59,6 +59,7 @@ namespace AxCVIMAGELib
       image = handle == 0 ? null : new SharedImg(handle);
       frames = list;
       frameIndex = 0;
+      filename = "";
       if (old != null)
         old.Dispose();
       ImageUpdated?.Invoke(this, EventArgs.Empty);
@@ -86,9 +87,9 @@ namespace AxCVIMAGELib
       if (!Cvb.Image.LoadImageFile(list.Count > 0 ? list[0] : path, ref loaded))
         return false;
       grabTimer.Interval = Math.Max(1, delay);
-      filename = fileName;
       OpenVideo(fileName, loaded);
       SetImage(loaded, list);
+      filename = fileName;
       loaded.Dispose();
       return true;
     }

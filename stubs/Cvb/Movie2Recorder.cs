@@ -1,7 +1,7 @@
-// Stand-in for the imaging SDK's video recorder. No codec is run: a recording is written as an image list
-// (the .emu format, see Driver.cs) under the target file's name, with the frame time as its Delay, each
-// frame's metadata, and the frames as BMP files in the folder "<name>_frames" beside it. The image-list
-// devices play such a file back as a video file.
+// Stand-in for the imaging SDK's video recorder. No codec is run: a recording x.avi is written as the image
+// list x.emu beside it (the .emu format, see Driver.cs, with the frame time as its Delay), its frames as BMP
+// files in the folder "x_frames", and, when the frames have metadata, the text file x.txt with a line per
+// frame; the target file itself holds the same list. The video stand-ins play x.avi back from these files.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -91,15 +91,14 @@ namespace Cvb
       string folder = Path.GetFileName(frameDir);
       for (int i = 0; i < metaData.Count; i++)
         list.Append("File" + (i + 1) + " = @LISTDIR\\" + folder + "\\" + i.ToString("000000") + ".bmp\r\n");
-      list.Append("\r\n[MetaData]\r\n");
-      for (int i = 0; i < metaData.Count; i++)
-        if (metaData[i] != null)
-          list.Append("Frame" + (i + 1) + " = " + metaData[i].Replace("\r", " ").Replace("\n", " ") + "\r\n");
       string target = fileName;
       fileName = null;
       try
       {
         File.WriteAllText(target, list.ToString());
+        File.WriteAllText(Path.ChangeExtension(target, ".emu"), list.ToString());
+        if (metaData.Exists(m => m != null))
+          File.WriteAllLines(Path.ChangeExtension(target, ".txt"), metaData.ConvertAll(m => (m ?? "").Replace("\r", " ").Replace("\n", " ")));
         return true;
       }
       catch (IOException)

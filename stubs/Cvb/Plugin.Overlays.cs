@@ -7,24 +7,6 @@ namespace Cvb
 {
   public static partial class Plugin
   {
-    public class TPixelListPlugInData
-    {
-      public IntPtr PixelList;
-      public TPenStyle PenStyle;
-      public int PenWidth;
-
-      public TPixelListPlugInData() { }
-
-      public TPixelListPlugInData(SharedPixelList pixelList, TPenStyle penStyle, int penWidth)
-      {
-        PixelList = SharedObj.HandleOf(pixelList);
-        PenStyle = penStyle;
-        PenWidth = penWidth;
-      }
-
-      public IntPtr ToIntPtr() { return Register(this); }
-    }
-
     /// <summary>A rectangle of the given length and width whose corner is the overlay's point, turned by the
     /// angle (degrees) about that corner.</summary>
     public class TRotatedRectPlugInData : IOverlayPainter

@@ -41,13 +41,15 @@ namespace Tests.Learn
     /// <summary>Runs Learn Classifier until the form is enabled again, closing the message box it shows; gives the number of those.</summary>
     private int Learn()
     {
-      // A box being closed may still be visible at the next tick: each is counted once.
+      // A box being closed may still be visible at the next tick: each is counted once; windows other
+      // tests left open are not counted.
       var boxes = new System.Collections.Generic.HashSet<Form>();
+      var before = Application.OpenForms.Cast<Form>().ToList();
       using (var timer = new Timer { Interval = 50 })
       {
         timer.Tick += (s, e) =>
         {
-          foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != form && !(f is ProgressForm)).ToList())
+          foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != form && !(f is ProgressForm) && !before.Contains(f)).ToList())
           {
             boxes.Add(box);
             box.Close();
