@@ -217,7 +217,7 @@ namespace TeachBench.Minos
         public async Task ImportAsync(string folder)
         {
             ProgressIndicator pi;
-            double correlationThreshold = 0.0;
+            double correlationThreshold = CurrentTrainingSet?.CorrelationThreshold ?? 0.0;
             try
             {
                 bool cancelImport = false;
@@ -233,8 +233,8 @@ namespace TeachBench.Minos
                 // way. Files that were read before a failure stay in the set.
                 CurrentTrainingSet = new TrainingSet();
                 // This is read before the loop starts. If the folder holds no images, the throw
-                // above skips this line, and the finally then writes 0.0 onto the existing
-                // training set.
+                // above skips this line, and the finally writes the existing training set's own
+                // threshold back onto it.
                 correlationThreshold = CurrentTrainingSet.CorrelationThreshold;
                 // The threshold is zeroed while importing so that every listed instance can be
                 // added, whatever it correlates to. The saved value is put back in the outer
@@ -280,10 +280,10 @@ namespace TeachBench.Minos
 
                                 // The box around the integer location must lie fully inside the
                                 // image. Right and bottom may reach at most width - 1 and height -
-                                // 1, and the location minus the negative left or top offset must
+                                // 1, and the location plus the negative left or top offset must
                                 // not go below zero.
-                                if (loc.X + roi.Right >= fileImage.Width || loc.X - roi.Left < 0 ||
-                                    loc.Y + roi.Bottom >= fileImage.Height || loc.Y - roi.Top < 0)
+                                if (loc.X + roi.Right >= fileImage.Width || loc.X + roi.Left < 0 ||
+                                    loc.Y + roi.Bottom >= fileImage.Height || loc.Y + roi.Top < 0)
                                     throw new SerializationException(TB.Localization.GetString("MinosError_AOIOutOfBounds"));
 
                                 // The first instance of a name creates the model from this image.
@@ -478,14 +478,14 @@ namespace TeachBench.Minos
         {
             var buttonSet = TB.ButtonSet.YesNo;
             var confirmationPresenter = ServiceLocator.Current.GetInstance<IConfirmationPresenter>();
-            bool? cancellationAction = false;
+            bool cancellationAction = false;
             var dialogResult = confirmationPresenter.ShowConfirmationDialog(
                 TB.Localization.GetString("MinosError_ImageExportConfirmDeleteCreatedFilesTitle"),
                 TB.Localization.GetString("MinosError_ImageExportConfirmDeleteCreatedFilesHeader"),
                 TB.Localization.GetString("MinosError_ImageExportConfirmDeleteCreatedFilesText"),
                 null,
                 buttonSet,
-                out cancellationAction);
+                ref cancellationAction);
 
             // Every result other than Yes, including a closed dialog, keeps the created files.
             switch (dialogResult)

@@ -1,14 +1,12 @@
 using System.Windows;
 
 using Stemmer.Cvb;
-using Stemmer.Cvb.Minos.TrainingSet;
+using static Stemmer.Cvb.Minos.TrainingSet;
 
 using TeachBench.Base;
-using TeachBench.Base.ViewModels.Modals;
 
 using Microsoft.Practices.Prism.Commands;
 using Stemmer.Cvb.Minos;
-using Stemmer.Cvb.Gauging;
 using TeachBench.Base.ViewModels;
 
 namespace TeachBench.Minos.ViewModels

@@ -1,9 +1,8 @@
 using System;
 
 using Stemmer.Cvb;
-using Stemmer.Cvb.Minos.TrainingSet;
+using static Stemmer.Cvb.Minos.TrainingSet;
 using Stemmer.Cvb.Minos;
-using Stemmer.Cvb.Gauging;
 
 using TeachBench.Base;
 

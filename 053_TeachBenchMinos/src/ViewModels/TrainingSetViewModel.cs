@@ -1000,10 +1000,10 @@ namespace TeachBench.Minos.ViewModels
 			double msec = sw.TimeSpan.TotalMilliseconds;
 			if (res != null && res.Length > 0)
 			{
-				DisplaySearchResults(res, msec);
-                // Read results are filtered by DisplaySearchResults too, yet the report always
-                // says 0 rejected.
-                StatusReporter.ReportStatus(String.Format(Localization.GetString("MinosStatus_FoundResults"), res.Length, msec.ToString("F3"), 0), StatusReportQueuePolicy.IgnoreLater);
+				int filtered = DisplaySearchResults(res, msec);
+                // Read results are filtered by DisplaySearchResults too; the difference is
+                // reported as rejected.
+                StatusReporter.ReportStatus(String.Format(Localization.GetString("MinosStatus_FoundResults"), res.Length, msec.ToString("F3"), res.Length - filtered), StatusReportQueuePolicy.IgnoreLater);
             }
 			else
                 StatusReporter.ReportStatus(String.Format(Localization.GetString("MinosStatus_FoundNoResult"), msec.ToString("F3")), StatusReportQueuePolicy.IgnoreLater);
@@ -1420,7 +1420,7 @@ namespace TeachBench.Minos.ViewModels
                 factory.NegativesDensity = settings.LearningNegativesDensity;
 
                 ProgressIndicator indicator = null;
-                ProgressManager.Show(ref indicator);
+                ProgressManager.Show(out indicator);
 
                 // The progress is a 1-based percentage. For example, instance index 4 of 10 total
                 // gives (4+1)/10*100 = 50.
@@ -2158,8 +2158,8 @@ namespace TeachBench.Minos.ViewModels
 				return true;
 
             // With showCancelButton false (used while the project closes), the user can only
-            // acknowledge or decide, and cannot abort the close.
-            ButtonSet buttonSet = showCancelButton ? ButtonSet.OkCancel : ButtonSet.Ok;
+            // decide between saving and discarding, and cannot abort the close.
+            ButtonSet buttonSet = showCancelButton ? ButtonSet.YesNoCancel : ButtonSet.YesNo;
             var cp = ServiceLocator.Current.GetInstance<IConfirmationPresenter>();
 	        bool suppressFutureReminders = false;
 

@@ -18,7 +18,7 @@ using Stemmer.Cvb.Wpf;
 using Stemmer.Cvb.Wpf.Controls;
 using Stemmer.Cvb.Wpf.Overlays;
 using Stemmer.Cvb.Minos;
-using Stemmer.Cvb.Minos.TrainingSet;
+using static Stemmer.Cvb.Minos.TrainingSet;
 
 using TeachBench.Base.Controls;
 using TeachBench.Base.Overlays;

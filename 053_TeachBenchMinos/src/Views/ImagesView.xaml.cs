@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows.Controls;
-using Stemmer.Cvb.Minos.TrainingSet;
+using static Stemmer.Cvb.Minos.TrainingSet;
 using TeachBench.Minos.ViewModels;
 
 namespace TeachBench.Minos.Views

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using Stemmer.Cvb;
-using Stemmer.Cvb.Minos.TrainingSet;
+using static Stemmer.Cvb.Minos.TrainingSet;
 using Stemmer.Cvb.Wpf.Overlays;
 using TeachBench.Minos.ViewModels;
 using Color = System.Windows.Media.Color;

@@ -151,7 +151,7 @@ namespace Stemmer.Cvb.Minos
     [ReadOnly(true)]
     public LearnParameters LearnParameters { get; private set; }
 
-    public ClassifierModel[] Models => ModelList.ToArray();
+    public ModelInformationCollection Models => new ModelInformationCollection(ModelList);
 
     /// <summary>The union of the models' feature windows.</summary>
     public Rect Extent => ModelList.Count == 0 ? Rect.Empty : new Rect(ModelList.Min(m => m.FeatureWindow.Left), ModelList.Min(m => m.FeatureWindow.Top),
@@ -187,11 +187,15 @@ namespace Stemmer.Cvb.Minos
       model = null;
       quality = double.NegativeInfinity;
       foreach (var m in ModelList)
+      {
+        if (plane.Spread(at, m.FeatureWindow) < ContrastTrigger)
+          continue;
         foreach (var t in m.Templates)
         {
           double q = plane.Score(t, at, m.FeatureWindow);
           if (q > quality) { quality = q; model = m; }
         }
+      }
     }
 
     private SearchResult Result(ClassifierModel model, Point2D at, double quality)

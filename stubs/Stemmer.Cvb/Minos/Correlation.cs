@@ -4,27 +4,34 @@ using System;
 
 namespace Stemmer.Cvb.Minos
 {
-  internal static class Correlation
+  internal static partial class Correlation
   {
-    /// <summary>The feature window's pixels at a position, zero mean and unit length (all zero when flat).</summary>
+    /// <summary>
+    /// The feature window's pixels at a position, zero mean and unit length (all zero when flat); the
+    /// don't-care pixels of an overlay-capable image (lowest bit set) are NaN and left out.
+    /// </summary>
     internal static double[] Template(ImagePlane plane, Point2D at, Rect window)
     {
       var t = new double[window.Width * window.Height];
-      int i = 0;
+      bool masked = plane.Parent.HasOverlayMask;
+      int i = 0, n = 0;
       for (int y = window.Top; y <= window.Bottom; y++)
         for (int x = window.Left; x <= window.Right; x++)
-          t[i++] = plane.GetPixel(at.X + x, at.Y + y);
+        {
+          double v = plane.GetPixel(at.X + x, at.Y + y);
+          t[i++] = masked && (((long)v) & 1) != 0 ? double.NaN : v;
+        }
       double mean = 0, norm = 0;
-      foreach (var v in t) mean += v;
-      mean /= t.Length;
-      for (i = 0; i < t.Length; i++) { t[i] -= mean; norm += t[i] * t[i]; }
+      foreach (var v in t) if (!double.IsNaN(v)) { mean += v; n++; }
+      mean /= Math.Max(1, n);
+      for (i = 0; i < t.Length; i++) if (!double.IsNaN(t[i])) { t[i] -= mean; norm += t[i] * t[i]; }
       norm = Math.Sqrt(norm);
-      for (i = 0; i < t.Length; i++) t[i] = norm > 0 ? t[i] / norm : 0;
+      for (i = 0; i < t.Length; i++) if (!double.IsNaN(t[i])) t[i] = norm > 0 ? t[i] / norm : 0;
       return t;
     }
 
     /// <summary>A plane's grey values with running sums for the window statistics.</summary>
-    internal sealed class Plane
+    internal sealed partial class Plane
     {
       internal readonly int Width, Height;
       private readonly double[] _v;
@@ -64,17 +71,26 @@ namespace Stemmer.Cvb.Minos
         int n = window.Width * window.Height, w1 = Width + 1;
         double s = _sum[b * w1 + r] - _sum[t * w1 + r] - _sum[b * w1 + l] + _sum[t * w1 + l];
         double sq = _sumSq[b * w1 + r] - _sumSq[t * w1 + r] - _sumSq[b * w1 + l] + _sumSq[t * w1 + l];
-        double var = sq - s * s / n;
-        if (var <= 1e-9)
-          return 0;
         double dot = 0;
         int i = 0;
         for (int y = t; y < b; y++)
         {
           int row = y * Width;
           for (int x = l; x < r; x++)
-            dot += template[i++] * _v[row + x];
+          {
+            double tv = template[i++], v = _v[row + x];
+            if (double.IsNaN(tv))
+            {
+              // A don't-care pixel of the template: out of the window's statistics too.
+              s -= v; sq -= v * v; n--;
+            }
+            else
+              dot += tv * v;
+          }
         }
+        double var = n > 0 ? sq - s * s / n : 0;
+        if (var <= 1e-9)
+          return 0;
         return dot / Math.Sqrt(var);
       }
     }

@@ -120,6 +120,7 @@ namespace Stemmer.Cvb.Minos
           for (int y = 0; y < h; y++)
             for (int x = 0; x < w; x++)
               px[x, y] = r.ReadByte();
+          img.HasOverlayMask = true;
           _images.Add(new ImageInfo(this, img));
         }
         n = r.ReadInt32();
@@ -184,7 +185,7 @@ namespace Stemmer.Cvb.Minos
       /// <summary>Where the next character of a line is expected, relative to this one.</summary>
       public Point2Dd AdvanceVector { get; set; }
 
-      public IEnumerable<InstanceInfo> Instances => Parent._images.SelectMany(i => i.InstanceList).Where(i => i.Model == this);
+      public ModelInstanceCollection Instances => new ModelInstanceCollection(this);
 
       public override string ToString() => Name;
     }
@@ -201,7 +202,7 @@ namespace Stemmer.Cvb.Minos
 
       public ImageInfo SourceImage { get; }
       public ModelInfo Model { get; }
-      public Point2Dd Location { get; }
+      public Point2Dd Location { get; internal set; }
 
       public override string ToString() => $"{Model.Name} at {Location}";
     }
@@ -214,13 +215,13 @@ namespace Stemmer.Cvb.Minos
       public int Count => _set._images.Count;
       public ImageInfo this[int index] => _set._images[index];
 
-      /// <summary>Adds a copy of plane 0 of the image as an 8-bit grey image.</summary>
+      /// <summary>Adds an overlay-capable copy of plane 0 of the image as an 8-bit grey image.</summary>
       public void Add(Image image)
       {
-        var copy = new Image(image.Width, image.Height, 1);
-        image.Planes[0].CopyTo(copy.Planes[0]);
-        _set._images.Add(new ImageInfo(_set, copy));
+        var info = new ImageInfo(_set, OverlayCapableCopy(image));
+        _set._images.Add(info);
         _set.IsModified = true;
+        _set.RaiseImageAdded(info);
       }
 
       public IEnumerator<ImageInfo> GetEnumerator() => _set._images.GetEnumerator();
@@ -248,6 +249,7 @@ namespace Stemmer.Cvb.Minos
         _set._models.Add(model);
         image.InstanceList.Add(new InstanceInfo(image, model, location));
         _set.IsModified = true;
+        _set.RaiseModelAdded();
         return model;
       }
 
@@ -294,6 +296,7 @@ namespace Stemmer.Cvb.Minos
         var instance = new InstanceInfo(_image, model, location);
         _image.InstanceList.Add(instance);
         set.IsModified = true;
+        set.RaiseInstanceAdded();
         return instance;
       }
 
