@@ -62,12 +62,17 @@ namespace TeachBench.PolimagoSearch
             settings.PreprocessingCode = Preprocessing;
             settings.Lambda = RegularizationParameter;
             settings.SampleSize = SampleSize;
+            // Each minimum is set again after its maximum: the setters keep Min <= Max, so a range
+            // above the current one would otherwise keep the old maximum as its minimum.
             settings.MinAngle = RotationMin;
             settings.MaxAngle = RotationMax;
+            settings.MinAngle = RotationMin;
             settings.MinScale = ScaleFactorMin;
             settings.MaxScale = ScaleFactorMax;
+            settings.MinScale = ScaleFactorMin;
             settings.MinSv = SingularValueMin;
             settings.MaxSv = SingularValueMax;
+            settings.MinSv = SingularValueMin;
         }
 
 

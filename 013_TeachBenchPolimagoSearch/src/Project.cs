@@ -18,7 +18,6 @@ using TeachBench.Base.Serialization;
 using System.Xml;
 using System.IO;
 using Stemmer.Cvb;
-using TeachBench.Base.Model;
 using TeachBench.Base.Interactivity;
 using TeachBench.Base.Progress;
 
@@ -365,7 +364,7 @@ namespace TeachBench.PolimagoSearch
             // One serializer for InstanceData arrays is reused for every XML file.
             DataContractSerializer x = new DataContractSerializer(typeof(InstanceData[]));
             // setup progress busy indicator
-            ProgressManager.Show(() => cancelImport = true, ref progressIndicator);
+            ProgressManager.Show(() => cancelImport = true, out progressIndicator);
             string importFailures = "";
 
             try
@@ -428,24 +427,24 @@ namespace TeachBench.PolimagoSearch
 
                                 // The window scaled by three around the location must stay inside
                                 // the image. Otherwise the instance is rejected, e.g. location X
-                                // 50 with left -20 needs 50 + 60 >= 0 and 50 + 3 * right < width.
-                                if (location.X + 3 * extent.Right >= img.Width || location.X - 3 * extent.Left < 0 ||
-                                    location.Y + 3 * extent.Bottom >= img.Height || location.Y - 3 * extent.Top < 0)
+                                // 50 with left -20 needs 50 - 60 >= 0 and 50 + 3 * right < width.
+                                if (location.X + 3 * extent.Right >= img.Width || location.X + 3 * extent.Left < 0 ||
+                                    location.Y + 3 * extent.Bottom >= img.Height || location.Y + 3 * extent.Top < 0)
                                     throw new SerializationException(Localization.GetString("PolimagoSearchError_AOIOutOfBounds"));
 
                                 // The first instance name seen creates the model from the image
                                 // just added. Later instances of that name become extra instances
-                                // on that image. A second distinct name makes the whole import
-                                // report a failure.
+                                // on that image. A second distinct name is refused, and makes the
+                                // whole import report a failure.
                                 if (!CurrentTrainingSet.Models.Contains(instance.Name))
                                 {
+                                    // make sure only one model is included:
+                                    if (CurrentTrainingSet.Models.Count > 0)
+                                        throw new SerializationException(Localization.GetString("PolimagoSearchError_MoreThanOneModelIncluded"));
+
                                     // The image just added is always the last entry, which is why
                                     // Images.Count - 1 is used here and below.
                                     CurrentTrainingSet.Models.Add(CurrentTrainingSet.Images[CurrentTrainingSet.Images.Count - 1], instance.Name, location, extent);
-
-                                    // make sure only one model is included:
-                                    if (CurrentTrainingSet.Models.Count > 1)
-                                        throw new SerializationException(Localization.GetString("PolimagoSearchError_MoreThanOneModelIncluded"));
                                 }
                                 else
                                 {
@@ -491,7 +490,7 @@ namespace TeachBench.PolimagoSearch
             bool cancelExport = false;
             ProgressIndicator progressIndicator = null;
             // setup progress busy indicator
-            ProgressManager.Show(() => cancelExport = true, ref progressIndicator);
+            ProgressManager.Show(() => cancelExport = true, out progressIndicator);
             DataContractSerializer x = new DataContractSerializer(typeof(InstanceData[]));
             List<string> createdFiles = new List<string>();
             string exportFailures = string.Empty;

@@ -19,7 +19,7 @@ namespace TeachBench.PolimagoSearch.ViewModels {
         #endregion
 
         #region Constructor
-        public TrainingSetImageViewModel(CMinosTs.ImageInfo img, CMinosTs.TrainingSet parentSet) {
+        public TrainingSetImageViewModel(CMinosTs.ImageInfo img, CMinos.TrainingSet parentSet) {
             _img = img;
             Image = _img != null ? _img.Image : null;
 

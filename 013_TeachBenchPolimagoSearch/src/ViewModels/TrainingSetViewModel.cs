@@ -1511,7 +1511,7 @@ namespace TeachBench.PolimagoSearch.ViewModels {
 
             var cp = ServiceLocator.Current.GetInstance<IConfirmationPresenter>();
             bool dontAskAgainChecked = false;
-            switch (cp.ShowConfirmationDialog(Localization.GetString("PolimagoSearch_ConfirmUnsavedClassifierTitle"), Localization.GetString("PolimagoSearch_ConfirmUnsavedClassifierHeader"), Localization.GetString("PolimagoSearch_ConfirmUnsavedClassifierText"), null, bs, out dontAskAgainChecked)) {
+            switch (cp.ShowConfirmationDialog(Localization.GetString("PolimagoSearch_ConfirmUnsavedClassifierTitle"), Localization.GetString("PolimagoSearch_ConfirmUnsavedClassifierHeader"), Localization.GetString("PolimagoSearch_ConfirmUnsavedClassifierText"), null, bs, ref dontAskAgainChecked)) {
                 case System.Windows.Forms.DialogResult.Yes:
                     OnSaveClassifier();
                     // After the user chooses to save, the prompt is shown again, because the save
@@ -1540,7 +1540,7 @@ namespace TeachBench.PolimagoSearch.ViewModels {
 
         protected virtual bool UserAcceptsOutOfBoundsClassifier(double suggestedRadius) {
             var cp = ServiceLocator.Current.GetInstance<IConfirmationPresenter>();
-            bool dontAskAgainChecked;
+            bool dontAskAgainChecked = false;
 
             String text = Localization.GetString("PolimagoSearch_ConfirmOutOfBoundsSearchText");
             text += " ";
@@ -1550,7 +1550,7 @@ namespace TeachBench.PolimagoSearch.ViewModels {
             switch (cp.ShowConfirmationDialog(Localization.GetString("PolimagoSearch_ConfirmOutOfBoundsSearchTitle"),
                 Localization.GetString("PolimagoSearch_ConfirmOutOfBoundsSearchHeader"),
                 text,
-                null, ButtonSet.YesNoButtons, out dontAskAgainChecked)) {
+                null, ButtonSet.YesNoButtons, ref dontAskAgainChecked)) {
                 case System.Windows.Forms.DialogResult.Yes:
                     return true;
                 default:

@@ -33,12 +33,16 @@ namespace TeachBench.PolimagoSearch.Views {
 					settings.NumClassificationSteps=viewModel.NumClassificationSteps;
 					settings.PreprocessingCode=viewModel.Preprocessing;
 					settings.Lambda=viewModel.Lambda;
+					// Each minimum is set again after its maximum, as the setters keep Min <= Max.
 					settings.MinAngle=StringToDouble(viewModel.RotationRange.Minimum);
 					settings.MaxAngle=StringToDouble(viewModel.RotationRange.Maximum);
+					settings.MinAngle=StringToDouble(viewModel.RotationRange.Minimum);
 					settings.MinScale=StringToDouble(viewModel.ScaleRange.Minimum);
 					settings.MaxScale=StringToDouble(viewModel.ScaleRange.Maximum);
+					settings.MinScale=StringToDouble(viewModel.ScaleRange.Minimum);
 					settings.MinSv=StringToDouble(viewModel.SingularValueRange.Minimum);
 					settings.MaxSv=StringToDouble(viewModel.SingularValueRange.Maximum);
+					settings.MinSv=StringToDouble(viewModel.SingularValueRange.Minimum);
 					settings.SampleSize=viewModel.SampleSize;
 				}
 			}

@@ -12,7 +12,7 @@ namespace TeachBench.PolimagoSearch.Views {
 	using System.Windows.Media;
 	using Stemmer.Cvb.Wpf;
 	using TeachBench.PolimagoSearch.ViewModels;
-	using Stemmer.Cvb.Minos.TrainingSet;
+	using static Stemmer.Cvb.Minos.TrainingSet;
 	using Stemmer.Cvb;
 	using TeachBench.Base.Controls;
 	using TeachBench.Base.Overlays;

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Linq;
-using Stemmer.Cvb.Minos.TrainingSet;
+using static Stemmer.Cvb.Minos.TrainingSet;
 using TeachBench.PolimagoSearch.ViewModels;
 
 namespace TeachBench.PolimagoSearch.Views

@@ -1,6 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
-using Stemmer.Cvb.Minos.TrainingSet;
+using static Stemmer.Cvb.Minos.TrainingSet;
 using TeachBench.PolimagoSearch.ViewModels;
 
 namespace TeachBench.PolimagoSearch.Views

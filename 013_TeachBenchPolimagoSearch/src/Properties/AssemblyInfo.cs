@@ -1,0 +1,2 @@
+[assembly: System.Reflection.AssemblyTitle("TeachBench.PolimagoSearch")]
+[assembly: System.Reflection.AssemblyVersion("1.0.0.0")]
