@@ -10,6 +10,7 @@ using TeachBench.Base.Attributes;
 using TeachBench.PolimagoSearch.Properties;
 using TeachBench.PolimagoSearch.ViewModels;
 using Color = System.Windows.Media.Color;
+using HeatmapAnalysis = TeachBench.PolimagoSearch.ViewModels.HeatmapAnalysis;
 
 namespace TeachBench.PolimagoSearch
 {

@@ -35,8 +35,10 @@ using TeachBench.PolimagoSearch.Properties;
 using TeachBench.PolimagoSearch.Views;
 using static Stemmer.Cvb.Minos.TrainingSet;
 using Image = Stemmer.Cvb.Image;
+using Localization = TeachBench.Base.Localization;
 using Rect = Stemmer.Cvb.Rect;
 using Clipboard = Stemmer.Cvb.Wpf.Clipboard;
+using SearchResult = Stemmer.Cvb.Polimago.SearchResult;
 
 namespace TeachBench.PolimagoSearch.ViewModels {
     [Export]

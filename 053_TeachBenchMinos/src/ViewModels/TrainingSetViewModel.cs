@@ -36,6 +36,7 @@ using TeachBench.Minos.Properties;
 using TeachBench.Minos.Views;
 using DialogResult = System.Windows.Forms.DialogResult;
 using Image = Stemmer.Cvb.Image;
+using Localization = TeachBench.Base.Localization;
 using InstanceInfo = Stemmer.Cvb.Minos.TrainingSet.InstanceInfo;
 using ModelInfo = Stemmer.Cvb.Minos.TrainingSet.ModelInfo;
 using TrainingSetImage = Stemmer.Cvb.Minos.TrainingSet.ImageInfo;
