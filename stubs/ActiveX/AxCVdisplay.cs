@@ -89,6 +89,7 @@ namespace AxCVDISPLAYLib
     private bool hasArea;
     private Point? dragStart;
     private Overlay dragged;
+    private double[] draggedPoint;
     private PointF dragFrom;
     private Point mouse;
 
@@ -153,15 +154,11 @@ namespace AxCVDISPLAYLib
       set { statusUserText = value ?? ""; Invalidate(); }
     }
 
-    /// <summary>Redraws from the image's current pixels (on the control's thread when called from another one).</summary>
+    /// <summary>Redraws from the image's current pixels; an acquisition thread may call it while the control paints.</summary>
     public override void Refresh()
     {
-      if (InvokeRequired)
-      {
-        BeginInvoke(new Action(Refresh));
-        return;
-      }
-      TakePicture();
+      lock (paintLock)
+        TakePicture();
       base.Refresh();
     }
 
@@ -176,7 +173,11 @@ namespace AxCVDISPLAYLib
       shownFrame = data == null ? 0 : data.Frame;
       if (picture != null && (DisplayGain != 1 || DisplayOffset != 0))
         ApplyGainOffset(picture);
+      if (picture != null)
+        MarkOverlayBits(data, picture);
     }
+
+    private readonly object paintLock = new object();
 
     private void ApplyGainOffset(Bitmap bmp)
     {
@@ -238,7 +239,9 @@ namespace AxCVDISPLAYLib
         lock (list)
           foreach (var p in list.Points)
             points.Add((double[])p.Clone());
-      overlays.Add(new Overlay { Type = type, Name = name, Dragable = dragable, Color = color, Id = id, Points = points.ToArray(), Data = Plugin.DataOf(plugInData) });
+      var data = Plugin.DataOf(plugInData);
+      var shape = data as IOverlayShape;
+      overlays.Add(new Overlay { Type = type, Name = name, Dragable = dragable, Color = color, Id = id, Points = shape != null ? shape.Shape(points.ToArray()) : points.ToArray(), Data = data });
       Invalidate();
     }
 
@@ -356,7 +359,8 @@ namespace AxCVDISPLAYLib
         LabelClicked?.Invoke(this, new _DCVdisplayEvents_LabelClickedEvent(label));
         return;
       }
-      var overlay = OverlayAt(e.Location);
+      int index;
+      var overlay = OverlayAt(e.Location, out index);
       if (overlay != null)
       {
         OverlayObjectClick?.Invoke(this, new _DCVdisplayEvents_OverlayObjectClickEvent(overlay.Id));
@@ -364,9 +368,13 @@ namespace AxCVDISPLAYLib
         {
           dragged = overlay;
           dragFrom = at;
+          var shape = overlay.Data as IOverlayShape;
+          draggedPoint = shape != null && shape.MovesAlone(index) ? overlay.Points[index] : null;
         }
         return;
       }
+      if (e.Button == MouseButtons.Left && Draw(at, true))
+        return;
       if (e.Button == MouseButtons.Left && LeftButtonMode == LeftButtonMode.LB_FRAME && picture != null)
         dragStart = e.Location;
     }
@@ -378,7 +386,7 @@ namespace AxCVDISPLAYLib
       var at = ToImage(e.Location);
       if (dragged != null)
       {
-        foreach (var p in dragged.Points)
+        foreach (var p in draggedPoint != null ? new[] { draggedPoint } : dragged.Points)
         {
           p[0] += at.X - dragFrom.X;
           p[1] += at.Y - dragFrom.Y;
@@ -392,6 +400,8 @@ namespace AxCVDISPLAYLib
         RectDrag?.Invoke(this, EventArgs.Empty);
         AreaDrag?.Invoke(this, EventArgs.Empty);
       }
+      else if (e.Button == MouseButtons.Left)
+        Draw(at, false);
       MouseMoveEvent?.Invoke(this, new _DCVdisplayEvents_MouseMoveEvent((short)ButtonCode(e.Button), (short)ModifierCode(), e.X, e.Y));
       Invalidate();
     }
@@ -442,21 +452,28 @@ namespace AxCVDISPLAYLib
       return int.MinValue;
     }
 
-    private Overlay OverlayAt(Point client)
+    private Overlay OverlayAt(Point client, out int index)
     {
       foreach (var o in overlays)
-        foreach (var pt in o.Points)
+        for (index = 0; index < o.Points.Length; index++)
         {
-          var p = ToClient(pt[0], pt[1]);
+          var p = ToClient(o.Points[index][0], o.Points[index][1]);
           if (Math.Abs(p.X - client.X) <= 4 && Math.Abs(p.Y - client.Y) <= 4)
             return o;
         }
+      index = -1;
       return null;
     }
     #endregion
 
     #region Painting
     protected override void OnPaint(PaintEventArgs e)
+    {
+      lock (paintLock)
+        PaintContent(e);
+    }
+
+    private void PaintContent(PaintEventArgs e)
     {
       base.OnPaint(e);
       var g = e.Graphics;
@@ -502,7 +519,7 @@ namespace AxCVDISPLAYLib
       var painter = o.Data as IOverlayPainter;
       if (painter != null)
       {
-        painter.Paint(new OverlayView { Graphics = g, ToClient = ToClient, Scale = Scale, Color = color, Name = o.Name, Points = o.Points });
+        painter.Paint(new OverlayView { Graphics = g, ToClient = ToClient, Scale = Scale, Color = color, Name = o.Name, Type = o.Type, Points = o.Points });
         return;
       }
       var pts = Array.ConvertAll(o.Points, p => ToClient(p[0], p[1]));

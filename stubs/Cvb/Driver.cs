@@ -1,8 +1,9 @@
 // Stand-in for the imaging SDK's driver interfaces (Cvb.Driver) and the devices behind its images. A
-// device here is an image list (the .emu format: "[General] Delay = ms", "[Files] FileN = @LISTDIR\name",
-// and per frame an optional "[MetaData] FrameN = text"). Image.LoadImageFile opens such a list as an
-// emulator (.emu), as a camera (.vin) or, under any other name, as a video file. Every acquisition copies
-// the next listed image into the device's image; grabbing paces the frames by the list's Delay.
+// device here is an image list (the .emu format: "[General] Delay = ms", "[Files] FileN = @LISTDIR\name").
+// Image.LoadImageFile opens such a list as an emulator (.emu) or as a camera (.vin); a video file x.avi (or
+// any other name) is served, as by the image control, from the list x.emu beside it, with line N of the
+// text file x.txt beside it, if there, as the metadata of frame N (handed on through INotify). Every
+// acquisition copies the next listed image into the device's image; grabbing paces the frames by Delay.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -33,9 +34,14 @@ namespace Cvb
         var data = device != null ? device.FirstImage() : ImageData.Load(path);
         if (data == null)
           return false;
-        if (device != null)
-          Driver.Devices.Add(data, device);
         img = new IMG(Handles.Add(data));
+        if (device != null)
+        {
+          Driver.Devices.Add(data, device);
+          device.Handle = img;
+          if (device.Kind == Driver.DeviceKind.Video)
+            Driver.INotify.Open(img, device.MetaData);
+        }
         return true;
       }
       catch (Exception e) when (e is ArgumentException || e is OutOfMemoryException)
@@ -74,7 +80,9 @@ namespace Cvb
       internal DeviceKind Kind;
       internal string Name;
       internal readonly List<string> Files = new List<string>();
-      internal readonly Dictionary<int, string> MetaData = new Dictionary<int, string>();
+      /// <summary>Metadata of each frame of a video file; null when it has none.</summary>
+      internal string[] MetaData;
+      internal IntPtr Handle;
       internal int Delay = 40;
       /// <summary>Index of the frame in the image.</summary>
       internal int Current;
@@ -89,7 +97,7 @@ namespace Cvb
 
       internal bool Seekable { get { return Kind != DeviceKind.Camera; } }
 
-      /// <summary>Reads an image list; null when the file holds none.</summary>
+      /// <summary>Reads the image list of a device; null when there is none.</summary>
       internal static Device Open(string path)
       {
         string ext = Path.GetExtension(path).ToLowerInvariant();
@@ -100,6 +108,14 @@ namespace Cvb
           Kind = ext == ".emu" ? DeviceKind.Emulator : ext == ".vin" ? DeviceKind.Camera : DeviceKind.Video,
           Name = Path.GetFileNameWithoutExtension(path),
         };
+        if (device.Kind == DeviceKind.Video)
+        {
+          string text = Path.ChangeExtension(path, ".txt");
+          device.MetaData = File.Exists(text) ? File.ReadAllLines(text) : null;
+          path = Path.ChangeExtension(path, ".emu");
+          if (!File.Exists(path))
+            return null;
+        }
         string dir = Path.GetDirectoryName(Path.GetFullPath(path)), section = "";
         foreach (string raw in File.ReadLines(path))
         {
@@ -118,8 +134,6 @@ namespace Cvb
             device.Delay = Math.Max(1, n);
           else if (section == "[files]" && key.StartsWith("File", StringComparison.OrdinalIgnoreCase))
             device.Files.Add(Image.ResolvePath(value.Replace("@LISTDIR", dir)));
-          else if (section == "[metadata]" && key.StartsWith("Frame", StringComparison.OrdinalIgnoreCase) && int.TryParse(key.Substring(5), out n))
-            device.MetaData[n - 1] = value;
         }
         return device.Files.Count > 0 ? device : null;
       }
@@ -138,16 +152,21 @@ namespace Cvb
         Timestamp = clock.Elapsed.TotalMilliseconds * 1000.0;
       }
 
-      /// <summary>Acquires the next frame (after a seek: the frame sought) into the image.</summary>
+      /// <summary>Acquires the next frame (after a seek: the frame sought) into the image and hands on its
+      /// metadata.</summary>
       internal void Acquire(ImageData image)
       {
+        int frame;
         lock (this)
         {
           if (!stay)
             Current = (Current + 1) % Files.Count;
           stay = false;
           Load(image, Current);
+          frame = Current;
         }
+        if (MetaData != null)
+          INotify.Deliver(Handle, frame);
       }
 
       /// <summary>Waits until the next frame is due by the list's Delay, then acquires it.</summary>
