@@ -1,5 +1,5 @@
-// Stand-in for Prism's region view registry: the shared part project modules import beside the region
-// manager. The modules of this tree add their views to the regions themselves and register none here.
+// Stand-in for Prism's region view registry, which the project modules import from the shell's
+// container; none of them registers a view through it.
 using System.ComponentModel.Composition;
 
 namespace Microsoft.Practices.Prism.Regions
