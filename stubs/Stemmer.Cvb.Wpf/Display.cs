@@ -12,7 +12,7 @@ using Stemmer.Cvb.Wpf.ImageEditorTools;
 
 namespace Stemmer.Cvb.Wpf.Controls
 {
-  public class Display : Control
+  public partial class Display : Control
   {
     public static readonly DependencyProperty ImageProperty = DependencyProperty.Register(
       "Image", typeof(Image), typeof(Display), new FrameworkPropertyMetadata(null, OnImageChanged));
@@ -82,7 +82,9 @@ namespace Stemmer.Cvb.Wpf.Controls
         oldImage.PixelContentChanged -= display.Image_PixelContentChanged;
       if (e.NewValue is Image newImage)
         newImage.PixelContentChanged += display.Image_PixelContentChanged;
+      var oldBitmap = display._bitmap;
       display.Refresh();
+      display.RaiseImageSourceChanged(oldBitmap);
     }
 
     private void Image_PixelContentChanged(object sender, EventArgs e)

@@ -1,5 +1,6 @@
 // Stand-in for the imaging SDK's WPF overlays and adorners: a feature overlay marks a rectangle of
-// the image (its feature extent) with a feature point, and can be dragged and resized with the mouse.
+// the image (its feature extent, relative to its feature point) with the feature point, and can be
+// dragged (the point moves) and resized (the extent changes) with the mouse.
 using System;
 using System.Windows;
 using System.Windows.Documents;
@@ -11,7 +12,7 @@ namespace Stemmer.Cvb.Wpf.Overlays
   /// <summary>Where on a feature overlay a point lies.</summary>
   public enum RectPos { None, Body, Left, Top, Right, Bottom, TopLeft, TopRight, BottomLeft, BottomRight }
 
-  public class FeatureOverlay : System.Windows.Controls.Control
+  public partial class FeatureOverlay : LabeledRectOverlay
   {
     public static readonly DependencyProperty FeatureExtentLeftProperty = DependencyProperty.Register(
       "FeatureExtentLeft", typeof(double), typeof(FeatureOverlay), new FrameworkPropertyMetadata(double.NaN));
@@ -54,7 +55,7 @@ namespace Stemmer.Cvb.Wpf.Overlays
     /// <summary>What a press inside the overlay, away from its borders, does.</summary>
     public RectPos DefaultNonBorderOperation { get; set; } = RectPos.Body;
 
-    /// <summary>The feature extent in image coordinates.</summary>
+    /// <summary>The feature extent relative to the feature point.</summary>
     public System.Windows.Rect RectExtent => double.IsNaN(FeatureExtentLeft) ? System.Windows.Rect.Empty
       : new System.Windows.Rect(new Point(FeatureExtentLeft, FeatureExtentTop), new Point(FeatureExtentRight, FeatureExtentBottom));
 
@@ -90,7 +91,7 @@ namespace Stemmer.Cvb.Wpf.Overlays
       _operation = TranslateBorderRectPos(pt, HitTest(pt));
       if (_operation == RectPos.None)
         return;
-      _last = pt;
+      _last = e.GetPosition(VisualParent as IInputElement ?? this);
       CaptureMouse();
       SetValue(_operation == RectPos.Body ? IsDraggingKey : IsResizingKey, true);
       e.Handled = true;
@@ -101,18 +102,23 @@ namespace Stemmer.Cvb.Wpf.Overlays
       base.OnMouseMove(e);
       if (!IsMouseCaptured || _operation == RectPos.None)
         return;
-      var pt = e.GetPosition(this);
+      var pt = e.GetPosition(VisualParent as IInputElement ?? this);
       double zoom = double.IsNaN(ActualZoomFactor) || ActualZoomFactor <= 0 ? 1 : ActualZoomFactor;
       double dx = (pt.X - _last.X) / zoom, dy = (pt.Y - _last.Y) / zoom;
       _last = pt;
-      bool body = _operation == RectPos.Body;
-      if (body || _operation == RectPos.Left || _operation == RectPos.TopLeft || _operation == RectPos.BottomLeft)
+      if (_operation == RectPos.Body)
+      {
+        FeatureX += dx;
+        FeatureY += dy;
+        return;
+      }
+      if (_operation == RectPos.Left || _operation == RectPos.TopLeft || _operation == RectPos.BottomLeft)
         FeatureExtentLeft += dx;
-      if (body || _operation == RectPos.Right || _operation == RectPos.TopRight || _operation == RectPos.BottomRight)
+      if (_operation == RectPos.Right || _operation == RectPos.TopRight || _operation == RectPos.BottomRight)
         FeatureExtentRight += dx;
-      if (body || _operation == RectPos.Top || _operation == RectPos.TopLeft || _operation == RectPos.TopRight)
+      if (_operation == RectPos.Top || _operation == RectPos.TopLeft || _operation == RectPos.TopRight)
         FeatureExtentTop += dy;
-      if (body || _operation == RectPos.Bottom || _operation == RectPos.BottomLeft || _operation == RectPos.BottomRight)
+      if (_operation == RectPos.Bottom || _operation == RectPos.BottomLeft || _operation == RectPos.BottomRight)
         FeatureExtentBottom += dy;
     }
 
