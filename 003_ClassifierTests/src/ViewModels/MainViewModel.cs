@@ -166,8 +166,8 @@ namespace ClassifierTests.ViewModels
         public ICommand LoadImageCommand { get; private set; }
 
         /// <summary>
-        /// Any exception while loading, including a cancelled dialog if LoadByDialog throws on it,
-        /// only shows as the status message.
+        /// Any exception while loading only shows as the status message; a cancelled dialog (null)
+        /// keeps the current image.
         /// </summary>
         private void OnLoadImage()
         {
@@ -176,6 +176,10 @@ namespace ClassifierTests.ViewModels
                 FileImage image = FileDialogs.LoadByDialog<FileImage>(
                     x => Image.FromFile(x),
                     SystemInfo.ImageFileLoadFormatFilter);
+                if (image == null)
+                {
+                    return;
+                }
 
                 this.TestImage = image;
                 this.StatusMessage = "Loaded image file '" + image.FileName + "'";
@@ -225,7 +229,14 @@ namespace ClassifierTests.ViewModels
         {
             try
             {
-                this.Predictor = FileDialogs.LoadByDialog(ctor, filter);
+                TPredictor predictor = FileDialogs.LoadByDialog(ctor, filter);
+                // A cancelled dialog (null) keeps the current predictor.
+                if (predictor == null)
+                {
+                    return;
+                }
+
+                this.Predictor = predictor;
                 // The cast assumes every loaded predictor derives from
                 // PolimagoFactoryCreatedObject, which holds FileName.
                 this.StatusMessage = "Loaded predictor '" + ((PolimagoFactoryCreatedObject)this.Predictor).FileName + "'";
