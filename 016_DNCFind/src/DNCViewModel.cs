@@ -114,7 +114,7 @@ namespace DNCFind
                 try
                 {
                     // Cast result to DensePointcloud (open only works for tiff files, otherwise it fails because result is still PointCloud)
-                    MyPointcloud = PointCloud.FromFile(dlg.FileName) as DensePointCloud;
+                    MyPointcloud = PointCloud.FromFile(dlg.FileName) as DensePointCloud ?? throw new CvbException("The file holds no dense point cloud.");
                     PointcloudFilename = Path.GetFileName(dlg.FileName);
                     Cloud = GeneratePoints(MyPointcloud);
                     // Every axis size is derived from this radius. For example, a radius of 300

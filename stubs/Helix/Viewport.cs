@@ -23,7 +23,7 @@ using Point = System.Windows.Point;
 namespace HelixToolkit.Wpf.SharpDX
 {
     /// <summary>Holds the render resources of a viewport; nothing is allocated by this stand-in.</summary>
-    public class EffectsManager : IDisposable
+    public partial class EffectsManager : IDisposable
     {
         public void Dispose() { }
     }
@@ -141,13 +141,13 @@ namespace HelixToolkit.Wpf.SharpDX
         public Vector3D Direction { get => (Vector3D)GetValue(DirectionProperty); set => SetValue(DirectionProperty, value); }
     }
 
-    public class GroupModel3D : Element3D
+    public partial class GroupModel3D : Element3D
     {
         public ObservableCollection<Element3D> Children { get; } = new ObservableCollection<Element3D>();
     }
 
     [ContentProperty("Items")]
-    public class Viewport3DX : Control
+    public partial class Viewport3DX : Control
     {
         public static readonly DependencyProperty CameraProperty = DependencyProperty.Register(
             "Camera", typeof(Camera), typeof(Viewport3DX), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
