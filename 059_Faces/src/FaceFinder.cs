@@ -73,9 +73,10 @@ namespace Faces
         public Tuple<string, double[], double> ClassifyFace(Image image)
         {
             _stopWatch.Start();
-            // Classifies at the centre of the cut-out, which holds because the cut-out is centred
-            // on the search hit. For a width of 136, x is 136 / 2 - 1 = 67.
-            ClassificationResult result = _faceClassifier.Classify(image, new Point2D(image.Width / 2 - 1, image.Height / 2 - 1), out double[] confidences);
+            // Classifies at the search hit, which lies in the cut-out at the feature window's
+            // extent plus the fringe from its top left corner. For an extent Left of -56 and a fringe
+            // of 12, x is 56 + 12 = 68.
+            ClassificationResult result = _faceClassifier.Classify(image, new Point2D(-_faceFinder.FeatureWindowExtent.Left + _fringe, -_faceFinder.FeatureWindowExtent.Top + _fringe), out double[] confidences);
             double ms = _stopWatch.TimeSpan.TotalMilliseconds;
             return Tuple.Create(result.Name, confidences, ms);
         }

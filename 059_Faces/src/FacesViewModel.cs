@@ -1,5 +1,7 @@
 using System;
 using System.Windows.Input;
+using ClassifierTests.ViewModels;
+using DNCFind;
 using Stemmer.Cvb;
 using Stemmer.Cvb.Polimago;
 
