@@ -7,7 +7,19 @@ namespace Polarization
 {
     public class ImageSourceModel
     {
-        public Stemmer.Cvb.Image SourceImage { get; set; }
+        private Stemmer.Cvb.Image _sourceImage;
+        /// <summary>
+        /// A new source ends a grab on the old one, so the old camera does not go on streaming.
+        /// </summary>
+        public Stemmer.Cvb.Image SourceImage
+        {
+            get { return _sourceImage; }
+            set
+            {
+                SourceStream?.Abort();
+                _sourceImage = value;
+            }
+        }
         /// <summary>
         /// Null unless SourceImage is a DeviceImage, so a file-loaded image has no stream and the
         /// grab and snap commands stay disabled.
@@ -22,15 +34,17 @@ namespace Polarization
         /// </summary>
         public async void StartGrabAsync()
         {
-            SourceStream.Start();
+            // The loop keeps to the stream it started, which a new source aborts.
+            Stream stream = SourceStream;
+            stream.Start();
 
-            while (SourceStream.IsRunning)
+            while (stream.IsRunning)
             {
                 // The flag is cleared after Abort so the next StartGrabAsync does not stop at
                 // once. Continue re-tests IsRunning, which ends the loop.
                 if (StopGrabFlag)
                 {
-                    SourceStream.Abort();
+                    stream.Abort();
                     StopGrabFlag = false;
                     continue;
                 }
@@ -39,7 +53,7 @@ namespace Polarization
                 {
                     // Any wait error, including the 10 second timeout, is swallowed and the loop
                     // tries again, so one missed frame does not end the grab.
-                    await SourceStream.WaitForAsync(TimeSpan.FromSeconds(10));
+                    await stream.WaitForAsync(TimeSpan.FromSeconds(10));
 
                     ImageSnapped(this, new EventArgs());
                 }
