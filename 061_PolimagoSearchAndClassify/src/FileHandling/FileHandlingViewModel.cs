@@ -399,7 +399,7 @@ namespace PolimagoSearchAndClassify.FileHandling
             {
                 classCLF = FileDialogs.LoadByDialog(
                     lp,
-                    "Load Search Classifier File",
+                    "Load Classification Classifier File",
                     "Polimago Classification Classifier(*.pcc) | *.pcc;| All files(*.*) | *.*");
 
 

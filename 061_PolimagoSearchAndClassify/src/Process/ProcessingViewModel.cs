@@ -329,10 +329,10 @@ namespace PolimagoSearchAndClassify.Process
 		/// </summary>
 		private async Task BatchProcess()
 		{
-			// The file name carries the current local time with colons turned into dots, because
-			// colons are not allowed in Windows file names, so each batch run writes a new file in
+			// The file name carries the current local time with colons and slashes turned into dots,
+			// because neither is allowed in Windows file names, so each batch run writes a new file in
 			// the processed folder.
-			var evalFilePath = Path.Combine(this._fileHandlingVM.CurrentFolderPath, "evalFile" + DateTime.Now.ToString().Replace(":", ".") + ".csv") ;
+			var evalFilePath = Path.Combine(this._fileHandlingVM.CurrentFolderPath, "evalFile" + DateTime.Now.ToString().Replace(":", ".").Replace("/", ".") + ".csv") ;
 			try
 			{
 				// The header is written first and the loop below only appends to this path; if
