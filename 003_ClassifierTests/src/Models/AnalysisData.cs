@@ -322,10 +322,10 @@ namespace ClassifierTests.Models
             string dir = Path.GetDirectoryName(_serializationFileName);
             string main = Path.GetFileNameWithoutExtension(_serializationFileName);
             string mask = main + "_rawdata.mio";
-            if (!string.IsNullOrEmpty(dir)) mask = dir + "\\" + mask;
+            if (!string.IsNullOrEmpty(dir)) mask = Path.Combine(dir, mask);
             if (!_overWrite && File.Exists(mask)) throw new IOException("file " + mask + " already exists");
             string img = main + "_testimg.mio";
-            if (!string.IsNullOrEmpty(dir)) img = dir + "\\" + img;
+            if (!string.IsNullOrEmpty(dir)) img = Path.Combine(dir, img);
             if (!_overWrite && File.Exists(img)) throw new IOException("file " + img + " already exists");
             PredictorType type = PredictorType.Classification;
             if (Predictor is ClassificationPredictor)
@@ -354,7 +354,7 @@ namespace ClassifierTests.Models
                     break;
             }
             string prd = main + "_classifier." + suffix;
-            if (!string.IsNullOrEmpty(dir)) prd = dir + "\\" + prd;
+            if (!string.IsNullOrEmpty(dir)) prd = Path.Combine(dir, prd);
             if (!_overWrite && File.Exists(prd)) throw new IOException("file " + prd + " already exists");
 
             // save files
