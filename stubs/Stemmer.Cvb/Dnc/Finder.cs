@@ -1,8 +1,8 @@
 // Stand-in for the imaging SDK's DNC object finder in dense point clouds. The finder holds a height model:
 // a grid of z values of the object as the sensor sees it. Find correlates the model with the cloud's z
 // values (normalised cross-correlation over the points valid in both, so that the object's height above
-// the ground does not matter), refines each hit to the correlation's peak and reports the cloud point at
-// the model's centre. Only the position is found: the rotation of every hit is 0 about the z axis.
+// the ground does not matter), climbs from grid points to the correlation's peaks and reports the cloud
+// point at the model's centre. Only the position is found: the rotation of every hit is 0 about the z axis.
 // Finder file (.dnc, text, invariant culture):
 //   DNC
 //   Resolution <r>
@@ -113,12 +113,11 @@ namespace Stemmer.Cvb.Dnc
 
       int pitch = Math.Max(1, Math.Min(mw, mh) / 4);
       var hits = new List<Tuple<int, int, double>>();
-      for (int v = 0; v <= ch - mh; v += pitch)
-        for (int u = 0; u <= cw - mw; u += pitch)
+      for (int gv = 0; gv <= ch - mh; gv += pitch)
+        for (int gu = 0; gu <= cw - mw; gu += pitch)
         {
+          int u = gu, v = gv;
           double s = Score(u, v);
-          if (s < parameters.MinScore)
-            continue;
           while (true)
           {
             int bu = u, bv = v;
@@ -134,7 +133,8 @@ namespace Stemmer.Cvb.Dnc
               break;
             u = bu; v = bv; s = bs;
           }
-          hits.Add(Tuple.Create(u, v, s));
+          if (s >= parameters.MinScore)
+            hits.Add(Tuple.Create(u, v, s));
         }
 
       double minDistance = Math.Max(mw, mh) / 2.0;

@@ -1,6 +1,7 @@
 // Stand-in for the imaging SDK's Polimago search: the examples of a search predictor file (see
-// Predictor.cs) are correlated with the image on a grid, each hit over the threshold is refined by
-// hill climbing to the correlation's peak, and hits closer than the locality to a better one are dropped.
+// Predictor.cs) are correlated with the image on a grid, each grid point climbs to the correlation's
+// nearest peak, peaks over the threshold are hits, and hits closer than the locality to a better one
+// are dropped.
 // Only the position is found; the pose matrix of a hit is the identity.
 using System;
 using System.Collections.Generic;
@@ -68,7 +69,7 @@ namespace Stemmer.Cvb.Polimago
 
     /// <summary>
     /// Searches the area: the grid pitch is <paramref name="step"/> times the feature window's smaller side,
-    /// hits need a correlation of at least <paramref name="threshold"/>, and of hits closer than
+    /// peaks need a correlation of at least <paramref name="threshold"/>, and of hits closer than
     /// <paramref name="locality"/> times the window's larger side only the best is kept.
     /// </summary>
     public SearchResult[] GridSearch(Image image, Rect area, double step, double threshold, double locality)
@@ -81,9 +82,9 @@ namespace Stemmer.Cvb.Polimago
       for (int y = valid.Top; y <= valid.Bottom; y += pitch)
         for (int x = valid.Left; x <= valid.Right; x += pitch)
         {
-          double q = Score(image, x, y);
-          if (q >= threshold)
-            hits.Add(Climb(image, valid, x, y, q, 1));
+          var hit = Climb(image, valid, x, y, Score(image, x, y), 1);
+          if (hit.Quality >= threshold)
+            hits.Add(hit);
         }
       double minDistance = locality * Math.Max(Extent.Width, Extent.Height);
       var kept = new List<SearchResult>();
