@@ -1,5 +1,5 @@
 // Stand-in for the imaging SDK's Foundation look-up tables: grey ramps to show a table on, a table of
-// 256 entries for 8-bit planes and a table given by linear pieces between levels.
+// 256 entries for 8-bit planes, a table given by linear pieces between levels, and scaling to 8 bits.
 using System;
 
 namespace Cvb
@@ -21,6 +21,31 @@ namespace Cvb
           for (int x = 0; x < width; x++)
             d.Set(p, x, y, start + step * ((alongX ? x : 0) + (alongY ? y : 0)));
       img = Image.NewImage(d);
+      return true;
+    }
+
+    /// <summary>Each plane scaled linearly from its own minimum..maximum to 0..255, as 8-bit unsigned.</summary>
+    public static bool ScaleTo8BPPUnsigned(Image.IMG src, ref SharedImg dst)
+    {
+      var s = Image.Data(src);
+      if (s == null)
+        return false;
+      var d = new ImageData(s.Planes, s.Width, s.Height, 8);
+      for (int p = 0; p < s.Planes; p++)
+      {
+        double min = double.MaxValue, max = double.MinValue;
+        for (int y = 0; y < s.Height; y++)
+          for (int x = 0; x < s.Width; x++)
+          {
+            min = Math.Min(min, s.Get(p, x, y));
+            max = Math.Max(max, s.Get(p, x, y));
+          }
+        double scale = max > min ? 255.0 / (max - min) : 0;
+        for (int y = 0; y < s.Height; y++)
+          for (int x = 0; x < s.Width; x++)
+            d.Set(p, x, y, (s.Get(p, x, y) - min) * scale);
+      }
+      dst = Image.NewImage(d);
       return true;
     }
 

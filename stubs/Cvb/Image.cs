@@ -18,6 +18,7 @@ namespace Cvb
       public static explicit operator OBJ(IntPtr handle) { return new OBJ(handle); }
       public static explicit operator OBJ(long handle) { return new OBJ(handle); }
       public static implicit operator IntPtr(OBJ obj) { return HandleOf(obj); }
+      public static explicit operator long(OBJ obj) { return HandleOf(obj).ToInt64(); }
       public static bool operator ==(OBJ a, OBJ b) { return HandleOf(a) == HandleOf(b); }
       public static bool operator !=(OBJ a, OBJ b) { return HandleOf(a) != HandleOf(b); }
       public override bool Equals(object o) { return o is OBJ && this == (OBJ)o; }
@@ -35,7 +36,7 @@ namespace Cvb
       public IMG(long handle) { Handle = new IntPtr(handle); }
 
       public static explicit operator IMG(IntPtr handle) { return new IMG(handle); }
-      public static explicit operator IMG(long handle) { return new IMG(handle); }
+      public static implicit operator IMG(long handle) { return new IMG(handle); }
       public static explicit operator IMG(OBJ obj) { return new IMG(OBJ.HandleOf(obj)); }
       public static implicit operator OBJ(IMG img) { return new OBJ(HandleOf(img)); }
       public static implicit operator IntPtr(IMG img) { return HandleOf(img); }
@@ -80,7 +81,6 @@ namespace Cvb
     }
 
     public static IMG ToCvbIMG(IMG img) { return img; }
-    public static IMG ToCvbIMG(long handle) { return new IMG(handle); }
     public static OBJ ToCvbOBJ(OBJ obj) { return obj; }
 
     public static bool IsImage(OBJ obj)

@@ -14,6 +14,7 @@ namespace Cvb
     internal float Scale;
     internal Color Color;
     internal string Name;
+    internal string Type;
     internal double[][] Points;
   }
 

@@ -1,136 +1,172 @@
-// Stand-in for the imaging SDK's WPF display overlays: elements placed on a display in the image's pixel
-// coordinates (OverlayX/Y/Width/Height, bound both ways by default so that a dragged overlay updates its
-// source). A rectangle overlay can be moved (drag inside) and resized (drag its bottom right corner);
-// a model rectangle shows a found object's frame, its anchor and a text.
+// Stand-in for the imaging SDK's WPF overlays and adorners: a feature overlay marks a rectangle of
+// the image (its feature extent) with a feature point, and can be dragged and resized with the mouse.
 using System;
-using System.Globalization;
 using System.Windows;
-using System.Windows.Controls;
+using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 
 namespace Stemmer.Cvb.Wpf.Overlays
 {
-  public abstract partial class OverlayBase : Control
-  {
-    public static readonly DependencyProperty OverlayXProperty = Register("OverlayX");
-    public static readonly DependencyProperty OverlayYProperty = Register("OverlayY");
-    public static readonly DependencyProperty OverlayWidthProperty = Register("OverlayWidth");
-    public static readonly DependencyProperty OverlayHeightProperty = Register("OverlayHeight");
+  /// <summary>Where on a feature overlay a point lies.</summary>
+  public enum RectPos { None, Body, Left, Top, Right, Bottom, TopLeft, TopRight, BottomLeft, BottomRight }
 
+  public class FeatureOverlay : System.Windows.Controls.Control
+  {
+    public static readonly DependencyProperty FeatureExtentLeftProperty = DependencyProperty.Register(
+      "FeatureExtentLeft", typeof(double), typeof(FeatureOverlay), new FrameworkPropertyMetadata(double.NaN));
+    public static readonly DependencyProperty FeatureExtentTopProperty = DependencyProperty.Register(
+      "FeatureExtentTop", typeof(double), typeof(FeatureOverlay), new FrameworkPropertyMetadata(double.NaN));
+    public static readonly DependencyProperty FeatureExtentRightProperty = DependencyProperty.Register(
+      "FeatureExtentRight", typeof(double), typeof(FeatureOverlay), new FrameworkPropertyMetadata(double.NaN));
+    public static readonly DependencyProperty FeatureExtentBottomProperty = DependencyProperty.Register(
+      "FeatureExtentBottom", typeof(double), typeof(FeatureOverlay), new FrameworkPropertyMetadata(double.NaN));
+    public static readonly DependencyProperty RelativeFeatureXProperty = DependencyProperty.Register(
+      "RelativeFeatureX", typeof(double), typeof(FeatureOverlay), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender));
+    public static readonly DependencyProperty RelativeFeatureYProperty = DependencyProperty.Register(
+      "RelativeFeatureY", typeof(double), typeof(FeatureOverlay), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender));
     public static readonly DependencyProperty StrokeProperty = DependencyProperty.Register(
-      "Stroke", typeof(Brush), typeof(OverlayBase), new FrameworkPropertyMetadata(Brushes.Red, FrameworkPropertyMetadataOptions.AffectsRender));
-    public static readonly DependencyProperty StrokeThicknessProperty = DependencyProperty.Register(
-      "StrokeThickness", typeof(double), typeof(OverlayBase), new FrameworkPropertyMetadata(1.0, FrameworkPropertyMetadataOptions.AffectsRender));
+      "Stroke", typeof(Brush), typeof(FeatureOverlay), new FrameworkPropertyMetadata(Brushes.Yellow, FrameworkPropertyMetadataOptions.AffectsRender, OnPenPropsChanged));
+    public static readonly DependencyProperty ActualZoomFactorProperty = DependencyProperty.Register(
+      "ActualZoomFactor", typeof(double), typeof(FeatureOverlay), new FrameworkPropertyMetadata(double.NaN, FrameworkPropertyMetadataOptions.AffectsMeasure));
+    public static readonly DependencyProperty CanCenterDragProperty = DependencyProperty.Register(
+      "CanCenterDrag", typeof(bool), typeof(FeatureOverlay), new FrameworkPropertyMetadata(true));
+    public static readonly DependencyPropertyKey IsDraggingKey = DependencyProperty.RegisterReadOnly(
+      "IsDragging", typeof(bool), typeof(FeatureOverlay), new FrameworkPropertyMetadata(false));
+    public static readonly DependencyPropertyKey IsResizingKey = DependencyProperty.RegisterReadOnly(
+      "IsResizing", typeof(bool), typeof(FeatureOverlay), new FrameworkPropertyMetadata(false));
 
-    private static DependencyProperty Register(string name) => DependencyProperty.Register(name, typeof(double), typeof(OverlayBase),
-      new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((OverlayBase)d).Place()));
+    private RectPos _operation;
+    private Point _last;
 
-    protected OverlayBase()
-    {
-      Place();
-    }
-
-    public double OverlayX { get => (double)GetValue(OverlayXProperty); set => SetValue(OverlayXProperty, value); }
-    public double OverlayY { get => (double)GetValue(OverlayYProperty); set => SetValue(OverlayYProperty, value); }
-    public double OverlayWidth { get => (double)GetValue(OverlayWidthProperty); set => SetValue(OverlayWidthProperty, value); }
-    public double OverlayHeight { get => (double)GetValue(OverlayHeightProperty); set => SetValue(OverlayHeightProperty, value); }
+    public double FeatureExtentLeft { get => (double)GetValue(FeatureExtentLeftProperty); set => SetValue(FeatureExtentLeftProperty, value); }
+    public double FeatureExtentTop { get => (double)GetValue(FeatureExtentTopProperty); set => SetValue(FeatureExtentTopProperty, value); }
+    public double FeatureExtentRight { get => (double)GetValue(FeatureExtentRightProperty); set => SetValue(FeatureExtentRightProperty, value); }
+    public double FeatureExtentBottom { get => (double)GetValue(FeatureExtentBottomProperty); set => SetValue(FeatureExtentBottomProperty, value); }
+    public double RelativeFeatureX { get => (double)GetValue(RelativeFeatureXProperty); set => SetValue(RelativeFeatureXProperty, value); }
+    public double RelativeFeatureY { get => (double)GetValue(RelativeFeatureYProperty); set => SetValue(RelativeFeatureYProperty, value); }
     public Brush Stroke { get => (Brush)GetValue(StrokeProperty); set => SetValue(StrokeProperty, value); }
-    public double StrokeThickness { get => (double)GetValue(StrokeThicknessProperty); set => SetValue(StrokeThicknessProperty, value); }
-
-    private void Place()
-    {
-      Canvas.SetLeft(this, OverlayX);
-      Canvas.SetTop(this, OverlayY);
-      Width = Math.Max(0, OverlayWidth);
-      Height = Math.Max(0, OverlayHeight);
-    }
-
-    protected void DrawFrame(DrawingContext dc, Brush fill)
-    {
-      dc.DrawRectangle(fill, new Pen(Stroke, StrokeThickness), new System.Windows.Rect(0, 0, ActualWidth, ActualHeight));
-    }
-  }
-
-  public partial class RectangleOverlay : OverlayBase
-  {
-    public static readonly DependencyProperty MovableProperty = DependencyProperty.Register("Movable", typeof(bool), typeof(RectangleOverlay), new PropertyMetadata(true));
-    public static readonly DependencyProperty ResizableProperty = DependencyProperty.Register("Resizable", typeof(bool), typeof(RectangleOverlay), new PropertyMetadata(true));
-    public static readonly DependencyProperty CanCenterDragProperty = DependencyProperty.Register("CanCenterDrag", typeof(bool), typeof(RectangleOverlay), new PropertyMetadata(true));
-
-    private Point _start;
-    private double _x, _y, _w, _h;
-    private bool _resizing;
-
-    public bool Movable { get => (bool)GetValue(MovableProperty); set => SetValue(MovableProperty, value); }
-    public bool Resizable { get => (bool)GetValue(ResizableProperty); set => SetValue(ResizableProperty, value); }
-    /// <summary>Whether a drag inside the frame (not only on its edge) moves it.</summary>
+    public double ActualZoomFactor { get => (double)GetValue(ActualZoomFactorProperty); set => SetValue(ActualZoomFactorProperty, value); }
     public bool CanCenterDrag { get => (bool)GetValue(CanCenterDragProperty); set => SetValue(CanCenterDragProperty, value); }
+    public bool IsDragging => (bool)GetValue(IsDraggingKey.DependencyProperty);
+    public bool IsResizing => (bool)GetValue(IsResizingKey.DependencyProperty);
 
-    protected override void OnRender(DrawingContext dc) => DrawFrame(dc, CanCenterDrag ? Brushes.Transparent : null);
+    /// <summary>What a press inside the overlay, away from its borders, does.</summary>
+    public RectPos DefaultNonBorderOperation { get; set; } = RectPos.Body;
+
+    /// <summary>The feature extent in image coordinates.</summary>
+    public System.Windows.Rect RectExtent => double.IsNaN(FeatureExtentLeft) ? System.Windows.Rect.Empty
+      : new System.Windows.Rect(new Point(FeatureExtentLeft, FeatureExtentTop), new Point(FeatureExtentRight, FeatureExtentBottom));
+
+    protected static void OnPenPropsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+      (d as UIElement)?.InvalidateVisual();
+    }
+
+    /// <summary>Lets a derived overlay change what a press at a point does.</summary>
+    protected virtual RectPos TranslateBorderRectPos(Point pt, RectPos rectPos) => rectPos;
+
+    private RectPos HitTest(Point pt)
+    {
+      const double border = 4;
+      bool left = Math.Abs(pt.X) <= border, right = Math.Abs(pt.X - ActualWidth) <= border;
+      bool top = Math.Abs(pt.Y) <= border, bottom = Math.Abs(pt.Y - ActualHeight) <= border;
+      if (top && left) return RectPos.TopLeft;
+      if (top && right) return RectPos.TopRight;
+      if (bottom && left) return RectPos.BottomLeft;
+      if (bottom && right) return RectPos.BottomRight;
+      if (left) return RectPos.Left;
+      if (right) return RectPos.Right;
+      if (top) return RectPos.Top;
+      if (bottom) return RectPos.Bottom;
+      bool inside = pt.X > 0 && pt.Y > 0 && pt.X < ActualWidth && pt.Y < ActualHeight;
+      return inside ? (DefaultNonBorderOperation == RectPos.None ? RectPos.Body : DefaultNonBorderOperation) : RectPos.None;
+    }
 
     protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
     {
-      var at = e.GetPosition(this);
-      double grip = Math.Max(4, StrokeThickness * 2);
-      _resizing = Resizable && at.X >= ActualWidth - grip && at.Y >= ActualHeight - grip;
-      if (!_resizing && !Movable)
+      base.OnMouseLeftButtonDown(e);
+      var pt = e.GetPosition(this);
+      _operation = TranslateBorderRectPos(pt, HitTest(pt));
+      if (_operation == RectPos.None)
         return;
-      _start = e.GetPosition((IInputElement)VisualParent);
-      _x = OverlayX; _y = OverlayY; _w = OverlayWidth; _h = OverlayHeight;
+      _last = pt;
       CaptureMouse();
+      SetValue(_operation == RectPos.Body ? IsDraggingKey : IsResizingKey, true);
       e.Handled = true;
     }
 
     protected override void OnMouseMove(MouseEventArgs e)
     {
-      if (!IsMouseCaptured)
+      base.OnMouseMove(e);
+      if (!IsMouseCaptured || _operation == RectPos.None)
         return;
-      var now = e.GetPosition((IInputElement)VisualParent);
-      double dx = Math.Round(now.X - _start.X), dy = Math.Round(now.Y - _start.Y);
-      if (_resizing)
-      {
-        OverlayWidth = Math.Max(1, _w + dx);
-        OverlayHeight = Math.Max(1, _h + dy);
-      }
-      else
-      {
-        OverlayX = _x + dx;
-        OverlayY = _y + dy;
-      }
+      var pt = e.GetPosition(this);
+      double zoom = double.IsNaN(ActualZoomFactor) || ActualZoomFactor <= 0 ? 1 : ActualZoomFactor;
+      double dx = (pt.X - _last.X) / zoom, dy = (pt.Y - _last.Y) / zoom;
+      _last = pt;
+      bool body = _operation == RectPos.Body;
+      if (body || _operation == RectPos.Left || _operation == RectPos.TopLeft || _operation == RectPos.BottomLeft)
+        FeatureExtentLeft += dx;
+      if (body || _operation == RectPos.Right || _operation == RectPos.TopRight || _operation == RectPos.BottomRight)
+        FeatureExtentRight += dx;
+      if (body || _operation == RectPos.Top || _operation == RectPos.TopLeft || _operation == RectPos.TopRight)
+        FeatureExtentTop += dy;
+      if (body || _operation == RectPos.Bottom || _operation == RectPos.BottomLeft || _operation == RectPos.BottomRight)
+        FeatureExtentBottom += dy;
     }
 
     protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
     {
-      if (IsMouseCaptured)
-        ReleaseMouseCapture();
+      base.OnMouseLeftButtonUp(e);
+      if (!IsMouseCaptured)
+        return;
+      ReleaseMouseCapture();
+      SetValue(IsDraggingKey, false);
+      SetValue(IsResizingKey, false);
+      _operation = RectPos.None;
     }
   }
+}
 
-  public partial class ModelRectOverlay : OverlayBase
+namespace Stemmer.Cvb.Wpf.Adorners
+{
+  /// <summary>Shows content over an element, at X from the element's left edge.</summary>
+  public class ContentAdorner : Adorner
   {
-    public static readonly DependencyProperty AnchorXProperty = DependencyProperty.Register("AnchorX", typeof(double), typeof(ModelRectOverlay), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender));
-    public static readonly DependencyProperty AnchorYProperty = DependencyProperty.Register("AnchorY", typeof(double), typeof(ModelRectOverlay), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.AffectsRender));
-    public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(ModelRectOverlay), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
+    private readonly FrameworkElement _content;
+    private double _x;
 
-    public ModelRectOverlay()
+    public ContentAdorner(FrameworkElement content, UIElement adornedElement) : base(adornedElement)
     {
-      IsHitTestVisible = false;
+      _content = content ?? throw new ArgumentNullException(nameof(content));
+      AddVisualChild(_content);
     }
 
-    /// <summary>The model's reference point relative to the frame's top left corner.</summary>
-    public double AnchorX { get => (double)GetValue(AnchorXProperty); set => SetValue(AnchorXProperty, value); }
-    public double AnchorY { get => (double)GetValue(AnchorYProperty); set => SetValue(AnchorYProperty, value); }
-    public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
-
-    protected override void OnRender(DrawingContext dc)
+    public double X
     {
-      DrawFrame(dc, null);
-      var pen = new Pen(Stroke, StrokeThickness);
-      dc.DrawLine(pen, new Point(AnchorX - 3, AnchorY), new Point(AnchorX + 3, AnchorY));
-      dc.DrawLine(pen, new Point(AnchorX, AnchorY - 3), new Point(AnchorX, AnchorY + 3));
-      if (!string.IsNullOrEmpty(Text))
-        dc.DrawText(new FormattedText(Text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface("Segoe UI"), 10, Foreground ?? Stroke, 1.0), new Point(0, -14));
+      get => _x;
+      set
+      {
+        _x = value;
+        InvalidateArrange();
+      }
+    }
+
+    protected override int VisualChildrenCount => 1;
+
+    protected override Visual GetVisualChild(int index) => _content;
+
+    protected override Size MeasureOverride(Size constraint)
+    {
+      _content.Measure(constraint);
+      return _content.DesiredSize;
+    }
+
+    protected override Size ArrangeOverride(Size finalSize)
+    {
+      _content.Arrange(new System.Windows.Rect(new Point(_x, 0), _content.DesiredSize));
+      return finalSize;
     }
   }
 }

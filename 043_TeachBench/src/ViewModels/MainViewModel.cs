@@ -32,7 +32,6 @@ using TeachBench.Base.Interactivity;
 using TeachBench.Base.ViewModels;
 using TeachBench.Models;
 using TeachBench.Properties;
-using TeachBench.Utilities;
 using TeachBench.Views;
 using System.Windows.Threading;
 using System.Windows.Shell;
@@ -46,6 +45,7 @@ namespace TeachBench.ViewModels
   [Export(typeof(IConfirmationPresenter))]
   [Export(typeof(IStatusReporter))]
   [Export("MainView", typeof(IMessagePresenter))]
+  [Export(typeof(IMessagePresenter))]
   public class MainViewModel : CommandNotificationObject, IMessagePresenter, IBusyIndicator, IImageSaver, IConfirmationPresenter, IStatusReporter
   {
     #region Message display
@@ -1160,7 +1160,7 @@ namespace TeachBench.ViewModels
       {
         // Explorer is opened with the file preselected. A failure to start it is ignored, because
         // this is only a convenience action.
-        Process.Start("explorer.exe", string.Format("/select,\"{0}\"", path));
+        System.Diagnostics.Process.Start("explorer.exe", string.Format("/select,\"{0}\"", path));
       }
       catch
       { }

@@ -87,14 +87,14 @@ namespace Stemmer.Cvb.Dnc
     /// </summary>
     public SearchResult[] Find(DensePointCloud cloud, SearchParameters parameters)
     {
-      var b = cloud.Points.Check().Buffers;
-      int mh = _model.GetLength(0), mw = _model.GetLength(1), cw = b[0].Width, ch = b[0].Height;
+      var b = cloud.Check().Points;
+      int mh = _model.GetLength(0), mw = _model.GetLength(1), cw = cloud.LatticeSize.Width, ch = cloud.LatticeSize.Height;
       if (mw > cw || mh > ch)
         return new SearchResult[0];
       var z = new double[ch, cw];
       for (int y = 0; y < ch; y++)
         for (int x = 0; x < cw; x++)
-          z[y, x] = b.Length > 3 && !(b[3].Get(x, y) > 0) ? double.NaN : b[2].Get(x, y);
+          z[y, x] = b[y * cw + x].C > 0 ? b[y * cw + x].Z : double.NaN;
       int modelPoints = _model.Cast<double>().Count(v => !double.IsNaN(v));
 
       double Score(int u, int v)
@@ -144,20 +144,20 @@ namespace Stemmer.Cvb.Dnc
           && kept.All(k => Math.Sqrt((k.Item1 - h.Item1) * (k.Item1 - h.Item1) + (k.Item2 - h.Item2) * (k.Item2 - h.Item2)) >= minDistance))
           kept.Add(h);
 
-      return kept.Select(h => new SearchResult(h.Item3, Centre(b, z, h.Item1, h.Item2, mw, mh), new Point3Dd(0, 0, 1), Angle.FromDegrees(0))).ToArray();
+      return kept.Select(h => new SearchResult(h.Item3, Centre(b, cw, z, h.Item1, h.Item2, mw, mh), new Point3Dd(0, 0, 1), Angle.FromDegrees(0))).ToArray();
     }
 
     /// <summary>The cloud point at the model's centre, else the mean of the measured points under the model.</summary>
-    private static Point3Dd Centre(PixelBuffer[] b, double[,] z, int u, int v, int mw, int mh)
+    private static Point3Dd Centre(Point3Dcf[] b, int cw, double[,] z, int u, int v, int mw, int mh)
     {
       int cx = u + mw / 2, cy = v + mh / 2;
       if (!double.IsNaN(z[cy, cx]))
-        return new Point3Dd(b[0].Get(cx, cy), b[1].Get(cx, cy), b[2].Get(cx, cy));
+        return new Point3Dd(b[cy * cw + cx].X, b[cy * cw + cx].Y, b[cy * cw + cx].Z);
       var points = new List<Point3Dd>();
       for (int y = v; y < v + mh; y++)
         for (int x = u; x < u + mw; x++)
           if (!double.IsNaN(z[y, x]))
-            points.Add(new Point3Dd(b[0].Get(x, y), b[1].Get(x, y), b[2].Get(x, y)));
+            points.Add(new Point3Dd(b[y * cw + x].X, b[y * cw + x].Y, b[y * cw + x].Z));
       return new Point3Dd(points.Average(p => p.X), points.Average(p => p.Y), points.Average(p => p.Z));
     }
 
