@@ -1,5 +1,4 @@
-// Stand-in for the imaging SDK's WPF display: the event a display raises when it shows another image;
-// overlays written inside a display in XAML are its items.
+// Stand-in for the imaging SDK's WPF display: the event a display raises when it shows another image.
 using System.Windows;
 using System.Windows.Media.Imaging;
 
@@ -23,7 +22,6 @@ namespace Stemmer.Cvb.Wpf.Controls
       => ((ImageSourceChangedEventHandler)genericHandler)(genericTarget, this);
   }
 
-  [System.Windows.Markup.ContentProperty("Items")]
   public partial class Display
   {
     public static readonly RoutedEvent ImageSourceChangedEvent = EventManager.RegisterRoutedEvent(

@@ -230,7 +230,10 @@ namespace Stemmer.Cvb.Minos
         }
       }
 
-      /// <summary>The feature window of the model's first instance, cut from its image.</summary>
+      /// <summary>
+      /// The feature window of the model's first instance, cut from its image; don't-care pixels marked in
+      /// it are marked in the training image too.
+      /// </summary>
       public Image Image
       {
         get
@@ -239,8 +242,22 @@ namespace Stemmer.Cvb.Minos
           if (first == null)
             return null;
           var at = first.Location.Round();
-          var rect = Rect.Intersect(new Rect(at.X + FeatureWindow.Left, at.Y + FeatureWindow.Top, at.X + FeatureWindow.Right, at.Y + FeatureWindow.Bottom), first.SourceImage.Image.Bounds);
-          return rect.IsEmpty ? null : first.SourceImage.Image.SubImage(rect);
+          var source = first.SourceImage.Image;
+          var rect = Rect.Intersect(new Rect(at.X + FeatureWindow.Left, at.Y + FeatureWindow.Top, at.X + FeatureWindow.Right, at.Y + FeatureWindow.Bottom), source.Bounds);
+          if (rect.IsEmpty)
+            return null;
+          var image = source.SubImage(rect);
+          image.HasOverlayMask = true;
+          image.PixelContentChanged += (s, e) =>
+          {
+            var from = image.Planes[0];
+            var to = source.Planes[0];
+            for (int y = 0; y < rect.Height; y++)
+              for (int x = 0; x < rect.Width; x++)
+                to.SetPixel(rect.Left + x, rect.Top + y, (((long)to.GetPixel(rect.Left + x, rect.Top + y)) & ~1L) | (((long)from.GetPixel(x, y)) & 1));
+            source.NotifyPixelContentChanged();
+          };
+          return image;
         }
       }
 
