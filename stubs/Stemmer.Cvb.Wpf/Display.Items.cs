@@ -13,7 +13,7 @@ namespace Stemmer.Cvb.Wpf.Controls
   public partial class Display
   {
     private ObservableCollection<object> _items;
-    private Canvas _layer;
+    private DisplayCanvas _layer;
 
     /// <summary>The elements shown over the image, placed in its pixel coordinates (Canvas.Left/Top).</summary>
     public ObservableCollection<object> Items
@@ -23,7 +23,7 @@ namespace Stemmer.Cvb.Wpf.Controls
         if (_items == null)
         {
           _items = new ObservableCollection<object>();
-          _layer = new Canvas();
+          _layer = new DisplayCanvas(this);
           AddVisualChild(_layer);
           _items.CollectionChanged += Items_CollectionChanged;
         }

@@ -101,6 +101,7 @@ namespace Stemmer.Cvb.Wpf.Controls
       var image = Image;
       _bitmap = image == null || image.IsDisposed ? null : image.ToBitmapSource();
       InvalidateVisual();
+      OnImageDataUpdated();
     }
 
     /// <summary>The offset of the image's top left corner in the control.</summary>

@@ -1,5 +1,6 @@
 // Stand-in for the imaging SDK's WPF helpers: conversions between WPF points and the SDK's points and
-// rectangles, and the character a key types.
+// rectangles, a point's distance from the origin, and the character a key types.
+using System;
 using System.Windows;
 using System.Windows.Input;
 
@@ -10,6 +11,9 @@ namespace Stemmer.Cvb.Wpf
     public static Point2Dd ToPointD(this Point point) => new Point2Dd(point.X, point.Y);
 
     public static bool Contains(this RectD rect, Point point) => rect.Contains(point.X, point.Y);
+
+    /// <summary>The distance of the point from (0, 0).</summary>
+    public static double Length(this Point point) => Math.Sqrt(point.X * point.X + point.Y * point.Y);
 
     /// <summary>The character a key types: letters (upper case with Shift or Caps Lock), digits, the blank; else '\0'.</summary>
     public static char ToChar(this Key key)

@@ -637,7 +637,7 @@ namespace TeachBench.PolimagoSearch.ViewModels {
             }
         }
         private bool CanExecuteAddResultToTrainingSet() {
-            var poolDisplay = (MainPoolDisplay as ItemsControl);
+            var poolDisplay = MainPoolDisplay;
             if (poolDisplay == null) return false;
 
             return poolDisplay.Items.OfType<ModelFrameOverlay>().Where(i => i.DataContext is SearchResultViewModel).Count() > 0;

@@ -2,7 +2,8 @@
 // Predictor.cs) are correlated with the image on a grid, each grid point climbs to the correlation's
 // nearest peak, peaks over the threshold are hits, and hits closer than the locality to a better one
 // are dropped.
-// Only the position is found; the pose matrix of a hit is the identity.
+// The pose matrix of a hit is the pose the best correlating example there is labelled with (SearchTraining.cs),
+// the identity for an example without one.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,7 +27,7 @@ namespace Stemmer.Cvb.Polimago
     public double Confidence => Quality;
 
     /// <summary>Rotation and scale of the hit relative to the examples.</summary>
-    public Matrix2D Matrix { get; } = Matrix2D.Identity;
+    public Matrix2D Matrix { get; internal set; } = Matrix2D.Identity;
 
     public override string ToString() => $"({X}, {Y}) q={Quality:0.###}";
   }
@@ -62,7 +63,7 @@ namespace Stemmer.Cvb.Polimago
             }
           }
         if (bx == x && by == y)
-          return new SearchResult(x, y, q);
+          return new SearchResult(x, y, q) { Matrix = PoseAt(image, x, y) };
         x = bx; y = by; q = bq;
       }
     }
