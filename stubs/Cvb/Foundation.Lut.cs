@@ -30,22 +30,7 @@ namespace Cvb
       var s = Image.Data(src);
       if (s == null)
         return false;
-      var d = new ImageData(s.Planes, s.Width, s.Height, 8);
-      for (int p = 0; p < s.Planes; p++)
-      {
-        double min = double.MaxValue, max = double.MinValue;
-        for (int y = 0; y < s.Height; y++)
-          for (int x = 0; x < s.Width; x++)
-          {
-            min = Math.Min(min, s.Get(p, x, y));
-            max = Math.Max(max, s.Get(p, x, y));
-          }
-        double scale = max > min ? 255.0 / (max - min) : 0;
-        for (int y = 0; y < s.Height; y++)
-          for (int x = 0; x < s.Width; x++)
-            d.Set(p, x, y, (s.Get(p, x, y) - min) * scale);
-      }
-      dst = Image.NewImage(d);
+      dst = Image.NewImage(Image.To8Bit(s, true));
       return true;
     }
 

@@ -37,16 +37,23 @@ namespace Cvb
     /// <summary>A new image of <paramref name="count"/> planes copied from the image's planes starting at <paramref name="first"/>.</summary>
     public static bool CreateImageSubList(IMG img, int first, int count, bool copy, ref SharedImg result)
     {
-      var s = Data(img);
-      if (s == null || first < 0 || count < 1 || first + count > s.Planes)
-        return false;
-      var d = new ImageData(count, s.Width, s.Height, s.DataType);
-      for (int p = 0; p < count; p++)
-        CopyPlane(s, first + p, d, p);
-      result = NewImage(d);
-      return true;
+      var d = SubList(img, first, count);
+      if (d != null)
+        result = NewImage(d);
+      return d != null;
     }
 
+    /// <summary>Copies of <paramref name="count"/> planes from plane <paramref name="first"/> on, with the source's origin; null when they don't exist.</summary>
+    internal static ImageData SubList(IMG img, int first, int count)
+    {
+      var s = Data(img);
+      if (s == null || first < 0 || count < 1 || first + count > s.Planes)
+        return null;
+      var d = new ImageData(count, s.Width, s.Height, s.DataType) { OriginX = s.OriginX, OriginY = s.OriginY };
+      for (int p = 0; p < count; p++)
+        CopyPlane(s, first + p, d, p);
+      return d;
+    }
 
     internal static void CopyPlane(ImageData src, int srcPlane, ImageData dst, int dstPlane)
     {
@@ -63,15 +70,10 @@ namespace Cvb
     /// <summary>A new image of <paramref name="count"/> planes of the source from <paramref name="first"/> on (copied).</summary>
     public static bool CreateImageSubList(IMG img, int first, int count, bool copy, ref IMG sub)
     {
-      var d = Data(img);
-      if (d == null || first < 0 || count < 1 || first + count > d.Planes) return false;
-      var s = new ImageData(count, d.Width, d.Height, d.DataType) { OriginX = d.OriginX, OriginY = d.OriginY };
-      for (int p = 0; p < count; p++)
-        for (int y = 0; y < d.Height; y++)
-          for (int x = 0; x < d.Width; x++)
-            s.Set(p, x, y, d.Get(first + p, x, y));
-      sub = new IMG(Handles.Add(s));
-      return true;
+      var d = SubList(img, first, count);
+      if (d != null)
+        sub = new IMG(Handles.Add(d));
+      return d != null;
     }
 
     private static readonly HashSet<long> overlayImages = new HashSet<long>();

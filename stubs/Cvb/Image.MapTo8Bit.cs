@@ -15,6 +15,12 @@ namespace Cvb
       var s = Handles.Get<ImageData>(img);
       if (s == null)
         return false;
+      img8Bit = new IMG(Handles.Add(To8Bit(s, scale)));
+      return true;
+    }
+
+    internal static ImageData To8Bit(ImageData s, bool stretch)
+    {
       var d = new ImageData(s.Planes, s.Width, s.Height, 8);
       for (int p = 0; p < s.Planes; p++)
       {
@@ -27,10 +33,9 @@ namespace Cvb
           }
         for (int y = 0; y < s.Height; y++)
           for (int x = 0; x < s.Width; x++)
-            d.Set(p, x, y, scale ? (max > min ? (s.Get(p, x, y) - min) * 255 / (max - min) : 0) : s.ToByte(p, x, y));
+            d.Set(p, x, y, stretch ? (max > min ? (s.Get(p, x, y) - min) * 255 / (max - min) : 0) : s.ToByte(p, x, y));
       }
-      img8Bit = new IMG(Handles.Add(d));
-      return true;
+      return d;
     }
   }
 }

@@ -8,17 +8,9 @@ namespace Cvb
     /// <summary>A new image holding copies of <paramref name="count"/> planes from plane <paramref name="first"/> on; the caller owns it.</summary>
     public static bool CreateImageSubList(long img, int first, int count, bool copy, out IMG sub)
     {
-      sub = null;
-      var s = Handles.Get<ImageData>(img);
-      if (s == null || first < 0 || count < 1 || first + count > s.Planes)
-        return false;
-      var d = new ImageData(count, s.Width, s.Height, s.DataType);
-      for (int p = 0; p < count; p++)
-        for (int y = 0; y < s.Height; y++)
-          for (int x = 0; x < s.Width; x++)
-            d.Set(p, x, y, s.Get(first + p, x, y));
-      sub = new IMG(Handles.Add(d));
-      return true;
+      var d = SubList(new IMG(img), first, count);
+      sub = d == null ? null : new IMG(Handles.Add(d));
+      return d != null;
     }
   }
 }
