@@ -1,7 +1,7 @@
 // Stand-in for the imaging SDK's pattern classifier: the members an interactive teach tool adds to the
 // correlation classifier of Classifier.cs: the contrast a window needs to be searched (the learn
 // parameter, editable on the classifier), the quality measure, the models as a collection, and reading a
-// line of characters: the first hit in the area, then from each hit the best hit within the read area
+// line of characters: the leftmost hit in the area, then from each hit the best hit within the read area
 // around the position its model's advance vector points to.
 using System;
 using System.Collections;
@@ -32,14 +32,15 @@ namespace Stemmer.Cvb.Minos
     public bool IsMinos16BitClassifier => false;
 
     /// <summary>
-    /// Reads a line: the first hit in the area, then repeatedly the best hit in
+    /// Reads a line: the leftmost hit in the area, then repeatedly the best hit in
     /// <paramref name="readArea"/> (relative) around the last hit moved by its model's advance vector,
     /// until none is found or the line turns back onto a hit.
     /// </summary>
     public SearchResult[] Read(ImagePlane plane, Area2D area, double density, Area2D readArea)
     {
       var line = new List<SearchResult>();
-      var hit = Search(plane, SearchMode.First, area, density);
+      int locality = Math.Max(1, ModelList.Count == 0 ? 1 : ModelList.Min(m => Math.Min(m.FeatureWindow.Width, m.FeatureWindow.Height)) / 2);
+      var hit = SearchAll(plane, area, density, locality).OrderBy(r => r.X).ThenBy(r => r.Y).FirstOrDefault() ?? SearchResult.Empty;
       while (hit != SearchResult.Empty && line.All(r => Math.Abs(r.X - hit.X) > 0.5 || Math.Abs(r.Y - hit.Y) > 0.5))
       {
         line.Add(hit);
