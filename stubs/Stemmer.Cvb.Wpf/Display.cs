@@ -82,7 +82,9 @@ namespace Stemmer.Cvb.Wpf.Controls
         oldImage.PixelContentChanged -= display.Image_PixelContentChanged;
       if (e.NewValue is Image newImage)
         newImage.PixelContentChanged += display.Image_PixelContentChanged;
+      var oldBitmap = display._bitmap;
       display.Refresh();
+      display.RaiseImageSourceChanged(oldBitmap);
     }
 
     private void Image_PixelContentChanged(object sender, EventArgs e)

@@ -1,6 +1,6 @@
 // Stand-in for the imaging SDK's object API: 3D points, point clouds (dense on a lattice, or a
 // sparse list) and triangle meshes, read from and written to plain files: ASCII PLY (x y z [c]),
-// text XYZ, binary or ASCII STL, and 3-plane float TIFF (a dense cloud X, Y, Z).
+// text XYZ, binary or ASCII STL, and 3- or 4-plane float TIFF (a dense cloud X, Y, Z, confidence).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -150,12 +150,15 @@ namespace Stemmer.Cvb
           {
             if (image.Planes.Count < 3)
               throw new CvbException("A dense point cloud needs an image of three planes (X, Y, Z): " + fileName);
+            // A fourth plane holds the points' confidences.
+            bool confidence = image.Planes.Count > 3;
             var points = new Point3Dcf[image.Width * image.Height];
             for (int y = 0; y < image.Height; y++)
               for (int x = 0; x < image.Width; x++)
                 points[y * image.Width + x] = new Point3Dcf(
-                  (float)image.Planes[0].GetPixel(x, y), (float)image.Planes[1].GetPixel(x, y), (float)image.Planes[2].GetPixel(x, y), 1);
-            return new DensePointCloud(points, image.Size, false);
+                  (float)image.Planes[0].GetPixel(x, y), (float)image.Planes[1].GetPixel(x, y), (float)image.Planes[2].GetPixel(x, y),
+                  confidence ? (float)image.Planes[3].GetPixel(x, y) : 1);
+            return new DensePointCloud(points, image.Size, confidence);
           }
         case ".stl":
           return new SparsePointCloud(MeshFile.ReadStl(path).Item1.Select(p => new Point3Dcf(p.X, p.Y, p.Z, 1)).ToArray(), false);

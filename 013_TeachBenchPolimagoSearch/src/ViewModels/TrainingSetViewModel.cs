@@ -35,8 +35,10 @@ using TeachBench.PolimagoSearch.Properties;
 using TeachBench.PolimagoSearch.Views;
 using static Stemmer.Cvb.Minos.TrainingSet;
 using Image = Stemmer.Cvb.Image;
+using Localization = TeachBench.Base.Localization;
 using Rect = Stemmer.Cvb.Rect;
 using Clipboard = Stemmer.Cvb.Wpf.Clipboard;
+using SearchResult = Stemmer.Cvb.Polimago.SearchResult;
 
 namespace TeachBench.PolimagoSearch.ViewModels {
     [Export]
@@ -635,7 +637,7 @@ namespace TeachBench.PolimagoSearch.ViewModels {
             }
         }
         private bool CanExecuteAddResultToTrainingSet() {
-            var poolDisplay = (MainPoolDisplay as ItemsControl);
+            var poolDisplay = MainPoolDisplay;
             if (poolDisplay == null) return false;
 
             return poolDisplay.Items.OfType<ModelFrameOverlay>().Where(i => i.DataContext is SearchResultViewModel).Count() > 0;
@@ -1511,7 +1513,7 @@ namespace TeachBench.PolimagoSearch.ViewModels {
 
             var cp = ServiceLocator.Current.GetInstance<IConfirmationPresenter>();
             bool dontAskAgainChecked = false;
-            switch (cp.ShowConfirmationDialog(Localization.GetString("PolimagoSearch_ConfirmUnsavedClassifierTitle"), Localization.GetString("PolimagoSearch_ConfirmUnsavedClassifierHeader"), Localization.GetString("PolimagoSearch_ConfirmUnsavedClassifierText"), null, bs, out dontAskAgainChecked)) {
+            switch (cp.ShowConfirmationDialog(Localization.GetString("PolimagoSearch_ConfirmUnsavedClassifierTitle"), Localization.GetString("PolimagoSearch_ConfirmUnsavedClassifierHeader"), Localization.GetString("PolimagoSearch_ConfirmUnsavedClassifierText"), null, bs, ref dontAskAgainChecked)) {
                 case System.Windows.Forms.DialogResult.Yes:
                     OnSaveClassifier();
                     // After the user chooses to save, the prompt is shown again, because the save
@@ -1540,7 +1542,7 @@ namespace TeachBench.PolimagoSearch.ViewModels {
 
         protected virtual bool UserAcceptsOutOfBoundsClassifier(double suggestedRadius) {
             var cp = ServiceLocator.Current.GetInstance<IConfirmationPresenter>();
-            bool dontAskAgainChecked;
+            bool dontAskAgainChecked = false;
 
             String text = Localization.GetString("PolimagoSearch_ConfirmOutOfBoundsSearchText");
             text += " ";
@@ -1550,7 +1552,7 @@ namespace TeachBench.PolimagoSearch.ViewModels {
             switch (cp.ShowConfirmationDialog(Localization.GetString("PolimagoSearch_ConfirmOutOfBoundsSearchTitle"),
                 Localization.GetString("PolimagoSearch_ConfirmOutOfBoundsSearchHeader"),
                 text,
-                null, ButtonSet.YesNoButtons, out dontAskAgainChecked)) {
+                null, ButtonSet.YesNoButtons, ref dontAskAgainChecked)) {
                 case System.Windows.Forms.DialogResult.Yes:
                     return true;
                 default:

@@ -971,14 +971,14 @@ namespace TeachBench.PolimagoCR.Overlays
 
         /// <summary>
         /// On release, runs the trained predictor at the current feature window position and
-        /// preselects the resulting class. Parent must be a Display. Any exception is caught and
+        /// preselects the resulting class. The overlay must lie on a display's overlay canvas. Any exception is caught and
         /// the selection is then left as it was.
         /// </summary>
         private void FeatureSelectionOvl_MouseUp(object sender, MouseButtonEventArgs e)
         {
             try
             {
-                Image localImage = (((Display)(Parent)).Image);
+                Image localImage = (ParentDisplayCanvas.Display.Image);
 				var project = ServiceLocator.Current.GetInstance<TeachBench.Base.IProjectManager>().Current as Project;
                 // The predictor point is the feature window location plus the feature window
                 // origin of the current sample image list, truncated to whole pixels.
@@ -1042,7 +1042,7 @@ namespace TeachBench.PolimagoCR.Overlays
             Rect rect = new Rect(
                                  (int)ImageOriginX, (int)ImageOriginY, 
                                  (int)(ImageWidth - 1 + ImageOriginX), (int)(ImageHeight - 1 + ImageOriginY));
-            return ((Display)(Parent)).Image.SubImage(rect);
+            return ParentDisplayCanvas.Display.Image.SubImage(rect);
         }
 
         /// <summary>

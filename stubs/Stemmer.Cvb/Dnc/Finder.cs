@@ -89,13 +89,12 @@ namespace Stemmer.Cvb.Dnc
     {
       var b = cloud.Check().Points;
       int mh = _model.GetLength(0), mw = _model.GetLength(1), cw = cloud.LatticeSize.Width, ch = cloud.LatticeSize.Height;
-      bool withConfidence = cloud.PointComponents.Confidence.HasValue;
       if (mw > cw || mh > ch)
         return new SearchResult[0];
       var z = new double[ch, cw];
       for (int y = 0; y < ch; y++)
         for (int x = 0; x < cw; x++)
-          z[y, x] = withConfidence && !(b[y * cw + x].C > 0) ? double.NaN : b[y * cw + x].Z;
+          z[y, x] = b[y * cw + x].C > 0 ? b[y * cw + x].Z : double.NaN;
       int modelPoints = _model.Cast<double>().Count(v => !double.IsNaN(v));
 
       double Score(int u, int v)

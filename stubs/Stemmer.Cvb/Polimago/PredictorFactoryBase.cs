@@ -14,8 +14,10 @@ namespace Stemmer.Cvb.Polimago.Training
   /// <summary>A phase of a lengthy operation starts.</summary>
   public class StartProgressReportEventArgs : EventArgs
   {
-    public StartProgressReportEventArgs(string caption, int totalSteps) { Caption = caption; TotalSteps = totalSteps; }
+    public StartProgressReportEventArgs(string caption, int totalSteps, int id = 0) { Caption = caption; TotalSteps = totalSteps; ID = id; }
 
+    /// <summary>The number of the phase that starts.</summary>
+    public int ID { get; }
     public string Caption { get; }
     public int TotalSteps { get; }
   }
