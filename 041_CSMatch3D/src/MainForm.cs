@@ -100,7 +100,7 @@ namespace CSMatch3D
             else if (saveType == PathType.Image)
             {
                 saveFileDialog.Filter = "All files (*.*)|*.*" +
-                "|TIFF (*.tiff,*.tif)|*.tiff,*.tif";
+                "|TIFF (*.tiff;*.tif)|*.tiff;*.tif";
             }
             // FilterIndex 2 preselects the second entry: ASCII for point clouds and TIFF for
             // images.

@@ -69,6 +69,10 @@ namespace MovieInteractive2
             {
                 m_sFilename = value;
                 lblFile.Text = string.IsNullOrEmpty(value) ? "" : Path.GetFileName(value);
+                // fMain hands the chosen file to every output, so all of them share its folder.
+                string folder = string.IsNullOrEmpty(value) ? null : Path.GetDirectoryName(value);
+                if (!string.IsNullOrEmpty(folder))
+                    m_sDefaultDirectory = folder;
             }
         }
 
@@ -207,7 +211,6 @@ namespace MovieInteractive2
             if (sfd.ShowDialog() == DialogResult.OK)
             {
                 Filename = sfd.FileName;
-                m_sDefaultDirectory = Path.GetDirectoryName(sfd.FileName);
                 Checked = true;
                 if (OnConfigured != null)
                     OnConfigured();

@@ -98,7 +98,6 @@ namespace AxCVDISPLAYLib
       DoubleBuffered = true;
       BackColor = Color.Gray;
       StatusImageSize = StatusCurrentPos = StatusGrayValue = true;
-      DisplayGain = 1;
     }
 
     public AxHost.State OcxState { get; set; }
@@ -126,9 +125,21 @@ namespace AxCVDISPLAYLib
     public bool StatusScale { get; set; }
     public bool StatusEmpty { get; set; }
 
-    /// <summary>Shown grey value = (pixel - offset) · gain.</summary>
-    public double DisplayGain { get; set; }
-    public int DisplayOffset { get; set; }
+    private double displayGain = 1;
+    private int displayOffset;
+
+    /// <summary>Shown grey value = (pixel - offset) · gain; a new value is shown at once.</summary>
+    public double DisplayGain
+    {
+      get { return displayGain; }
+      set { displayGain = value; Refresh(); }
+    }
+
+    public int DisplayOffset
+    {
+      get { return displayOffset; }
+      set { displayOffset = value; Refresh(); }
+    }
 
     /// <summary>Handle of the image shown; the display holds a share of it.</summary>
     public long Image
@@ -154,12 +165,15 @@ namespace AxCVDISPLAYLib
       set { statusUserText = value ?? ""; Invalidate(); }
     }
 
-    /// <summary>Redraws from the image's current pixels; an acquisition thread may call it while the control paints.</summary>
+    /// <summary>Redraws from the image's current pixels; from another thread (an acquisition thread) the drawing is left to the control's own.</summary>
     public override void Refresh()
     {
       lock (paintLock)
         TakePicture();
-      base.Refresh();
+      if (InvokeRequired)
+        BeginInvoke((Action)(() => base.Refresh()));
+      else
+        base.Refresh();
     }
 
     private int shownFrame;

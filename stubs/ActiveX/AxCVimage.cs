@@ -52,14 +52,14 @@ namespace AxCVIMAGELib
       set { if (value != Image) SetImage(value, new List<string>()); }
     }
 
-    private void SetImage(long handle, List<string> list)
+    private void SetImage(long handle, List<string> list, string name = "")
     {
       Grab = false;
       var old = image;
       image = handle == 0 ? null : new SharedImg(handle);
       frames = list;
       frameIndex = 0;
-      filename = "";
+      filename = name;
       if (old != null)
         old.Dispose();
       ImageUpdated?.Invoke(this, EventArgs.Empty);
@@ -88,8 +88,7 @@ namespace AxCVIMAGELib
         return false;
       grabTimer.Interval = Math.Max(1, delay);
       OpenVideo(fileName, loaded);
-      SetImage(loaded, list);
-      filename = fileName;
+      SetImage(loaded, list, fileName);
       loaded.Dispose();
       return true;
     }

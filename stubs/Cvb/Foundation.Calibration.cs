@@ -174,13 +174,15 @@ namespace Cvb
       {
         if (dot == origin || Dist(dot.X, dot.Y, origin.X, origin.Y) > 1.25 * nearest)
           continue;
-        if (u == null || Cos(dot.X - origin.X, dot, origin) > Cos(u.X - origin.X, u, origin)) u = dot;
-        if (v == null || Cos(dot.Y - origin.Y, dot, origin) > Cos(v.Y - origin.Y, v, origin)) v = dot;
+        if (u == null || Math.Abs(Cos(dot.X - origin.X, dot, origin)) > Math.Abs(Cos(u.X - origin.X, u, origin))) u = dot;
+        if (v == null || Math.Abs(Cos(dot.Y - origin.Y, dot, origin)) > Math.Abs(Cos(v.Y - origin.Y, v, origin))) v = dot;
       }
       if (u == null || v == null)
         return false;
-      origin.Ux = u.X - origin.X; origin.Uy = u.Y - origin.Y;
-      origin.Vx = v.X - origin.X; origin.Vy = v.Y - origin.Y;
+      // A neighbour on the left or above gives the step turned round.
+      double su = Math.Sign(u.X - origin.X), sv = Math.Sign(v.Y - origin.Y);
+      origin.Ux = su * (u.X - origin.X); origin.Uy = su * (u.Y - origin.Y);
+      origin.Vx = sv * (v.X - origin.X); origin.Vy = sv * (v.Y - origin.Y);
       double cross = origin.Ux * origin.Vy - origin.Uy * origin.Vx;
       if (Math.Abs(cross) < 0.5 * nearest * nearest)
         return false;

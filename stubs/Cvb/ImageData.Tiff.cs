@@ -1,13 +1,15 @@
-// Stand-in for the imaging SDK's image files: System.Drawing reads images of up to 8 bits per channel only,
-// so uncompressed grey TIFF files of 9 to 16 bits per pixel are read here (one plane of that many bits).
+// Stand-in for the imaging SDK's image files: System.Drawing reads and writes images of up to 8 bits per
+// channel only, so uncompressed grey TIFF files of 9 to 16 bits integer or 32 bits float per pixel are read
+// and written here (one plane of that depth).
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace Cvb
 {
   internal sealed partial class ImageData
   {
-    /// <summary>The image of an uncompressed one-channel TIFF file of 9 to 16 bits, null for any other file.</summary>
+    /// <summary>The image of an uncompressed one-channel TIFF file of 9 to 16 bits or 32-bit float, null for any other file.</summary>
     internal static ImageData LoadDeepTiff(string path)
     {
       byte[] b = File.ReadAllBytes(path);
@@ -19,7 +21,7 @@ namespace Cvb
       if (u16(2) != 42)
         return null;
       long ifd = u32(4);
-      uint width = 0, height = 0, bits = 1, compression = 1, samples = 1, rowsPerStrip = uint.MaxValue;
+      uint width = 0, height = 0, bits = 1, compression = 1, samples = 1, rowsPerStrip = uint.MaxValue, format = 1;
       uint[] offsets = null;
       for (uint i = 0, n = u16(ifd); i < n; i++)
       {
@@ -39,18 +41,50 @@ namespace Cvb
           case 273: offsets = values; break;
           case 277: samples = values[0]; break;
           case 278: rowsPerStrip = values[0]; break;
+          case 339: format = values[0]; break;
         }
       }
-      if (bits <= 8 || bits > 16 || compression != 1 || samples != 1 || offsets == null || width == 0 || height == 0)
+      bool isFloat = format == 3 && bits == 32;
+      if (!isFloat && (bits <= 8 || bits > 16) || compression != 1 || samples != 1 || offsets == null || width == 0 || height == 0)
         return null;
-      var data = new ImageData(1, (int)width, (int)height, (int)bits);
+      var data = new ImageData(1, (int)width, (int)height, isFloat ? Float | 32 : (int)bits | (format == 2 ? Signed : 0));
+      int sampleSize = isFloat ? 4 : 2;
       for (uint y = 0; y < height; y++)
       {
-        long row = offsets[Math.Min(offsets.Length - 1, y / rowsPerStrip)] + (long)(y % rowsPerStrip) * width * 2;
+        long row = offsets[Math.Min(offsets.Length - 1, y / rowsPerStrip)] + (long)(y % rowsPerStrip) * width * sampleSize;
         for (uint x = 0; x < width; x++)
-          data.Set(0, (int)x, (int)y, u16(row + 2 * x));
+        {
+          uint raw = isFloat ? u32(row + 4 * x) : u16(row + 2 * x);
+          data.Set(0, (int)x, (int)y, isFloat ? BitConverter.ToSingle(BitConverter.GetBytes(raw), 0) : format == 2 ? (short)raw : raw);
+        }
       }
       return data;
+    }
+
+    /// <summary>Writes the one plane of an image deeper than 8 bits as an uncompressed TIFF of its own depth.</summary>
+    internal void SaveDeepTiff(string path)
+    {
+      int size = ElementSize, bytes = Width * Height * size;
+      int format = (DataType & Float) != 0 ? 3 : (DataType & Signed) != 0 ? 2 : 1;
+      int[,] entries =
+      {
+        { 256, 4, Width }, { 257, 4, Height }, { 258, 3, size * 8 }, { 259, 3, 1 }, { 262, 3, 1 },
+        { 273, 4, 8 }, { 277, 3, 1 }, { 278, 4, Height }, { 279, 4, bytes }, { 339, 3, format },
+      };
+      var pixels = new byte[bytes + bytes % 2];
+      Marshal.Copy(Bases[0], pixels, 0, bytes);
+      using (var w = new BinaryWriter(File.Create(path)))
+      {
+        w.Write((byte)'I'); w.Write((byte)'I'); w.Write((short)42); w.Write(8 + pixels.Length);
+        w.Write(pixels);
+        w.Write((short)entries.GetLength(0));
+        for (int i = 0; i < entries.GetLength(0); i++)
+        {
+          w.Write((short)entries[i, 0]); w.Write((short)entries[i, 1]); w.Write(1);
+          if (entries[i, 1] == 3) { w.Write((short)entries[i, 2]); w.Write((short)0); } else w.Write(entries[i, 2]);
+        }
+        w.Write(0);
+      }
     }
   }
 }

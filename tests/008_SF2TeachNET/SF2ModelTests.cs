@@ -62,6 +62,19 @@ namespace Tests.SF2TeachNET
       Assert.False(Get<Button>("btnEditPropertiesApply").Enabled);
     }
 
+    /// <summary>The grey value the display draws over the middle of image pixel (x, y).</summary>
+    private static int Drawn(AxCVdisplay display, int x, int y)
+    {
+      double ix = 0, iy = 0;
+      display.ClientToImage(100, 100, ref ix, ref iy);
+      double scale = 100 / ix;
+      using (var bmp = new System.Drawing.Bitmap(display.Width, display.Height))
+      {
+        display.DrawToBitmap(bmp, display.ClientRectangle);
+        return bmp.GetPixel((int)((x + 0.5) * scale), (int)((y + 0.5) * scale)).G;
+      }
+    }
+
     [Fact]
     public void EdgeViewShowsTheGradientAroundTheThreshold()
     {
@@ -72,6 +85,7 @@ namespace Tests.SF2TeachNET
       Assert.Equal(20, ModelDisplay.DisplayOffset);
       // the left edge of the L (x = 5 in the model image) is a step of 170 grey values
       Assert.Equal(170, Pixels.At(ModelDisplay.Image, 5, 20));
+      Assert.Equal(255, Drawn(ModelDisplay, 5, 20));
       Get<CheckBox>("cbViewEdges").Checked = false;
       Assert.Equal((long)Sf2.ModelImage, ModelDisplay.Image);
       Assert.Equal(1, ModelDisplay.DisplayGain);

@@ -109,6 +109,16 @@ namespace Tests.CSAutoCalibration
     }
 
     [Fact]
+    public void TheAsymmetricMarkerMayBeInTheLastRowAndColumn()
+    {
+      Open(Grid("grid.bmp", bigI: 4, bigJ: 3));
+      Menu("asymmetricToolStripMenuItem");
+
+      Assert.StartsWith("Calibration pattern with 63 dots calculated.", Status);
+      Assert.Equal(new double[] { -400, -300 }, IdealAt(160, 120));
+    }
+
+    [Fact]
     public void CalculateFitsThePolynomialsAndReportsProgressAndQuality()
     {
       Open(Grid("grid.bmp"));

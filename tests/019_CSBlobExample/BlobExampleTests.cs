@@ -89,9 +89,11 @@ namespace Tests.CSBlobExample
     }
 
     [Fact]
-    public void BinaryViewStretchesTheDisplayAtTheThreshold()
+    public void BinaryViewStretchesTheSourceAtTheThresholdAlsoAfterARange()
     {
       Control<CheckBox>("binaryCheckBox").Checked = true;
+      SetRange(0, 100);
+      Control<ComboBox>("objFeatureComboBox").SelectedIndex = 0;
 
       Assert.Equal(255, Display.DisplayGain);
       Assert.Equal(93, Display.DisplayOffset);

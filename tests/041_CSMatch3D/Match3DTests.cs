@@ -121,6 +121,21 @@ namespace Tests.CSMatch3D
     }
 
     [Fact]
+    public void TheFloatDifferenceIsSavedAsATiffThatKeepsItsValues()
+    {
+      StartOnGrid();
+      Reflect.Call(form, "button_Rectify_Click", form, EventArgs.Empty);
+      Reflect.Call(form, "button1_Click", form, EventArgs.Empty);
+      string file = Path.Combine(dir, "diff.tif");
+
+      FileDialogs.Answer(file, () => Reflect.Call(form, "greyscaleDifferenceImageFloatToolStripMenuItem_Click", form, EventArgs.Empty));
+
+      SharedImg saved = null;
+      Assert.True(Cvb.Image.LoadImageFile(file, ref saved));
+      Assert.Equal(new[] { -2.0, 3.0 }, MinMax(saved));
+    }
+
+    [Fact]
     public void PseudoColoursFollowTheCheckBoxAndTheLimits()
     {
       StartOnGrid();

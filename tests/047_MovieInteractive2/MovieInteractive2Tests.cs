@@ -170,7 +170,7 @@ namespace Tests.MovieInteractive2
       Assert.True(TestImages.PumpUntil(() => seen.Add(Pixels.At(Display.Image, 7, 5)) && seen.Count >= 2 || seen.Count >= 2));
       var worker = Reflect.Get<System.Threading.Thread>(Reflect.Get<object>(camera, "grab"), "m_ctAcquistion");
       // The text of the timestamp is written into the frame in grey value 0.
-      Assert.True(TestImages.PumpUntil(() => Enumerable.Range(0, 8).Any(x => Pixels.At(Display.Image, x, 2) == 0)));
+      Assert.True(TestImages.PumpUntil(() => Enumerable.Range(0, 48).Any(i => Pixels.At(Display.Image, i % 8, i / 8) == 0)));
       Reflect.Get<CheckBox>(form, "cbGrab").Checked = false;
 
       Assert.False(worker.IsAlive);

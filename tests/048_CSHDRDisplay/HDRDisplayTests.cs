@@ -89,6 +89,7 @@ namespace Tests.CSHDRDisplay
       string other = Ramp("other.tif", 100);
       FileDialogs.Answer(other, () => Click("btnOpenImage_Click"));
       Assert.Equal(other, Source.Filename);
+      Assert.EndsWith("other.tif", Reflect.Get<Label>(form, "lblFilename").Text);
       Assert.Equal(25100, Pixels16(Display.Image, 0, 0));
 
       string saved = Path.Combine(dir, "saved.bmp");

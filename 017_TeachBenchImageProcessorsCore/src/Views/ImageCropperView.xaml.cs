@@ -5,6 +5,7 @@ namespace TeachBench.ImageProcessors.Core.Views
     /// Interaction logic for ImageCropperView.xaml
     /// </summary>
     [Export]
+    [PartCreationPolicy(CreationPolicy.NonShared)]
     public partial class ImageCropperView : PreviewableProcessorViewBase
     {
         /// <summary>

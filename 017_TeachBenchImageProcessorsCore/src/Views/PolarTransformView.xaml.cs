@@ -9,6 +9,7 @@ namespace TeachBench.ImageProcessors.Core.Views
     /// Interaction logic for PolarTransformView.xaml
     /// </summary>
     [Export]
+    [PartCreationPolicy(CreationPolicy.NonShared)]
     public partial class PolarTransformView
     {
         /// <summary>

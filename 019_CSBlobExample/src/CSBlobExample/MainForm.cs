@@ -741,6 +741,7 @@ namespace CSBlobExample
 						// offset is 93. No separate image is built in this mode.
 						cvDisp.DisplayOffset = threshScrollBar.Value - 1;
 						cvDisp.StatusUserText = " ";
+						cvDisp.Image = cvImg.Image;
 						break;
 					case 2:  // Range
 						Cvb.Blob.BinariseImage((IMG)cvImg.Image, ref selectedROI, 0, lowThreshScrollBar.Value, upThreshScrollBar.Value, (IMG)img);

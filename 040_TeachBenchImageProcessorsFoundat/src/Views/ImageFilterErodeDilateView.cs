@@ -10,6 +10,7 @@ namespace TeachBench.ImageProcessors.Foundation.Views
     /// Interaction logic for ImageFilterErodeDilateView.xaml
     /// </summary>
     [Export]
+    [PartCreationPolicy(CreationPolicy.NonShared)]
     public partial class ImageFilterErodeDilateView : PreviewableProcessorViewBase
     {
         /// <summary>

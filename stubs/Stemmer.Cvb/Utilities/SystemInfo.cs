@@ -11,7 +11,7 @@ namespace Stemmer.Cvb.Utilities
   {
     /// <summary>Open-dialog filter for the image files Image.FromFile reads.</summary>
     public static string ImageFileLoadFormatFilter =>
-      "Image Files (*.bmp;*.png;*.jpg;*.jpeg;*.gif;*.tif;*.tiff;*.mio)|*.bmp;*.png;*.jpg;*.jpeg;*.gif;*.tif;*.tiff;*.mio|All Files (*.*)|*.*";
+      "All Image Files (*.bmp;*.png;*.jpg;*.jpeg;*.gif;*.tif;*.tiff;*.mio)|*.bmp;*.png;*.jpg;*.jpeg;*.gif;*.tif;*.tiff;*.mio|All Files (*.*)|*.*";
 
     /// <summary>Save-dialog filter for the formats Image.Save writes.</summary>
     public static string ImageFileSaveFormatFilter =>
