@@ -132,13 +132,20 @@ namespace AxCVDISPLAYLib
     public double DisplayGain
     {
       get { return displayGain; }
-      set { displayGain = value; Refresh(); }
+      set { displayGain = value; RemapPicture(); }
     }
 
     public int DisplayOffset
     {
       get { return displayOffset; }
-      set { displayOffset = value; Refresh(); }
+      set { displayOffset = value; RemapPicture(); }
+    }
+
+    /// <summary>The next paint takes the picture again (as for a new frame), so a gain and an offset set together map it once.</summary>
+    private void RemapPicture()
+    {
+      shownFrame = -1;
+      Invalidate();
     }
 
     /// <summary>Handle of the image shown; the display holds a share of it.</summary>
