@@ -53,6 +53,10 @@ namespace VBNetSchapefinder2
         private void SetupUI()
         {
             //Make Shared images from CM_IMG handles
+            if (img != null)
+            {
+                img.Dispose();
+            }
             img = new SharedImg(new IntPtr(cbImg.Image));
 
             //Pass CVIMAGE handle to display
