@@ -98,7 +98,7 @@ namespace ClassifierTests.Utilities
 				r = 1 - b - g;
 			}
 
-			return Color.FromScRgb(1f, r, g, b);
+			return Color.FromScRgb(1f, 3*intensity*r, 3*intensity*g, 3*intensity*b);
 		}
 	}
 }

@@ -89,8 +89,6 @@ namespace TeachBench.PolimagoCR.ViewModels.HeatmapAnalysis
                 {
                     planeB = (1 - saturation) / 3;
                     planeR = (float)(1 + saturation * Math.Cos(hue.Rad) / Math.Cos(Math.PI / 3.0 - hue.Rad)) / 3;
-                    // The three shares sum to 1 (chromaticity), so the result shows hue and
-                    // saturation; intensity does not scale it here.
                     planeG = 1 - planeR - planeB;
                 }
                 else if (hue.Deg >= 120 && hue.Deg < 240)
@@ -108,7 +106,7 @@ namespace TeachBench.PolimagoCR.ViewModels.HeatmapAnalysis
                     planeR = 1 - planeB - planeG;
                 }
 
-                return Color.FromScRgb(1, planeR, planeG, planeB);
+                return Color.FromScRgb(1, 3 * intensity * planeR, 3 * intensity * planeG, 3 * intensity * planeB);
             }
         }
     }
