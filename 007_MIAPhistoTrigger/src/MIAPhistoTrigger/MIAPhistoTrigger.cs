@@ -210,6 +210,8 @@ namespace MIAPhistoTrigger
             int i32PixVal = 0;
 
             cvDisp.ClientToImage( e.x, e.y, ref m_MouseX, ref m_MouseY );
+            if( m_MouseX < 0 || m_MouseY < 0 || m_MouseX >= ImageWidth( m_img ) || m_MouseY >= ImageHeight( m_img ) )
+                return;
             for( int c=0; c<ImageDimension(m_img); c++ )
                 i32PixVal += PixVal( m_img, c, m_MouseX, m_MouseY );
             // Shows the channel average under the cursor using integer division. Example: 100, 101
@@ -713,6 +715,7 @@ namespace MIAPhistoTrigger
             // TData is a struct, so the dialog works on a copy. Cancel leaves m_Data unchanged.
             if( dlg.ShowDialog() == DialogResult.OK )
                 m_Data = dlg.TheData;
+            dlg.Dispose();
 
             return true;
         }
