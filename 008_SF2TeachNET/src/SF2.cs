@@ -552,6 +552,7 @@ namespace SF2TeachNET
         SF2.GetSF2Features(m_SF, ref m_FineFeatures, ref m_CoarseFeatures, ref m_CoarseScale);
         Image = ToCvbIMG(0);
         ReleaseObj(m_DontCareList);
+        m_DontCareList = null;
         CreateSF2ModelImages();
         return true;
       }
