@@ -49,6 +49,7 @@ namespace SF2TeachNET
             sFilename = Filename;
             Stream oStream = File.Open(sFilename, FileMode.Open, FileAccess.ReadWrite);
             oFormatter = new BinaryFormatter();
+            oFormatter.Binder = new cAllowedTypesBinder();
             obj = (cSerialization)oFormatter.Deserialize(oStream);
             oStream.Close();
 
@@ -59,9 +60,32 @@ namespace SF2TeachNET
         {
             object obj;
 
+            bf.Binder = new cAllowedTypesBinder();
             obj = (cSerialization)bf.Deserialize(s);
 
             return obj;
+        }
+
+        private sealed class cAllowedTypesBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type t = Type.GetType(typeName + ", " + assemblyName, false);
+                if (t == null || !IsAllowed(t))
+                {
+                    throw new SerializationException("Unexpected type in settings file: " + typeName);
+                }
+                return t;
+            }
+
+            private static bool IsAllowed(Type t)
+            {
+                while (t.IsArray)
+                {
+                    t = t.GetElementType();
+                }
+                return t.Assembly == typeof(cSerialization).Assembly || t.IsPrimitive || t == typeof(string) || t == typeof(decimal) || t == typeof(DateTime);
+            }
         }
     }
 
