@@ -922,7 +922,14 @@ namespace SF2TeachNET
                 }
                 else
                 {
-                    index = Conversions.ToInteger(input);
+                    try
+                    {
+                        index = Conversions.ToInteger(input);
+                    }
+                    catch ( Exception )
+                    {
+                        return;
+                    }
                 }
                 
                 Cvb.Image.CreateImageSubList(Cvb.Image.ToCvbIMG((Cvb.Image.IMG)this.cvImg.Image), index, 1, true, ref Img);
