@@ -75,9 +75,11 @@ namespace MIAPnormalization {
             }
 
             // Compute normalized image
-            if (Execute( ExecutionCaller.C_THIS, imgIn, out m_imgOut, m_Data) == false) {
+            IMG imgNorm;
+            if (Execute( ExecutionCaller.C_THIS, imgIn, out imgNorm, m_Data) == false) {
                 return false;
             }
+            m_imgOut = imgNorm;
             imgOut = m_imgOut;
 
             return true;
@@ -100,6 +102,7 @@ namespace MIAPnormalization {
             if (dlg.ShowDialog() == DialogResult.OK) {
                 m_Data = dlg.TheData;
             }
+            dlg.Dispose();
 
             // Always reports success, whether the user applied or cancelled.
             return true;
