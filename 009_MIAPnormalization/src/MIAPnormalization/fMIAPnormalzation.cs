@@ -64,6 +64,8 @@ namespace MIAPnormalization {
             // Converts display coordinates to image coordinates so the readout refers to the pixel
             // under the cursor whatever the zoom.
             cvDisp.ClientToImage( e.x, e.y, ref m_MouseX, ref m_MouseY);
+            if (m_MouseX < 0 || m_MouseY < 0 || m_MouseX >= Image.ImageWidth(m_img) || m_MouseY >= Image.ImageHeight(m_img))
+                return;
 
             // Compute average gray pixvals from all channels
             for (int i = 0; i < Image.ImageDimension(m_img); i++) {pixVal += Image.PixVal(m_img, i, m_MouseX, m_MouseY);}
