@@ -280,7 +280,7 @@ namespace ClassifierTests.ViewModels
 		public ICommand GenerateSearchDepthMapCommand { get; }
 
 		/// <summary>
-		/// Colours each pixel by the first search step whose confidence exceeds
+		/// Colours each pixel by the last search step whose confidence exceeds
 		/// TraceConfidenceThreshold, with one hue per step. NaN depth, or no step above the
 		/// threshold, gives a transparent pixel.
 		/// </summary>
@@ -332,7 +332,7 @@ namespace ClassifierTests.ViewModels
 																	  var idx = -1;
 																	  // Step i reads plane i+2, so a pixel with depth d
 																	  // needs planes 2 through d+1 to exist.
-																	  for (int i = 0; i < (int)val; ++i)
+																	  for (int i = (int)val - 1; i >= 0; --i)
 																	  {
 																		  if (rawDataAccess[i + 2][x, y] > TraceConfidenceThreshold)
 																		  {

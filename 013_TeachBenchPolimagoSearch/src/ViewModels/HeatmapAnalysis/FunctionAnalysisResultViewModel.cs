@@ -257,9 +257,9 @@ namespace TeachBench.PolimagoSearch.ViewModels.HeatmapAnalysis
                         else
                         {
                             int traceResultStep = -1; // Trace result refers to last inspection step where the sample still had a positive classification confidence
-                            // The loop keeps the first step above the threshold, and the hue is
+                            // The loop keeps the last step above the threshold, and the hue is
                             // chosen from that step's index.
-                            for (int tr = 0; tr < (int)numSteps; tr++)
+                            for (int tr = (int)numSteps - 1; tr >= 0; tr--)
                             {
                                 if (raw_dataAccess[tr + 2][x, y] > TraceConfidenceThreshold)
                                 {
