@@ -606,9 +606,11 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
                     // Enum.Parse throw.
                     SelectedMatrixType = (MatrixType)Enum.Parse(typeof(MatrixType), SelectedMatrixTypeString);
                     UpdateViewInfo();
-                    // Both the pending invalid texts and the current numeric values must pass the
-                    // new variant's limits before the matrix is rebuilt; otherwise the A values
-                    // keep their previous contents.
+                    // Texts typed for the previous variant no longer apply and are dropped.
+                    this._matrixVal1String = null;
+                    this._matrixVal2String = null;
+                    // The current numeric values must pass the new variant's limits before the
+                    // matrix is rebuilt; otherwise the A values keep their previous contents.
                     if (Val1Valid(this._matrixVal1String) &&
                         IsVal2Valid(this._matrixVal2String))
                     {
