@@ -133,13 +133,13 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
                     // maximum of 1000 becomes 255.
                     if (MinimumNormalization < 0.0)
                     {
-                        // This assignment still goes through the setter, which reads
+                        // This assignment bypasses the setter, which would read
                         // ParentDataType from the parent that was just cleared.
-                        MinimumNormalization = 0.0;
+                        SetProperty<double>( ref _minimumNormalization, 0.0, "MinimumNormalization" );
                     }
                     if (MaximumNormalization > 255.0)
                     {
-                        MaximumNormalization = 255.0;
+                        SetProperty<double>( ref _maximumNormalization, 255.0, "MaximumNormalization" );
                     }
                 }
             } 
