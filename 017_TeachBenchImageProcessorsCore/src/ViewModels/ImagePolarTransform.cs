@@ -179,18 +179,18 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
                     // The radii follow the shorter side so the ring fits the image. For example, a
                     // 640x480 input gives InnerRadius 120 and OuterRadius 240. The sizes are
                     // doubles, so the results are not truncated.
+                    InnerRadius = 0;
                     if(ParentProcessor.GetOutputFormat().Size.Width < ParentProcessor.GetOutputFormat().Size.Height)
                     {
-                        // InnerRadius is set before OuterRadius. OuterRadius rejects values below
-                        // the current inner radius, so the inner one must be in place first.
-                        // InnerRadius skips all checks while the old inner value is 0 or less.
-                        InnerRadius = ParentProcessor.GetOutputFormat().Size.Width / 4;
+                        // The inner radius is reset to 0 first, so OuterRadius can take any new
+                        // value; InnerRadius is then set, as it must not exceed OuterRadius.
                         OuterRadius = ParentProcessor.GetOutputFormat().Size.Width / 2;
+                        InnerRadius = ParentProcessor.GetOutputFormat().Size.Width / 4;
                     }
                     else
                     {
-                        InnerRadius = ParentProcessor.GetOutputFormat().Size.Height / 4;
                         OuterRadius = ParentProcessor.GetOutputFormat().Size.Height / 2;
+                        InnerRadius = ParentProcessor.GetOutputFormat().Size.Height / 4;
                     }
                 }
             }
@@ -401,10 +401,7 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
             get { return _innerRadius; }
             set
             {
-                // Validation runs only while the current inner radius is positive. From 0, any
-                // value is stored unchecked, including negatives or values above OuterRadius. An
-                // error set earlier also stays in place in that case.
-                if (_innerRadius > 0)
+                // Validation runs on every set, rejecting negatives and values above OuterRadius.
                 {
                     if (value < 0)
                     {
