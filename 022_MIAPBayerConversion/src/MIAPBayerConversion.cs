@@ -17,6 +17,7 @@ namespace MIAPBayerConversion
         private Cvb.BayerToRGB.RGB m_rgb = Cvb.BayerToRGB.RGB.INTERPOLATE;
         private Cvb.BayerToRGB.GAMMA m_gamma = Cvb.BayerToRGB.GAMMA.G1;
 		private Cvb.Image.IMG m_imgRGB;
+		private bool m_bOwnsRGB;
 		private Cvb.BayerToRGB.WB m_wb;
 
 		public MIAPBayerConversion()
@@ -31,7 +32,8 @@ namespace MIAPBayerConversion
 		public void Dispose()
 		{
 			Dispose(true);
-			Cvb.Image.ReleaseObj(m_imgRGB);			
+			if (m_bOwnsRGB)
+				Cvb.Image.ReleaseObj(m_imgRGB);			
 			GC.SuppressFinalize(this);
 		}
 
@@ -90,6 +92,7 @@ namespace MIAPBayerConversion
             
 			// Kept as the target that Execute converts into on every frame.
 			m_imgRGB = imgOut;
+			m_bOwnsRGB = (result == 0);
 			// Equal factors on all three channels, so no channel is weighted against another until
 			// the user sets a white balance.
 			m_wb.ScaleFactorR = 255;
