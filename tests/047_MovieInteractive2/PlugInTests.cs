@@ -182,6 +182,12 @@ namespace Tests.MovieInteractive2
       var kept = Enumerable.Range(0, 7).Select(i => skipping.Execute(input, input, out same)).ToArray();
 
       Assert.Equal(new[] { true, false, false, true, false, false, true }, kept);
+
+      // A number set below the running count takes over at once.
+      skipping.Execute(input, input, out same);
+      skipping.Execute(input, input, out same);
+      Configure(skipping, input, dialog => { Reflect.Set(dialog, "FramesToSkip", 1); Apply(dialog); });
+      Assert.Equal(new[] { true, false, true }, Enumerable.Range(0, 3).Select(i => skipping.Execute(input, input, out same)));
     }
   }
 }

@@ -191,7 +191,7 @@ namespace MIAPFrameSkipping
 
             // With m_nFramesToSkip = 2 the counter runs 1,2,3,1,2,3 and frames 1, 4, 7 pass; zero
             // lets every frame through.
-            if (m_nCurrentFrame == m_nFramesToSkip + 1)
+            if (m_nCurrentFrame >= m_nFramesToSkip + 1)
             {
                 m_nCurrentFrame = 0;
             }
