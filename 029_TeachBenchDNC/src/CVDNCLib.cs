@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 using Stemmer.Cvb;
 using Stemmer.Cvb.Dnc;
 
@@ -60,10 +61,18 @@ namespace TeachBench.DNC
         public static extern int GetModelnameLength( IntPtr samples, out uint modelnameLength );
 
         /// <summary>
-        /// The string is marshalled as an out LPWStr; maxLen should come from GetModelnameLength.
+        /// The string is copied through a buffer of maxLen characters; maxLen should come from GetModelnameLength.
         /// </summary>
+        public static int GetModelname( IntPtr samples, out string modelName, uint maxLen )
+        {
+            var buffer = new StringBuilder( (int)maxLen );
+            int result = GetModelnameNative( samples, buffer, maxLen );
+            modelName = buffer.ToString();
+            return result;
+        }
+
         [DllImport( DllName, EntryPoint = "DNCSGetModelnameW" )]
-        public static extern int GetModelname( IntPtr samples, [MarshalAs( UnmanagedType.LPWStr )] out string modelName, uint maxLen );
+        private static extern int GetModelnameNative( IntPtr samples, [MarshalAs( UnmanagedType.LPWStr )] StringBuilder modelName, uint maxLen );
 
         /// <summary>
         /// Returns the new sample's index through sampleIndex; the six angles describe the part and
