@@ -177,11 +177,10 @@ namespace TeachBench.DNC.ViewModels
         private void PositionSimulatedCamera()
         {
             var builder = new MeshBuilder();
-            var center = new SharpDX.Vector3(Mesh.Bound.Center.X, Mesh.Bound.Center.Y, Mesh.Bound.Center.Z);
-            // The pyramid is centred at the negated bound centre; CalculateCameraTransformation
-            // adds orbitingCenter back to the translation to compensate. The base is a third of
-            // the sphere radius and the height is half of it.
-            builder.AddPyramid(-center, Mesh.BoundingSphere.Radius / 3, Mesh.BoundingSphere.Radius / 2, false);
+            // The pyramid is centred at the origin of the camera frame; CalculateCameraTransformation
+            // places it in world coordinates. The base is a third of the sphere radius and the height
+            // is half of it.
+            builder.AddPyramid(SharpDX.Vector3.Zero, Mesh.BoundingSphere.Radius / 3, Mesh.BoundingSphere.Radius / 2, false);
             SimulatedCamera = builder.ToMeshGeometry3D();
         }
 
@@ -352,9 +351,9 @@ namespace TeachBench.DNC.ViewModels
                 M33 = transformationInverted.Matrix.A33,
                 M34 = 0,
                 M44 = 1,
-                OffsetX = transformationInverted.Translation.X + orbitingCenter.X,
-                OffsetY = transformationInverted.Translation.Y + orbitingCenter.Y,
-                OffsetZ = transformationInverted.Translation.Z + orbitingCenter.Z
+                OffsetX = transformationInverted.Translation.X,
+                OffsetY = transformationInverted.Translation.Y,
+                OffsetZ = transformationInverted.Translation.Z
             };
         }
 
