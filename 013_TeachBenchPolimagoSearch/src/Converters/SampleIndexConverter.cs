@@ -33,7 +33,7 @@ namespace TeachBench.PolimagoSearch.Converters
             if (values[0].GetType() == typeof(ObservableCollection<TrainingSetImageViewModel>)) collection = values[0] as ObservableCollection<TrainingSetImageViewModel>;
             if (values[1].GetType() == typeof(ObservableCollection<TrainingSetImageViewModel>)) collection = values[1] as ObservableCollection<TrainingSetImageViewModel>;
 
-            if (img == null || collection == null) throw new ArgumentException();
+            if (img == null || collection == null) return System.Windows.DependencyProperty.UnsetValue;
 
             // The search order is: the window ahead of the last hit, then the window behind it,
             // then the rest ahead, then the rest behind. The result is -1 if the sample is not

@@ -54,7 +54,7 @@ namespace TeachBench.Minos.Converters
 
             if (img == null || collection == null)
             {
-                throw new ArgumentException();
+                return System.Windows.DependencyProperty.UnsetValue;
             }
 
             // The search order is the 16 items from the last index on, then the 16 before it, then
