@@ -47,7 +47,7 @@ namespace ClassifierTests.ViewModels
             this.CreateColorOverlay(
                 (x) => Coloring.HotColdColorMap((x - result.Min) / (result.Max - result.Min), 0, 1),
                 result.Min * (this.Data.MaxQuality[0] - this.Data.MinQuality[0]) + this.Data.MinQuality[0],
-                this.Data.MaxQuality[0],
+                result.Max * (this.Data.MaxQuality[0] - this.Data.MinQuality[0]) + this.Data.MinQuality[0],
                 this.Data.RawData.Planes[this.Data.RawData.Planes.Count - 1].GetLinearAccess<float>(),
                 (x) => Coloring.HotColdColorMap(x, 0, 1));
 

@@ -54,7 +54,7 @@ namespace TeachBench.PolimagoCR.ViewModels.HeatmapAnalysis
             // Maps the raw minimum back to quality units: raw 0.25 with qualities 10..50 gives 10
             // + 0.25*40 = 20.
             float min = visibleRange.Min * (_data.MaxQuality[0] - _data.MinQuality[0]) + _data.MinQuality[0];
-            float max = _data.MaxQuality[0];
+            float max = visibleRange.Max * (_data.MaxQuality[0] - _data.MinQuality[0]) + _data.MinQuality[0];
 
             LinearAccessData<float> rawDataAccess = _data.RawData.Planes[_data.RawData.Planes.Count - 1].GetLinearAccess<float>();
             CreateColorOverlay(colorMap, min, max, rawDataAccess, scaleMap);
