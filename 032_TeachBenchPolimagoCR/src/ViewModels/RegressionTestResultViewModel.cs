@@ -126,7 +126,9 @@ namespace TeachBench.PolimagoCR.ViewModels
             }
             // Add the identity line to the chart (expected values)
             classes.Sort();
-            // With zero examples classes is empty and this indexing throws.
+            // With zero examples classes is empty and no identity line is drawn.
+            if (classes.Count == 0)
+                return;
             Line.Add(new KeyValuePair<double, double>(classes[0], classes[0]));
             Line.Add(new KeyValuePair<double, double>(classes[classes.Count - 1], classes[classes.Count - 1]));
         }
