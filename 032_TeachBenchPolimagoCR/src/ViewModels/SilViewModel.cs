@@ -655,12 +655,14 @@ namespace TeachBench.PolimagoCR.ViewModels
         {
             try
             {
-                FileDialogs.SaveByDialog<TestResultBase>(this.TestResult, (TestResultBase tr, string fileName) =>
+                if (FileDialogs.SaveByDialog<TestResultBase>(this.TestResult, (TestResultBase tr, string fileName) =>
                     {
                         tr.Save(fileName);
                         this.StatusReporter.ReportStatus(String.Format(Localization.GetString("PolimagoCR_Status_TestResultSaved"), fileName));
-                    }, Application.Current.MainWindow.IsVisible ? Application.Current.MainWindow : null, Localization.GetString("PolimagoCR_SaveTestResult"), Localization.GetString("PolimagoCR_TestResultFilter"), Localization.GetString("PolimagoCR_TestResultDefaultExtension"));
-                this.TestResultDirty = false;
+                    }, Application.Current.MainWindow.IsVisible ? Application.Current.MainWindow : null, Localization.GetString("PolimagoCR_SaveTestResult"), Localization.GetString("PolimagoCR_TestResultFilter"), Localization.GetString("PolimagoCR_TestResultDefaultExtension")))
+                {
+                    this.TestResultDirty = false;
+                }
             }
             catch (Exception ex)
             {
@@ -1374,12 +1376,14 @@ namespace TeachBench.PolimagoCR.ViewModels
             {
                 // The file filter and default extension follow the classifier kind, either
                 // classification or regression.
-                FileDialogs.SaveByDialog<PredictorBaseEx>(this.Classifier, (PredictorBaseEx clf, string fileName) =>
+                if (FileDialogs.SaveByDialog<PredictorBaseEx>(this.Classifier, (PredictorBaseEx clf, string fileName) =>
                     {
                         clf.Save(fileName);
                         this.StatusReporter.ReportStatus(String.Format(Localization.GetString("PolimagoCR_Status_ClassifierSaved"), fileName));
-                    }, Application.Current.MainWindow.IsVisible ? Application.Current.MainWindow : null, Localization.GetString("PolimagoCR_SaveClassifier"), (this.Classifier is ClassificationPredictor) ? Localization.GetString("PolimagoCR_ClassifierFilter_pcc") : Localization.GetString("PolimagoCR_ClassifierFilter_prc"), (this.Classifier is ClassificationPredictor) ? Localization.GetString("PolimagoCR_DefaultExtension_pcc") : Localization.GetString("PolimagoCR_DefaultExtension_prc"));
-                this.ClassifierDirty = false;
+                    }, Application.Current.MainWindow.IsVisible ? Application.Current.MainWindow : null, Localization.GetString("PolimagoCR_SaveClassifier"), (this.Classifier is ClassificationPredictor) ? Localization.GetString("PolimagoCR_ClassifierFilter_pcc") : Localization.GetString("PolimagoCR_ClassifierFilter_prc"), (this.Classifier is ClassificationPredictor) ? Localization.GetString("PolimagoCR_DefaultExtension_pcc") : Localization.GetString("PolimagoCR_DefaultExtension_prc")))
+                {
+                    this.ClassifierDirty = false;
+                }
             }
             catch (Exception ex)
             {
@@ -1544,7 +1548,7 @@ namespace TeachBench.PolimagoCR.ViewModels
                 {
                     // The merged class disappears, so the selection is cleared first if it points
                     // at it.
-                    if (this.SelectedLabel.Index == args.Index)
+                    if ((this.SelectedLabel != null) && (this.SelectedLabel.Index == args.Index))
                     {
                         this.SelectedLabel = null;
                     }
@@ -1565,7 +1569,7 @@ namespace TeachBench.PolimagoCR.ViewModels
             {
                 if (silReg.Values.HasValue(args.Value))
                 {
-                    if (this.SelectedLabel.Index == args.Index)
+                    if ((this.SelectedLabel != null) && (this.SelectedLabel.Index == args.Index))
                     {
                         this.SelectedLabel = null;
                     }
@@ -1973,12 +1977,11 @@ namespace TeachBench.PolimagoCR.ViewModels
                 null, bs, ref dummy))
             {
                 // Yes saves and then checks again. If the save failed or was abandoned, the flag
-                // is still set and the user is asked once more. After this branch the method
-                // returns true.
+                // is still set and the user is asked once more. The result of that repeated check
+                // is returned.
                 case DialogResult.Yes:
                     this.OnSaveClassifier();
-                    this.CheckForUnsavedClassifier(showCancelButton);
-                    break;
+                    return this.CheckForUnsavedClassifier(showCancelButton);
                 // No discards the unsaved state so later checks do not prompt again.
                 case DialogResult.No:
                     this.ClassifierDirty = false;
@@ -2013,11 +2016,11 @@ namespace TeachBench.PolimagoCR.ViewModels
             switch (senator.ShowConfirmationDialog(Localization.GetString("PolimagoCR_ConfirmUnsavedTestResultTitle"), Localization.GetString("PolimagoCR_ConfirmUnsavedTestResultHeader"), Localization.GetString("PolimagoCR_ConfirmUnsavedTestResultText"),
                 null, bs, ref dummy))
             {
-                // Yes saves and asks again while the result is still unsaved, then returns true.
+                // Yes saves and asks again while the result is still unsaved, and returns what
+                // that check returns.
                 case DialogResult.Yes:
                     this.OnSaveTestResult();
-                    this.CheckForUnsavedTestResult(showCancelButton);
-                    break;
+                    return this.CheckForUnsavedTestResult(showCancelButton);
                 case DialogResult.No:
                     this.TestResultDirty = false;
                     return true;
