@@ -134,13 +134,16 @@ namespace TeachBench.PolimagoCR.Views
 
                 DataGridRow row = ConfusionMatrix.ItemContainerGenerator.ContainerFromItem( item ) as DataGridRow;
                 // Rows outside the viewport have no container; forcing layout and scrolling to the
-                // item creates one. Row may still be null, and GetCellContent then yields no
-                // TextBlock.
+                // item creates one. Row may still be null, and the row is then skipped.
                 if( row == null )
                 {
                     ConfusionMatrix.UpdateLayout( );
                     ConfusionMatrix.ScrollIntoView( item );
                     row = ConfusionMatrix.ItemContainerGenerator.ContainerFromItem( item ) as DataGridRow;
+                }
+                if( row == null )
+                {
+                    continue;
                 }
 
                 foreach( DataGridColumn column in ConfusionMatrix.Columns )
@@ -213,7 +216,7 @@ namespace TeachBench.PolimagoCR.Views
             // Display the images in the popup immediately if either the currently loaded SIL is (still) the one the result
             // was determined on, or the SIL the result was determined on is different but has the same ordered set of
             // class labels and the same number of samples as the currently loaded one.
-            bool canDisplayImages = !cvm.Parent.TestResultWasLoaded;
+            bool canDisplayImages = !cvm.Parent.TestResultWasLoaded && sil != null;
             // A loaded result may only show images if the current list has the same ordered labels
             // and the same sample count; a count mismatch always wins over matching labels.
             if( !canDisplayImages && sil != null )
@@ -236,8 +239,8 @@ namespace TeachBench.PolimagoCR.Views
                     if( i != row )
                     {
                         predictions.AddRange( cvm.MatrixData[ row, i ].Select( x => {
-                            int a, n;
-                            sil.GetIndicesForSampleIndex( x.ExampleIndex, out a, out n );
+                            int a, n = x.ExampleIndex;
+                            if( sil != null ) sil.GetIndicesForSampleIndex( x.ExampleIndex, out a, out n );
 
                             return new PredictionResult( cvm.TestResult.Classes.ToArray( ), cvm.TestResult.Classes[ row ], cvm.TestResult.Classes[ i ], x, canDisplayImages ? sil.GetSampleImage( x.ExampleIndex ) : null, n );
                         } ) );
@@ -247,8 +250,8 @@ namespace TeachBench.PolimagoCR.Views
             else if( col == 3 ) // Reject column selected
             {
                 predictions.AddRange( cvm.MatrixData.Rejects( row ).Select( x => {
-                    int a, n;
-                    sil.GetIndicesForSampleIndex( x.ExampleIndex, out a, out n );
+                    int a, n = x.ExampleIndex;
+                    if( sil != null ) sil.GetIndicesForSampleIndex( x.ExampleIndex, out a, out n );
 
                     return new PredictionResult( cvm.TestResult.Classes.ToArray( ), cvm.TestResult.Classes[ row ], Localization.GetString( "PolimagoCR_Reject" ), x, canDisplayImages ? sil.GetSampleImage( x.ExampleIndex ) : null, n );
                 } ) );
@@ -259,8 +262,8 @@ namespace TeachBench.PolimagoCR.Views
                 int actualClass = col - 4;
                 int classifiedAs = row;
                 predictions.AddRange( cvm.MatrixData[ classifiedAs, actualClass ].Select( x => {
-                    int a, n;
-                    sil.GetIndicesForSampleIndex( x.ExampleIndex, out a, out n );
+                    int a, n = x.ExampleIndex;
+                    if( sil != null ) sil.GetIndicesForSampleIndex( x.ExampleIndex, out a, out n );
 
                     return new PredictionResult( cvm.TestResult.Classes.ToArray( ), cvm.TestResult.Classes[ classifiedAs ], cvm.TestResult.Classes[ actualClass ], x, canDisplayImages ? sil.GetSampleImage( x.ExampleIndex ) : null, n );
                 } ) );
@@ -281,7 +284,7 @@ namespace TeachBench.PolimagoCR.Views
             DistributionChartWidth = new GridLength(( cvm.TestResult.Classes.Count * BARWIDTH ) + ( ( cvm.TestResult.Classes.Count + 1 ) * GAPWIDTH ) + AXISWIDTH );
             ImageDisplayWidth = new GridLength( canDisplayImages ? DISPLAYWIDTH : 0.0 );
             // Each entry is ITEMHEIGHT tall, so 4 predictions cap the popup at 420.
-            ResultDetails.MaxHeight = predictions.Count * ITEMHEIGHT;
+            ResultDetails.MaxHeight = Math.Min( predictions.Count, 4 ) * ITEMHEIGHT;
             DetailsListView.ItemsSource = predictions;
             ResultDetails.IsOpen = true;
             DetailsListView.Focus( );
