@@ -16,12 +16,17 @@ namespace MovieInteractive2PlugIn
         }
 
         /// <summary>
-        /// Finalizer closes plugins, so a ClosePlugins call that throws here cannot be caught by
-        /// the caller.
+        /// Finalizer closes plugins; errors here are ignored because no caller can catch them.
         /// </summary>
         ~PlugInServices()
         {
-            ClosePlugins();
+            try
+            {
+                ClosePlugins();
+            }
+            catch (Exception)
+            {
+            }
         }
 
         public AvailablePlugins AvailablePlugins
@@ -96,11 +101,11 @@ namespace MovieInteractive2PlugIn
         /// </summary>
         public AvailablePlugin AddPlugin(string FileName)
         {
-            // Load happens outside the try, so a bad file throws to the caller instead of showing
-            // a message.
-            System.Reflection.Assembly testAssembly = System.Reflection.Assembly.LoadFrom(FileName);
+            // Load happens inside the try, so a bad file shows a message and returns null.
+            System.Reflection.Assembly testAssembly = null;
             try
             {
+                testAssembly = System.Reflection.Assembly.LoadFrom(FileName);
                 // check assembly for registration interface
                 foreach (Type testType in testAssembly.GetTypes())
                 {

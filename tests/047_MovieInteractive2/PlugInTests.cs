@@ -189,5 +189,18 @@ namespace Tests.MovieInteractive2
       Configure(skipping, input, dialog => { Reflect.Set(dialog, "FramesToSkip", 1); Apply(dialog); });
       Assert.Equal(new[] { true, false, true }, Enumerable.Range(0, 3).Select(i => skipping.Execute(input, input, out same)));
     }
+
+    [Fact]
+    public void AFileThatIsNoAssemblyIsReportedAndLoadsNoPlugIn()
+    {
+      string junk = Path.Combine(dir, "native.dll");
+      File.WriteAllBytes(junk, new byte[] { 0x4d, 0x5a, 1, 2, 3 });
+      AvailablePlugin loaded = null;
+
+      var shown = Dialogs.Dismiss(() => loaded = host.AddPlugin(junk));
+
+      Assert.Single(shown);
+      Assert.Null(loaded);
+    }
   }
 }
