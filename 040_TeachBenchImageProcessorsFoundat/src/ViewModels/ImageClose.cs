@@ -60,10 +60,10 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
             _maskSizeWidth = 10;
             _maskSizeHeight = 10;
             // Writes go to the fields, so no validation or preview runs while the object is being
-            // built. With the 10x10 default, each offset is 10 / 2 + 1 = 6, inside the 0..size
+            // built. With the 10x10 default, each offset is 10 / 2 = 5, inside the 0..size
             // range checked later.
-            _maskOffsetX = MaskSizeWidth / 2 + 1;
-            _maskOffsetY = MaskSizeHeight / 2 + 1;
+            _maskOffsetX = MaskSizeWidth / 2;
+            _maskOffsetY = MaskSizeHeight / 2;
         }
 
         #region IImageProcessor

@@ -100,10 +100,10 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
             // still being built.
             _maskSizeWidth = 11;
             _maskSizeHeight = 11;
-            // Integer division: 11/2 + 1 = 6, one past the centre index 5 of an 11-wide mask;
-            // still within the 0..width range that ValidateMaskOffset allows.
-            _maskOffsetX = MaskSizeWidth/2 + 1;
-            _maskOffsetY = MaskSizeHeight / 2 + 1;
+            // Integer division: 11/2 = 5, the centre index of an 11-wide mask;
+            // within the 0..width range that ValidateMaskOffset allows.
+            _maskOffsetX = MaskSizeWidth/2;
+            _maskOffsetY = MaskSizeHeight / 2;
 		}
 
 		#endregion

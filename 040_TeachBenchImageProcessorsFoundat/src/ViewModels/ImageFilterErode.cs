@@ -43,7 +43,7 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
 
         /// <summary>
         /// The offsets are written to fields, not properties, so no validation or preview refresh
-        /// runs while the object is half built; 10 / 2 + 1 gives 6 for both offsets, inside the
+        /// runs while the object is half built; 10 / 2 gives 5 for both offsets, inside the
         /// 0..10 range that ValidateMaskOffset accepts.
         /// </summary>
         public ImageFilterErode()
@@ -53,8 +53,8 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
             SelectedMorphologyMaskString = "Rectangular";
             _maskSizeWidth = 10;
             _maskSizeHeight = 10;
-            _maskOffsetX = MaskSizeWidth / 2 + 1;
-            _maskOffsetY = MaskSizeHeight / 2 + 1;
+            _maskOffsetX = MaskSizeWidth / 2;
+            _maskOffsetY = MaskSizeHeight / 2;
         }
 
         #endregion

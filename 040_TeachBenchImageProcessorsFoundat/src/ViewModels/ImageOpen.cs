@@ -49,10 +49,10 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
             this.SelectedMorphologyMaskString = "Rectangular";
             _maskSizeWidth = 10;
             _maskSizeHeight = 10;
-            // With the default 10x10 mask this gives 10 / 2 + 1 = 6 on each axis, which lies
+            // With the default 10x10 mask this gives 10 / 2 = 5 on each axis, which lies
             // inside the 0 to size range that ValidateMaskOffset allows.
-            _maskOffsetX = this.MaskSizeWidth / 2 + 1;
-            _maskOffsetY = this.MaskSizeHeight / 2 + 1;
+            _maskOffsetX = this.MaskSizeWidth / 2;
+            _maskOffsetY = this.MaskSizeHeight / 2;
         }
 
         public override bool HasSettings
