@@ -371,6 +371,11 @@ namespace CSMatch3D
             // faster calculation at the expense of accuracy. Please observe up/downsampling rates before and after the algorithm.
             result = Match3D.MatchDownsampledPointClouds(_modelPointCloud, (Int64)numericUpDown_maxModelPoints.Value, _partPointCloud, (Int64)numericUpDown_maxPartPoints.Value,
                 Cvb_Parameters, ref resultingRmsDistance, ref resultingNumberIterations, ref matrix);
+            if (result < 0)
+            {
+                MessageBox.Show("Error matching point clouds", "WARNING");
+                return;
+            }
 
             // show results
             uint decimalPlacesPrecision = 8;
