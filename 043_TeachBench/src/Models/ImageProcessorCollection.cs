@@ -105,7 +105,14 @@ namespace TeachBench.Models
 				{
 					// Only checks that the root element matches this collection's contract. The
 					// items inside are not validated, so Parse can still throw.
-					return MakeSerializer().IsStartObject(reader);
+					try
+					{
+						return MakeSerializer().IsStartObject(reader);
+					}
+					catch (XmlException)
+					{
+						return false;
+					}
 				}
 			}
 		}
