@@ -189,10 +189,13 @@ namespace TeachBench.ViewModels
                 return;
 
             EventHandler<LoadModuleCompletedEventArgs> moduleLoadCompleted = null;
-            // The handler detaches itself first, so it runs only once per confirmation even if
-            // other modules finish loading later.
+            string selectedModuleName = SelectedProject.ModuleInfo.ModuleName;
+            // The handler ignores events of other modules and detaches itself on the selected
+            // module's event, so it runs only once per confirmation.
             moduleLoadCompleted = async (sender, e) =>
             {
+                if (e.ModuleInfo.ModuleName != selectedModuleName)
+                    return;
                 ModuleManager.LoadModuleCompleted -= moduleLoadCompleted;
                 var error = e.Error;
                 // The dialog is hidden while importing and shown again in the finally block, so
