@@ -1838,9 +1838,9 @@ namespace TeachBench.ViewModels
       MenuMaskEditorDraw.Label = Localization.GetString("MenuMaskEditor_ToolDraw_Header");
       MenuMaskEditorDraw.ToolTipTitle = Localization.GetString("MenuMaskEditor_ToolDraw_ToolTipTitle");
       MenuMaskEditorDraw.ToolTipDescription = Localization.GetString("MenuMaskEditor_ToolDraw_ToolTipDescription");
-      MenuMaskEditorDraw.Label = Localization.GetString("MenuMaskEditor_ToolErase_Header");
-      MenuMaskEditorDraw.ToolTipTitle = Localization.GetString("MenuMaskEditor_ToolErase_ToolTipTitle");
-      MenuMaskEditorDraw.ToolTipDescription = Localization.GetString("MenuMaskEditor_ToolErase_ToolTipDescription");
+      MenuMaskEditorErase.Label = Localization.GetString("MenuMaskEditor_ToolErase_Header");
+      MenuMaskEditorErase.ToolTipTitle = Localization.GetString("MenuMaskEditor_ToolErase_ToolTipTitle");
+      MenuMaskEditorErase.ToolTipDescription = Localization.GetString("MenuMaskEditor_ToolErase_ToolTipDescription");
       MenuHelp.ToolTipTitle = Localization.GetString("Menu_Help_ToolTipTitle");
       MenuHelp.ToolTipDescription = Localization.GetString("Menu_Help_ToolTipDescription");
 
