@@ -196,11 +196,16 @@ namespace TeachBench.ViewModels
 
             // Declared first and assigned afterwards so the handler can refer to itself and
             // unsubscribe after one use.
+            string moduleName = SelectedProject.ModuleInfo.ModuleName;
             EventHandler<LoadModuleCompletedEventArgs> moduleLoadCompleted = null;
             moduleLoadCompleted = (sender, e) =>
             {
-                // Unsubscribes before doing anything else, so a later load of another module
-                // cannot run this handler again.
+                // Completions of other modules are skipped; once the selected module completes,
+                // the handler unsubscribes so a later load cannot run it again.
+                if (e.ModuleInfo.ModuleName != moduleName)
+                {
+                    return;
+                }
                 ModuleManager.LoadModuleCompleted -= moduleLoadCompleted;
 
                 Exception error = e.Error;
