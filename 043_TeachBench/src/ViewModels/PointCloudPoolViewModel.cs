@@ -165,6 +165,8 @@ namespace TeachBench.ViewModels
         public ICommand RemovePoolImageCommand { get; private set; }
         private void RemovePoolImage(IPointCloudPoolEntry img)
         {
+            if (img == SelectedImage)
+                SelectedImage = null;
             this.Images.Remove(img);
             // The entry leaves the collection first, so Images_CollectionChanged can unhook its
             // handlers. It is disposed later at background priority, after bindings have let go of
@@ -224,6 +226,8 @@ namespace TeachBench.ViewModels
         {
             // The clone is added under an empty file name. Through Images_CollectionChanged it
             // becomes the selected entry at once.
+            if (SelectedImage == null)
+                return;
             AddPointCloud(SelectedImage.PointCloud.Clone(), string.Empty);
         }
 
