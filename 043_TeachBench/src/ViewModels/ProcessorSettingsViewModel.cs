@@ -88,8 +88,8 @@ namespace TeachBench.ViewModels
 		private int _editedProcessorIndex = -1;
 
 		/// <summary>
-		/// HasErrors mirrors the edited processor's validation state and is only updated when its
-		/// errors change.
+		/// HasErrors mirrors the edited processor's validation state and is updated when the
+		/// processor or its errors change.
 		/// </summary>
 		void OnErrorsChanged(object sender, DataErrorsChangedEventArgs e)
 		{
@@ -122,6 +122,8 @@ namespace TeachBench.ViewModels
 					(_editedProcessor as INotifyDataErrorInfo).ErrorsChanged -= _onErrorsChanged;
 
 				_editedProcessor = processor;
+				var errorInfo = processor as INotifyDataErrorInfo;
+				HasErrors = errorInfo != null && errorInfo.HasErrors;
 				OnPropertyChanged(() => EditedProcessor);
 			}
 		}
