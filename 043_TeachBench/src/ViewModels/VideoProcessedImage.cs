@@ -91,11 +91,14 @@ namespace TeachBench.ViewModels
                 {
                     Device.Dispose();
                 }
-                // The last disposed instance stops the timer; queued entries stay until the next
-                // tick after a restart.
+                // The last disposed instance stops the timer and drops any queued entries.
                 if (Interlocked.Decrement(ref _refCount) == 0)
                 {
                     _throttler.Change(Timeout.Infinite, Timeout.Infinite);
+                    VideoProcessedImage stale;
+                    while (_updatedImages.TryDequeue(out stale))
+                    {
+                    }
                 }
             }
             base.Dispose(disposing);
