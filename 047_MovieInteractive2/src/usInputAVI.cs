@@ -385,8 +385,9 @@ namespace MovieInteractive2
                     259,
                     Driver.IDeviceControl.DC_OPERATION.DC_GET),
                     "", out String sReturn);
-            // Int32.Parse throws if the driver reply is not an integer.
-            m_nNumFrames = Int32.Parse(sReturn);                        
+            // A driver reply that is not an integer yields -1.
+            if (!Int32.TryParse(sReturn, out m_nNumFrames))
+                m_nNumFrames = -1;
             // True activates metadata whenever the newly loaded image supports it.
             RegisterMetaDataCallback(true);
             if (OnImageChanged != null && cvGrabber.Image != 0)
