@@ -1016,6 +1016,7 @@ namespace TeachBench.PolimagoSearch.ViewModels {
                 FileDialogs.SaveByDialog(Classifier,
                     (clf, fileName) => {
                         clf.Save(fileName);
+                        ClassifierDirty = false;
                         StatusReporter.ReportStatus(String.Format(Localization.GetString("PolimagoSearchStatus_ClassifierSaved"), fileName));
                     },
                     Application.Current.MainWindow.IsVisible ? Application.Current.MainWindow : null,
@@ -1023,10 +1024,6 @@ namespace TeachBench.PolimagoSearch.ViewModels {
                     Localization.GetString("PolimagoSearch_ClassifierFilter"),
                     Localization.GetString("PolimagoSearch_DefaultExtension")
                 );
-
-                // The flag is also cleared when the save dialog was cancelled, unless SaveByDialog
-                // throws.
-                ClassifierDirty = false;
             } catch (Exception ex) {
                 ServiceLocator.Current.GetInstance<TeachBench.Base.IMessagePresenter>("MainView").ShowMessage(NotificationIcon.Error, Localization.GetString("PolimagoSearch_ErrorSavingClassifier"), ex.Message);
             }
@@ -1518,10 +1515,9 @@ namespace TeachBench.PolimagoSearch.ViewModels {
                     OnSaveClassifier();
                     // After the user chooses to save, the prompt is shown again, because the save
                     // dialog may have been cancelled or failed and left the classifier dirty. The
-                    // result of this recursive call is ignored, so this path always returns true
-                    // in the end.
-                    CheckForUnsavedClassifier(showCancelButton);
-                    break;
+                    // result of this recursive call is returned, so a cancel there cancels the
+                    // operation.
+                    return CheckForUnsavedClassifier(showCancelButton);
                 case System.Windows.Forms.DialogResult.No:
                     // If the user chooses not to save, the dirty flag is cleared so the prompt
                     // does not appear again for this classifier.

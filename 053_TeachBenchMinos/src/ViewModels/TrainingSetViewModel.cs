@@ -1523,6 +1523,7 @@ namespace TeachBench.Minos.ViewModels
 					delegate(Classifier clf, string fileName)
 					{
                         clf.Save(fileName);
+                        ClassifierDirty = false;
                         StatusReporter.ReportStatus(string.Format(Localization.GetString("MinosStatus_ClassifierSaved"), fileName));
                     },
                     Application.Current.MainWindow.IsVisible ? Application.Current.MainWindow : null,
@@ -1530,9 +1531,8 @@ namespace TeachBench.Minos.ViewModels
 					Localization.GetString("Minos_ClassifierFilter"),
 					Localization.GetString("Minos_DefaultExtension")
 				);
-				// Runs even when the dialog returns without saving, because SaveByDialog is not
-				// checked for a cancelled dialog.
-				ClassifierDirty = false;
+				// The dirty flag is cleared only by the save delegate, so a dialog that returns
+				// without saving leaves it set.
 			}
 			catch (Exception e)
 			{
@@ -2171,10 +2171,9 @@ namespace TeachBench.Minos.ViewModels
 			        OnSaveClassifier();
 			        // After saving, the method asks again. If the save was cancelled or failed,
 			        // ClassifierDirty is still true and the user is asked once more. If the save
-			        // succeeded, the recursive call returns at once. Its result is ignored, so the
-			        // Yes branch always falls through to return true.
-			        CheckForUnsavedClassifier(showCancelButton);
-                    break;
+			        // succeeded, the recursive call returns at once. Its result is returned, so a
+			        // cancel on the repeated prompt cancels the operation.
+			        return CheckForUnsavedClassifier(showCancelButton);
                 case DialogResult.No:
                     // discard changes
 			        ClassifierDirty = false;
@@ -2398,7 +2397,7 @@ namespace TeachBench.Minos.ViewModels
 			        // the list.
 			        _candidates[img] = sorted.ToList();
 			        if (SelectedImage?.Equals(img) ?? false)
-			            UpdateVisibleCandidates();
+			            Application.Current.Dispatcher.BeginInvoke((Action)UpdateVisibleCandidates);
 			    }
 			}
 		}
