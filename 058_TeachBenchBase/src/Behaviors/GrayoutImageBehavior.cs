@@ -151,7 +151,7 @@ namespace TeachBench.Base.Behaviors
             // Only BitmapSource content can be converted. Drawings and other ImageSource types are
             // left as they are.
             BitmapSource bmp = image.Source as BitmapSource;
-            if (bmp != null)
+            if (bmp != null && !(bmp is FormatConvertedBitmap))
             {
                 // Gray8 has no alpha channel, so the original bitmap is kept as the opacity mask
                 // to keep transparent areas transparent.
