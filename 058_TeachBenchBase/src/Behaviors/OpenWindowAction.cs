@@ -115,8 +115,10 @@ namespace TeachBench.Base.Behaviors
             else
             {
                 window.Show();
-                // For modeless windows, IsOpen is cleared only in Window_Closing, when the close
-                // command runs.
+                // For modeless windows, IsOpen is cleared in Window_Closing when the close command
+                // runs, or when the window closes if there is no close command.
+                if (CloseCommand == null)
+                    window.Closed += (s, e) => IsOpen = false;
                 IsOpen = true;
             }
         }
@@ -139,9 +141,12 @@ namespace TeachBench.Base.Behaviors
             finally
             {
                 // This runs once per window: the handler is detached and CloseCommand cleared
-                // whether or not the close went ahead.
-                CloseCommand = null;
-                window.Closing -= Window_Closing;
+                // once the close goes ahead.
+                if (!IsOpen)
+                {
+                    CloseCommand = null;
+                    window.Closing -= Window_Closing;
+                }
             }
         }
     }
