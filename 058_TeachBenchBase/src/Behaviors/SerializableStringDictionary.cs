@@ -19,11 +19,12 @@ namespace TeachBench.Base.Behaviors
 
         public void ReadXml(XmlReader reader)
         {
+            if (reader.IsEmptyElement) { reader.Read(); return; }
             while (reader.Read())
             {
                 // Stops at the closing element named after the runtime type, so the wrapper
                 // element must carry the class name.
-                if (reader.NodeType == XmlNodeType.EndElement && reader.LocalName == GetType().Name) break;
+                if (reader.NodeType == XmlNodeType.EndElement && reader.LocalName == GetType().Name) { reader.Read(); break; }
                 string key = reader["Name"];
                 // Every node read before that closing element must have a Name attribute. A
                 // missing Value stores null, and duplicate names keep the last value.
