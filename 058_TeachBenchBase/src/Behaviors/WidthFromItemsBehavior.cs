@@ -61,10 +61,12 @@ namespace TeachBench.Base.Behaviors
                     if (generator != null)
                     {
                         double width = 0;
-                        // Every entry in generator.Items must be a Control, or this cast throws.
+                        // Each item is measured through its generated container, or itself when it is a control.
                         // With no items the width stays 0.
-                        foreach (Control c in generator.Items)
+                        foreach (object item in generator.Items)
                         {
+                            Control c = (generator.ContainerFromItem(item) as Control) ?? (item as Control);
+                            if (c == null) continue;
                             c.Measure(infinitSize);
                             double candidate = c.DesiredSize.Width;
                             if (candidate > width) width = candidate;
