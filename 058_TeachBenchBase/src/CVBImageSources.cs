@@ -63,9 +63,9 @@ namespace TeachBench.Base
     /// The image formats</returns>
     public static string GetImageFilterString()
     {
-      // The result holds patterns only, without description entries, so it is not a full
-      // description and pattern filter.
-      return string.Join("|", _imageExtensions.Select(x => "*." + x).ToArray());
+      // The result is a single description and pattern entry, with the patterns as description.
+      var patterns = string.Join(";", _imageExtensions.Select(x => "*." + x).ToArray());
+      return patterns + "|" + patterns;
     }
     #endregion
 
