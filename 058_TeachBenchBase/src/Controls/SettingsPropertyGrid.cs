@@ -92,7 +92,7 @@ namespace TeachBench.Base.Controls
             foreach (PropertyItem prop in properties)
             {
                 var bee = BindingOperations.GetBindingExpressionBase(prop, CustomPropertyItem.ValueProperty);
-                bee.UpdateTarget();
+                bee?.UpdateTarget();
                 if (prop.IsExpandable)
                 {
                     UpdateAllHelper(prop.Properties as PropertyItemCollection);
