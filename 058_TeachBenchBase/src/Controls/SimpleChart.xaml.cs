@@ -23,7 +23,7 @@ namespace TeachBench.Base.Controls
 
         /// <summary>
         /// The setter is only called when code sets the property directly. XAML bindings go through
-        /// the callback, which routes back into this setter so RenderChart always runs.
+        /// the callback, which calls RenderChart directly so it always runs.
         /// </summary>
         public IEnumerable ItemsSource
         {
@@ -46,9 +46,8 @@ namespace TeachBench.Base.Controls
         {
             var chart = d as SimpleChart;
             if (chart == null) return;
-            // Assigning through the CLR setter stores the same value again and then re-renders the
-            // chart.
-            chart.ItemsSource = (IEnumerable)e.NewValue;
+            // Re-render without storing the value again, so any binding on the property is kept.
+            chart.RenderChart();
         }
 
         public static readonly DependencyProperty DependentValuePathProperty =
@@ -138,7 +137,7 @@ namespace TeachBench.Base.Controls
             {
                 foreach (object item in items)
                 {
-                    chartValues.Add(item.GetType().GetProperty(IndependentValuePath).GetValue(item, null).ToString());
+                    chartValues.Add(Convert.ToString(item.GetType().GetProperty(IndependentValuePath).GetValue(item, null)));
                 }
             }
 
@@ -180,7 +179,7 @@ namespace TeachBench.Base.Controls
                     {
                         Style = ChartArea.FindResource("BarStyle") as Style,
                         Width = barWidth,
-                        Height = Math.Round(dblYVal * ChartArea.ActualHeight / MaxYVal),
+                        Height = Math.Max(0, Math.Round(dblYVal * ChartArea.ActualHeight / MaxYVal)),
                         Background = BarColor,
                         ToolTip = dblYVal.ToString("F3"),
                     };
@@ -195,26 +194,29 @@ namespace TeachBench.Base.Controls
             }
 
             // Adding lines and texts
-            Line line = new Line()
+            if (MaxYVal > 0)
             {
-                X1 = 0,
-                Y1 = (MaxYVal - 0.5) * ChartArea.ActualHeight / MaxYVal,
-                X2 = ChartArea.ActualWidth,
-                Y2 = (MaxYVal - 0.5) * ChartArea.ActualHeight / MaxYVal,
-                Style = ChartArea.FindResource("LineStyle") as Style,
-            };
-            ChartArea.Children.Add(line);
-            // The dashed line sits at the true maximum, just below the top of the scale after it
-            // has been rounded up to one decimal place.
-            Line dslineMax = new Line()
-            {
-                X1 = 0,
-                Y1 = (MaxYVal - maxVal) * ChartArea.ActualHeight / MaxYVal,
-                X2 = ChartArea.ActualWidth,
-                Y2 = (MaxYVal - maxVal) * ChartArea.ActualHeight / MaxYVal,
-                Style = ChartArea.FindResource("DashLineStyle") as Style,
-            };
-            ChartArea.Children.Add(dslineMax);
+                Line line = new Line()
+                {
+                    X1 = 0,
+                    Y1 = (MaxYVal - 0.5) * ChartArea.ActualHeight / MaxYVal,
+                    X2 = ChartArea.ActualWidth,
+                    Y2 = (MaxYVal - 0.5) * ChartArea.ActualHeight / MaxYVal,
+                    Style = ChartArea.FindResource("LineStyle") as Style,
+                };
+                ChartArea.Children.Add(line);
+                // The dashed line sits at the true maximum, just below the top of the scale after it
+                // has been rounded up to one decimal place.
+                Line dslineMax = new Line()
+                {
+                    X1 = 0,
+                    Y1 = (MaxYVal - maxVal) * ChartArea.ActualHeight / MaxYVal,
+                    X2 = ChartArea.ActualWidth,
+                    Y2 = (MaxYVal - maxVal) * ChartArea.ActualHeight / MaxYVal,
+                    Style = ChartArea.FindResource("DashLineStyle") as Style,
+                };
+                ChartArea.Children.Add(dslineMax);
+            }
 
             XAxis.Children.Clear();
             // Labels are spaced using the same bar width plus gap as the bars, so each label stays
