@@ -109,9 +109,9 @@ namespace TeachBench.Base
     /// <c>Overrides</c> behavior of <see cref="Object.GetHashCode"/></summary>
     public override int GetHashCode()
     {
-      // The hash comes from the reference, so two objects that are Equal can give different
-      // hashes; do not use ImageFormat as a dictionary key.
-      return base.GetHashCode();
+      // The hash comes from the size and the number of planes, so objects that are Equal give
+      // the same hash.
+      return Size.GetHashCode() ^ (Planes == null ? 0 : Planes.Length);
     }
     #endregion
 
