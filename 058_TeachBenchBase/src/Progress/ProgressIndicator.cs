@@ -37,7 +37,8 @@ namespace TeachBench.Base.Progress
                         // the change.
                         ui.Invoke(() =>
                         {
-                            _state.Message = value;
+                            if (_state != null)
+                                _state.Message = value;
                         });
                         return;
                     }
@@ -66,7 +67,8 @@ namespace TeachBench.Base.Progress
                 {
                     ui.Invoke(() =>
                     {
-                        _state.BusyProgress = value;
+                        if (_state != null)
+                            _state.BusyProgress = value;
                     });
                     return;
                 }
