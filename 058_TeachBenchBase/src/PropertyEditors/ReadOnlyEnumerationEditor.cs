@@ -18,8 +18,8 @@ namespace TeachBench.Base.PropertyEditors
         {
             var container = new StackPanel { Orientation = Orientation.Vertical };
             var children = propertyItem.PropertyDescriptor.GetValue(propertyItem.Instance) as IEnumerable;
-            // A null value, or one that is not enumerable, makes this throw.
-            foreach (var child in children)
+            // A null value, or one that is not enumerable, yields an empty panel.
+            foreach (var child in children ?? new object[0])
             {
                 var outputView = new TElementView();
                 outputView.DataContext = child;
