@@ -122,7 +122,7 @@ namespace TeachBench.Base.Reflection
                 if ((attArgs != null) && (attArgs.Length > 0))
                     args = attArgs.Select(s => s.GetType()).ToArray();
                 var ctor = att.GetConstructor(args);
-                var ctorBuilder = new CustomAttributeBuilder(ctor, attArgs);
+                var ctorBuilder = new CustomAttributeBuilder(ctor, attArgs ?? new object[0]);
                 propertyBuilder.SetCustomAttribute(ctorBuilder);
             }
         }
