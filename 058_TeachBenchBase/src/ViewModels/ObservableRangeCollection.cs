@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 
 namespace TeachBench.Base.ViewModels
 {
@@ -47,6 +48,9 @@ namespace TeachBench.Base.ViewModels
                 throw;
             }
 
+            OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+            OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
+
             // Start index is the old count, e.g. 5 items plus 3 new gives index 5.
             OnCollectionChanged(new NotifyCollectionChangedEventArgs(
                 NotifyCollectionChangedAction.Add
@@ -66,8 +70,7 @@ namespace TeachBench.Base.ViewModels
                 Remove(i);
 
             OnCollectionChanged(new NotifyCollectionChangedEventArgs(
-                NotifyCollectionChangedAction.Reset
-                , items));
+                NotifyCollectionChangedAction.Reset));
         }
 
         public void Replace(T item)
