@@ -199,6 +199,7 @@ namespace Faces
             OverlayWidth = result.Item1.Size.Width;
 
             // extract found face
+            if (result.Item1.Size.Width <= 0 || result.Item1.Size.Height <= 0) { FoundFaceSubimage = null; return; }
             FoundFaceSubimage = CurrentImage.SubImage(result.Item1);
 
             // The classifier runs on the cut-out and not on the full image, which is why

@@ -26,6 +26,7 @@ namespace Tests.Faces
       Directory.CreateDirectory(Faces);
       FaceImage("Test0000.bmp", 40, 30);
       FaceImage("Test0001.bmp", 60, 45);
+      TestImages.Grey(Path.Combine(Faces, "Test0002.bmp"), 100, 80, (x, y) => 60);
       PredictorFiles.Write(Path.Combine(Faces, "Faces.psc"), "Search", 8, Tuple.Create("face", PredictorFiles.Window(Face, 0, 0, 8)));
       PredictorFiles.Write(Path.Combine(Faces, "Gender.pcc"), "Classification", 8,
         Tuple.Create("female", PredictorFiles.Window(Face, 0, 0, 8)), Tuple.Create("male", PredictorFiles.Window(Mirrored, 0, 0, 8)));
@@ -45,6 +46,11 @@ namespace Tests.Faces
       Assert.False(vm.Grabbing);
       Assert.Equal(new[] { 40.0, 25.0 }, new[] { vm.OverlayX, vm.OverlayY });
       Assert.Equal("Female (1.000)", vm.ConfidenceFemale);
+
+      // A frame without a face shows no cut-out.
+      vm.GrabOrStepCommand.Execute(null);
+
+      Assert.Null(vm.FoundFaceSubimage);
     }
   }
 }
