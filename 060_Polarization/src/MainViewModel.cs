@@ -16,6 +16,7 @@ namespace Polarization
     public class MainViewModel : INotifyPropertyChanged
     {
         private Image _displayImage, _displayImageAux1, _displayImageAux2, _displayImageAux3;
+        private Image _keptBuffer;
         public ImageSourceModel ImageSource { get; private set; }
         public Image DisplayImage 
         { 
@@ -363,10 +364,13 @@ namespace Polarization
                 {
                     // A buffer is disposed unless the current mode shows views onto it. Planes are
                     // kept for ExtractedPlanes and Stokes for StokesImages. Each kept buffer is
-                    // then replaced, never disposed, on the next update.
+                    // disposed once a later update has replaced the views onto it.
                     if (this.SelectedDisplayImageType != DisplayImageType.ExtractedPlanes) planes?.Dispose();
                     if (this.SelectedDisplayImageType != DisplayImageType.StokesImages) stokes?.Dispose();
                 }
+                Image keptBuffer = this.SelectedDisplayImageType == DisplayImageType.ExtractedPlanes ? planes : this.SelectedDisplayImageType == DisplayImageType.StokesImages ? stokes : null;
+                if (_keptBuffer != keptBuffer) _keptBuffer?.Dispose();
+                _keptBuffer = keptBuffer;
             }
 
             // Forces a refresh even when the DisplayImage reference is unchanged: in Source mode
