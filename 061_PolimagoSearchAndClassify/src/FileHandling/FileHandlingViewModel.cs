@@ -306,9 +306,18 @@ namespace PolimagoSearchAndClassify.FileHandling
         {
             // The scan includes subfolders. The extension match is an exact, case-sensitive string
             // comparison, and the order is whatever Directory.GetFiles returns.
-            _fileList = Directory.GetFiles(Path.GetDirectoryName(imagePath), "*.*", SearchOption.AllDirectories).Where(s => Path.GetExtension(s) == Path.GetExtension(imagePath)).ToArray();
-            // First throws unless a listed path equals the loaded path exactly.
-            _currentFileIndex = Array.IndexOf(_fileList, _fileList.First(i => i == imagePath));
+            try
+            {
+                _fileList = Directory.GetFiles(Path.GetDirectoryName(imagePath), "*.*", SearchOption.AllDirectories).Where(s => Path.GetExtension(s) == Path.GetExtension(imagePath)).ToArray();
+                // First throws unless a listed path equals the loaded path exactly.
+                _currentFileIndex = Array.IndexOf(_fileList, _fileList.First(i => i == imagePath));
+            }
+            catch (Exception ex)
+            {
+                _fileList = new[] { imagePath };
+                _currentFileIndex = 0;
+                OnReportStatus("Could not list image folder. " + ex.Message);
+            }
             _currentFolderPath = Path.GetDirectoryName(imagePath);
         }
 
