@@ -1971,10 +1971,10 @@ namespace TeachBench.PolimagoCR.ViewModels
             // The cancel button is left out when the caller cannot be stopped, as when the project
             // is closing.
             ButtonSet bs = showCancelButton ? ButtonSet.YesCancelNo : ButtonSet.YesNo;
-            IConfirmationPresenter senator = ServiceLocator.Current.GetInstance<IConfirmationPresenter>();
-            bool dummy = false;
-            switch (senator.ShowConfirmationDialog(Localization.GetString("PolimagoCR_ConfirmUnsavedClassifierTitle"), Localization.GetString("PolimagoCR_ConfirmUnsavedClassifierHeader"), Localization.GetString("PolimagoCR_ConfirmUnsavedClassifierText"),
-                null, bs, ref dummy))
+            IConfirmationPresenter confirmationPresenter = ServiceLocator.Current.GetInstance<IConfirmationPresenter>();
+            bool showAgain = false;
+            switch (confirmationPresenter.ShowConfirmationDialog(Localization.GetString("PolimagoCR_ConfirmUnsavedClassifierTitle"), Localization.GetString("PolimagoCR_ConfirmUnsavedClassifierHeader"), Localization.GetString("PolimagoCR_ConfirmUnsavedClassifierText"),
+                null, bs, ref showAgain))
             {
                 // Yes saves and then checks again. If the save failed or was abandoned, the flag
                 // is still set and the user is asked once more. The result of that repeated check
@@ -2011,10 +2011,10 @@ namespace TeachBench.PolimagoCR.ViewModels
             }
 
             ButtonSet bs = showCancelButton ? ButtonSet.YesCancelNo : ButtonSet.YesNo;
-            IConfirmationPresenter senator = ServiceLocator.Current.GetInstance<IConfirmationPresenter>();
-            bool dummy = false;
-            switch (senator.ShowConfirmationDialog(Localization.GetString("PolimagoCR_ConfirmUnsavedTestResultTitle"), Localization.GetString("PolimagoCR_ConfirmUnsavedTestResultHeader"), Localization.GetString("PolimagoCR_ConfirmUnsavedTestResultText"),
-                null, bs, ref dummy))
+            IConfirmationPresenter confirmationPresenter = ServiceLocator.Current.GetInstance<IConfirmationPresenter>();
+            bool showAgain = false;
+            switch (confirmationPresenter.ShowConfirmationDialog(Localization.GetString("PolimagoCR_ConfirmUnsavedTestResultTitle"), Localization.GetString("PolimagoCR_ConfirmUnsavedTestResultHeader"), Localization.GetString("PolimagoCR_ConfirmUnsavedTestResultText"),
+                null, bs, ref showAgain))
             {
                 // Yes saves and asks again while the result is still unsaved, and returns what
                 // that check returns.
