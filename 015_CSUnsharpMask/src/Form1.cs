@@ -283,11 +283,9 @@ namespace CSUnsharpMask
             } 
             else 
             {
-                // Here the mask is the same image as the gradient sum, not a copy.
-                imgGradient = imgAllFilterSum;
-                // Takes a share for the alias, as the other branch gets its mask from a new filter
-                // result.
-                Cvb.Image.ShareImage(imgGradient);
+                // Here the mask is the same image as the gradient sum, not a copy; its own wrapper
+                // takes a share and releases it, as the other branch's filter result does.
+                imgGradient = new Cvb.SharedImg((Cvb.Image.IMG)imgAllFilterSum);
             }
 
             Cvb.SharedImg imgNoGradient = null;

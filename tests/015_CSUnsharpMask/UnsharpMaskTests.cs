@@ -86,6 +86,31 @@ namespace Tests.CSUnsharpMask
       Assert.NotEqual(first, All(Result.Image));
     }
 
+    [Fact]
+    public void RunsWithoutDilationLeaveNoImageBehind()
+    {
+      Start();
+      Source.LoadImage(Square("a.bmp", 200));
+      Reflect.Call(form, "SetupUI");
+      Reflect.Get<NumericUpDown>(form, "nudDilationMask").Value = 1;
+      int live = LiveObjects();
+
+      for (int i = 0; i < 3; i++)
+        Reflect.Call(form, "bExecute_Click", form, EventArgs.Empty);
+
+      // Every run's intermediate images are released once their wrappers are gone.
+      Assert.Equal(live, LiveObjects());
+    }
+
+    private static int LiveObjects()
+    {
+      GC.Collect();
+      GC.WaitForPendingFinalizers();
+      var table = (System.Collections.ICollection)typeof(Cvb.Image).Assembly.GetType("Cvb.Handles")
+        .GetField("table", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+      lock (table) return table.Count;
+    }
+
     private static byte[] All(long image)
     {
       var all = new byte[64 * 48];
