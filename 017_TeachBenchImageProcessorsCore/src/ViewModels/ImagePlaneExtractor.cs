@@ -172,18 +172,17 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
             }
             set
             {
-                // The upper bound is InputImagePlanes itself, so with 3 planes the values 0..3
-                // pass; the out-of-range case is handled by GetOutputFormat.
+                // Plane indices run below InputImagePlanes, so with 3 planes the values 0..2 pass.
                 if (value < 0)
                 {
                     string msg = TeachBench.Base.Localization.GetString("ImageProcessors_ValueMustBePositive");
                     ErrorsContainer.SetErrors( () => SelectedIndex, new string[] { msg } );
                     throw new ArgumentOutOfRangeException( msg );
                 }
-                else if (value > InputImagePlanes)
+                else if (value >= InputImagePlanes)
                 {
-                    // The plane count is formatted into the message as its first argument.
-                    string msg = string.Format( TeachBench.Base.Localization.GetString("ImageProcessors_ValueMustBeSmaller"), InputImagePlanes );
+                    // The highest plane index is formatted into the message as its first argument.
+                    string msg = string.Format( TeachBench.Base.Localization.GetString("ImageProcessors_ValueMustBeSmaller"), InputImagePlanes - 1 );
                     ErrorsContainer.SetErrors( () => SelectedIndex, new string[] { msg } );
                     throw new ArgumentOutOfRangeException( msg );
                 }
@@ -197,8 +196,8 @@ namespace TeachBench.ImageProcessors.Core.ViewModels
         }
 
         /// <summary>
-        /// Reports 1 when there is no parent, so only indices 0 and 1 pass validation before a
-        /// parent is set.
+        /// Reports 1 when there is no parent, so only index 0 passes validation before a parent is
+        /// set.
         /// </summary>
         [Browsable(false)]
         public int InputImagePlanes
