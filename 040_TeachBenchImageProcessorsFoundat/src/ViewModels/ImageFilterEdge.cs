@@ -233,8 +233,10 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
 		/// </summary>
 		public override ImageFormat GetOutputFormat()
 		{
-            // Output format equals the parent's; this throws when no parent is set.
-            return ParentProcessor.GetOutputFormat();
+            // The parent's format with at most three planes, as Process gives them; this throws
+            // when no parent is set.
+            var format = ParentProcessor.GetOutputFormat();
+            return new ImageFormat(format.Size, format.Planes.Take(3).ToArray());
 		}
 
         
@@ -258,8 +260,7 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
             if (image.Planes.Count > 3)
                 image = image.Planes.Map(0, 1, 2); 
 
-            // Delegates to the shared filter instance, so every ImageFilterEdge that selected the
-            // same filter uses the same settings object.
+            // Delegates to this edge filter's own filter instance and its settings.
             return SelectedProcessor.Process(image);
         }
 
@@ -321,12 +322,11 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
                 {
                     // First throws InvalidOperationException for an unknown name; unlike the
                     // SelectedProcessor setter, this path sets ParentViewModel rather than
-                    // ErrorContainer.
-                    _selectedProcessor =
-                            Processors.First(proc => proc.Name == value);
+                    // ErrorContainer. Each edge filter gets its own filter of the chosen type, so
+                    // its settings are its own.
+                    _selectedProcessor = (Models.IFilter)Activator.CreateInstance(
+                            Processors.First(proc => proc.Name == value).GetType());
 
-                    // The filter is shared across instances, so this overwrites whichever view
-                    // model selected it before.
                     _selectedProcessor.ParentViewModel = this;
                     OnPropertyChanged(() => PreviewImage);
                 }

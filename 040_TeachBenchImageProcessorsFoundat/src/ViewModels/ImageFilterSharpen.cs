@@ -60,9 +60,13 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
             get { return Localization.GetString("ImageProcessors_ImageFilterSharpen_Name"); }
         }
 
+        /// <summary>
+        /// The parent's format with at most three planes, as Process gives them.
+        /// </summary>
         public override ImageFormat GetOutputFormat()
         {
-            return ParentProcessor.GetOutputFormat();
+            var format = ParentProcessor.GetOutputFormat();
+            return new ImageFormat(format.Size, format.Planes.Take(3).ToArray());
         }
 
         public override bool IsAcceptableInput(ImageFormat check)

@@ -255,8 +255,8 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
             var angle = this.Degree * Math.PI / 180.0;
             var newWidth = Math.Round(Math.Abs(Math.Cos(angle)) * width + Math.Abs(Math.Sin(angle)) * height);
             var newHeight = Math.Round(Math.Abs(Math.Sin(angle)) * width + Math.Abs(Math.Cos(angle)) * height);
-            // The plane types are cloned so the returned format does not share the parent's array.
-            return new ImageFormat(new System.Windows.Size(newWidth, newHeight), (DataType[]) baseFormat.Planes.Clone());
+            // The first three plane types, as Process keeps them, in an array of the format's own.
+            return new ImageFormat(new System.Windows.Size(newWidth, newHeight), baseFormat.Planes.Take(3).ToArray());
         }
 
         public override bool IsAcceptableInput(ImageFormat check)

@@ -94,14 +94,14 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
         #region Overridden methods
 
         /// <summary>
-        /// Doubles both dimensions and keeps the plane types, for example 320 x 240 gives 640 x
-        /// 480.
+        /// Doubles both dimensions and keeps the first three plane types, for example 320 x 240
+        /// gives 640 x 480.
         /// </summary>
         public override ImageFormat GetOutputFormat()
         {
             var baseFormat = ParentProcessor.GetOutputFormat();
             return new ImageFormat(
-                new System.Windows.Size(baseFormat.Size.Width * 2.0, baseFormat.Size.Height * 2), baseFormat.Planes);
+                new System.Windows.Size(baseFormat.Size.Width * 2.0, baseFormat.Size.Height * 2), baseFormat.Planes.Take(3).ToArray());
         }
 
         public override bool IsAcceptableInput(ImageFormat check)
@@ -214,7 +214,7 @@ namespace TeachBench.ImageProcessors.Foundation.ViewModels
             return new ImageFormat(
                 new System.Windows.Size(System.Math.Round(baseFormat.Size.Width/2, System.MidpointRounding.AwayFromZero), 
                                         System.Math.Round(baseFormat.Size.Height/2, System.MidpointRounding.AwayFromZero)),
-                baseFormat.Planes);
+                baseFormat.Planes.Take(3).ToArray());
         }
 
         public override bool IsAcceptableInput(ImageFormat check)
