@@ -202,33 +202,29 @@ namespace TeachBench.Base.Controls
         /// <param name="index">Index to bring into View</param>
         protected override void BringIndexIntoView(int index)
         {
-            int streakIndex = 0;
-            if (TileMode)
-            {
-                // Ceiling division of realized children over streaks. For example, 40 children and
-                // 16 streaks give (40 + 15) / 16 = 3.
-                int childrenPerTile = (Children.Count + ItemStreaks - 1) / ItemStreaks;
-                streakIndex = childrenPerTile > 0 ? index / childrenPerTile : 0;
-                // After this, index is the position inside its streak, and streakIndex selects the
-                // streak.
-                index -= streakIndex * childrenPerTile;
-            }
+            // Items per line as ArrangeChild lays them out: the tiles that fit across the extent,
+            // or ItemStreaks when not tiled. For example, 4 per line put index 9 in line 2.
+            int childrenPerTile = TileMode ? CalculateChildrenPerStreakTiled(_extent) : ItemStreaks;
+            int streakIndex = childrenPerTile > 0 ? index / childrenPerTile : 0;
+            // After this, index is the position inside its line, and streakIndex selects the
+            // line.
+            index -= streakIndex * childrenPerTile;
 
             double offsetX = 0;
             double offsetY = 0;
 
             switch (ItemFlow)
             {
-                // Horizontal flow steps streaks along Y and positions along X. Vertical flow is
-                // the mirror image.
+                // Horizontal flow steps lines (columns) along X and positions along Y. Vertical
+                // flow is the mirror image.
                 case Orientation.Horizontal:
-                    offsetY = streakIndex * ChildHeight;
-                    offsetX = index * ChildWidth;
+                    offsetX = streakIndex * ChildWidth;
+                    offsetY = index * ChildHeight;
                     break;
 
                 case Orientation.Vertical:
-                    offsetX = streakIndex * ChildWidth;
-                    offsetY = index * ChildHeight;
+                    offsetY = streakIndex * ChildHeight;
+                    offsetX = index * ChildWidth;
                     break;
             }
 
