@@ -394,12 +394,14 @@ namespace TeachBench.PolimagoCR
                             // .png even when its .xml failed.
                             createdFilesList.Add(image);
 
-                            var offsetX = sil.FeatureWindowLocation.Y - sil.FeatureWindowOrigin.Y;
-                            var offsetY = sil.FeatureWindowLocation.X - sil.FeatureWindowOrigin.X;
+                            // The location is the origin in image coordinates and the extents
+                            // run from it (top, left, right, bottom), as ImportAsync reads them.
+                            var offsetX = -sil.FeatureWindowOrigin.Y;
+                            var offsetY = -sil.FeatureWindowOrigin.X;
                             var sizeX = sil.FeatureWindowSize.Width - sil.FeatureWindowOrigin.X;
                             var sizeY = sil.FeatureWindowSize.Height - sil.FeatureWindowOrigin.Y;
 
-                            var data = new TeachBench.Base.Serialization.InstanceData(c.Label, new Point2Dd(sil.FeatureWindowOrigin.X, sil.FeatureWindowOrigin.Y),
+                            var data = new TeachBench.Base.Serialization.InstanceData(c.Label, new Point2Dd(sil.FeatureWindowLocation.X + sil.FeatureWindowOrigin.X, sil.FeatureWindowLocation.Y + sil.FeatureWindowOrigin.Y),
                                                                                        offsetX, offsetY,
                                                                                        sizeX, sizeY);
 
