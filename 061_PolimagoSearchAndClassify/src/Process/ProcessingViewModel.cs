@@ -357,10 +357,10 @@ namespace PolimagoSearchAndClassify.Process
 				foreach (var imagePath in this._fileHandlingVM.FileList)
 				{
 					index++;
-					var evalFileImg = Image.FromFile(imagePath);
-
-					// The writer is opened in append mode once per image and closed after it, so
-					// lines for finished images are flushed to disk even if a later image throws.
+					// The image is released once its lines are written. The writer is opened in
+					// append mode once per image and closed after it, so lines for finished images
+					// are flushed to disk even if a later image throws.
+					using(var evalFileImg = Image.FromFile(imagePath))
 					using(var sw = new StreamWriter(evalFilePath, true))
 					{
 						// Search only is chosen when a search classifier is loaded but no
