@@ -29,12 +29,13 @@ namespace AxCVIMAGELib
     private int frameIndex;
     private readonly Timer grabTimer = new Timer();
     private bool delivering;
+    private bool grabbing;
 
     public AxCVimage()
     {
       Visible = false;
       grabTimer.Interval = 40;
-      grabTimer.Tick += (s, e) => SnapNext();
+      grabTimer.Tick += (s, e) => NextFrame();
     }
 
     public AxHost.State OcxState { get; set; }
@@ -142,8 +143,17 @@ namespace AxCVIMAGELib
     /// <summary>Live acquisition: while on, each listed image in turn becomes the current one.</summary>
     public bool Grab
     {
-      get { return grabTimer.Enabled; }
-      set { grabTimer.Enabled = value && IsGrabber; }
+      get { return grabbing; }
+      set { grabbing = value && IsGrabber; grabTimer.Enabled = grabbing; }
+    }
+
+    // A camera delivers its next frame after the handlers of the last one have returned, so the
+    // delay counts from then and what they posted to the message loop comes first.
+    private void NextFrame()
+    {
+      grabTimer.Stop();
+      SnapNext();
+      grabTimer.Enabled = grabbing;
     }
 
     /// <summary>Acquires the next image of the list into the current image.</summary>
@@ -182,6 +192,7 @@ namespace AxCVIMAGELib
     {
       if (disposing)
       {
+        grabbing = false;
         grabTimer.Dispose();
         if (image != null)
           image.Dispose();

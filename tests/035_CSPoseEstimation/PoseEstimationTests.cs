@@ -35,7 +35,12 @@ namespace Tests.CSPoseEstimation
       Environment.SetEnvironmentVariable("CVB", dir + Path.DirectorySeparatorChar);
     }
 
-    public void Dispose() => form.Dispose();
+    // The form does not dispose its file watcher, whose reader would hold a pool thread for the rest of the run.
+    public void Dispose()
+    {
+      Reflect.Get<System.IO.FileSystemWatcher>(form, "fileSystemWatcher1").Dispose();
+      form.Dispose();
+    }
 
     /// <summary>Bright 40x24 chips with a dark corner mark on grey, each centred at (x, y) and posed by its matrix.</summary>
     private string Scene(string name, int width, int height, params Tuple<int, int, double[]>[] items)
