@@ -105,9 +105,9 @@ namespace CSCookies
                 // The same class and confidence variables are reused for every hit, so each entry
                 // stores the class from its own call.
                 classificationClf.Classify(image, resultLocation.X, resultLocation.Y, ref @class, ref confidence);
-                // Results are keyed by location truncated to whole pixels, so two hits landing on
-                // the same pixel make Add throw.
-                results.Add(resultLocation, @class);
+                // Results are keyed by location truncated to whole pixels, so of two hits landing on
+                // the same pixel the later one gives the label.
+                results[resultLocation] = @class;
             }
             return results;
         }

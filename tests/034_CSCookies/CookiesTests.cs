@@ -96,6 +96,17 @@ namespace Tests.CSCookies
     }
 
     [Fact]
+    public void TwoHitsOnTheSamePixelGiveOneLabel()
+    {
+      var hits = new[] { new Cvb.Polimago.TSearchResult { X = 60.2, Y = 60.1 }, new Cvb.Polimago.TSearchResult { X = 60.7, Y = 60.4 } };
+      var found = (Dictionary<System.Drawing.Point, string>)Reflect.Call(typeof(MainForm), "ExecuteClassification",
+        Reflect.Get<object>(form, "_searchCLF"), Reflect.Get<object>(form, "_classificationCLF"), (Cvb.Image.IMG)Source.Image, hits);
+
+      Assert.Equal("round", found[new System.Drawing.Point(60, 60)]);
+      Assert.Single(found);
+    }
+
+    [Fact]
     public void SettingsLimitTheNumberOfResults()
     {
       SelectWholeImage();
