@@ -198,9 +198,12 @@ namespace TeachBench.PolimagoCR
         public void Close()
         {
             // Views and the ribbon tab are removed before the list is disposed, and Closed is
-            // raised last.
-            ProjectLeftRegion.Remove(ClassesView);
-            ProjectDetailRegion.Remove(ClassDetailView);
+            // raised last. The regions are null on a project that was never presented.
+            if (ProjectLeftRegion != null)
+            {
+                ProjectLeftRegion.Remove(ClassesView);
+                ProjectDetailRegion.Remove(ClassDetailView);
+            }
 
             var mainViewSrvc = ServiceLocator.Current.GetInstance<IMainView>();
             mainViewSrvc.Ribbon.Items.Remove(PolimagoCRRibbonTab);
